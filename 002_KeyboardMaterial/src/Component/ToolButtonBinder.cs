@@ -1,0 +1,129 @@
+#region using
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using SysaLix.EasyCanvas;
+
+#endregion
+
+namespace Keyboard.Material.Component
+{
+    /// <summary>
+    /// Ties ToolStripButtons to canvas tools by name; one button may map to several tools and vice
+    /// versa.
+    /// </summary>
+    public class ToolButtonBinder : IDisposable
+    {
+        #region Public Constructors
+
+        public ToolButtonBinder(Canvas canvas)
+        {
+            _canvas = canvas;
+            // Click handlers are attached and detached through the collection events, so Bind,
+            // Unbind and Clear keep subscriptions in step.
+            _mappings.ItemAdded +=
+                (sender, args) => { args.Data.Button.Click += CheckBoxClick; };
+            _mappings.ItemRemoved +=
+                (sender, args) => { args.Data.Button.Click -= CheckBoxClick; };
+            _canvas.SelectedToolChanged += SelectedToolChanged;
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        public void Bind(ToolStripButton button, string toolName)
+        {
+            _mappings.Add(new BindItem
+            {
+                Button = button,
+                ToolName = toolName
+            });
+        }
+
+        public void Dispose()
+        {
+            // Detaching from the canvas first stops SelectedToolChanged touching buttons while the
+            // mappings are cleared.
+            _canvas.SelectedToolChanged -= SelectedToolChanged;
+            _mappings.Clear();
+        }
+
+        public void Unbind(ToolStripButton button)
+        {
+            // ToArray copies the matches so removing them does not alter the sequence being
+            // enumerated.
+            foreach (var binder in
+                _mappings.Where(d => d.Button.Equals(button)).ToArray())
+                _mappings.Remove(binder);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// Assumes the button toggles Checked before Click fires, so Checked here is the state
+        /// after the press.
+        /// </summary>
+        private void CheckBoxClick(object sender, EventArgs e)
+        {
+            var button = sender as ToolStripButton;
+            if (button is null) return;
+            // An unchecked press restores the tool remembered in _toolName.
+            if (button.Checked) _canvas.SelectTool(_toolName);
+            else
+            {
+                var bindItem =
+                    _mappings.FirstOrDefault(d => d.Button.Equals(button));
+                // If the remembered tool is already active, the remembered name is kept and the
+                // bound tool is not selected.
+                if (_toolName != null &&
+                    _toolName.Equals(_canvas.SelectedTool?.Name)) return;
+                // Remembers the current tool before switching so a second press can return to it.
+                _toolName = _canvas.SelectedTool?.Name;
+                _canvas.SelectTool(bindItem?.ToolName);
+            }
+        }
+
+        private void SelectedToolChanged(object sender, EventArgs e)
+        {
+            // Keeps every bound button's Checked equal to whether its tool is active; a null
+            // ToolName throws here.
+            foreach (var mapping in _mappings)
+                mapping.Button.Checked =
+                    mapping.ToolName.Equals(_canvas.SelectedTool?.Name);
+        }
+
+        #endregion
+
+        #region Private Fields
+
+        private readonly Canvas _canvas;
+        private readonly ObservableCollection<BindItem> _mappings =
+            new ObservableCollection<BindItem>();
+
+        #endregion
+
+        #region Private Classes
+
+        private class BindItem
+        {
+            #region Public Fields
+
+            public ToolStripButton Button;
+            public string ToolName;
+
+            #endregion
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Tool active before the last switch; null until a bound button is first pressed.
+        /// </summary>
+        private string _toolName;
+    }
+}
