@@ -31,11 +31,10 @@ namespace Keyboard.Core
         public static extern void TimeEndPeriod(int t);
 
         /// <summary>
-        /// Resolved by exact name from kernel32; regions passed here must not overlap, and
-        /// MoveMemory is for overlapping ones.
+        /// No kernel32 exports CopyMemory, so the copy is made here; regions passed here must not
+        /// overlap, and MoveMemory is for overlapping ones.
         /// </summary>
-        [DllImport("Kernel32")]
-        public static extern void CopyMemory(IntPtr dst, IntPtr src, int length);
+        public static unsafe void CopyMemory(IntPtr dst, IntPtr src, int length) => Buffer.MemoryCopy((void*)src, (void*)dst, length, length);
 
         [DllImport("msvcrt.dll", EntryPoint = "memset", CallingConvention = CallingConvention.Cdecl)]
         public static extern IntPtr MemSet(IntPtr dest, int c, int count);

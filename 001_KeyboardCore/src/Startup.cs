@@ -1,4 +1,7 @@
 using Castle.MicroKernel.Registration;
+using Keyboard.Core.Message;
+using System;
+using System.Linq;
 using System.Reflection;
 
 namespace Keyboard.Core
@@ -11,6 +14,22 @@ namespace Keyboard.Core
         public static void Init(Assembly startAssembly = null)
         {
             Container.Default.Install(new ContainerInstaller());
+        }
+
+        /// <summary>
+        /// Called on the UI thread once its first control exists: registers with MessageCenter the
+        /// message providers of the program's assembly (the entry assembly unless one is given), so
+        /// that those that capture the UI thread's SynchronizationContext capture it here.
+        /// </summary>
+        public static void InitMainUiThreadEnvironment(Assembly assembly = null)
+        {
+            assembly = assembly ?? Assembly.GetEntryAssembly();
+            if (assembly == null)
+                return;
+            foreach (var type in assembly.GetTypes().Where(t => typeof(IMessageProvider).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null))
+            {
+                MessageCenter.Instance.Register(type);
+            }
         }
     }
 }

@@ -136,7 +136,7 @@ namespace Keyboard.Core
         /// Returns the smallest value from start upward that is missing from the first Length
         /// candidates. For example, {0, 1, 3} returns 2. The input array is sorted in place.
         /// </summary>
-        public static int NextSequenceInArray(int[] indexes, int start = 0)
+        public static int NextSequenceInArray(this int[] indexes, int start = 0)
         {
             if (indexes == null || indexes.Length == 0)
                 return start;

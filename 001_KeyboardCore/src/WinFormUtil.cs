@@ -19,7 +19,8 @@ namespace Keyboard.Core
         /// </summary>
         static WinFormUtil()
         {
-            WM_SHOWME = NativeMethods.RegisterWindowMessage("WM_SHOWME");
+            // user32 is missing where the program runs on mono outside Windows.
+            try { WM_SHOWME = NativeMethods.RegisterWindowMessage("WM_SHOWME"); } catch (DllNotFoundException) { } catch (EntryPointNotFoundException) { }
 
             var att = Assembly.GetEntryAssembly().GetCustomAttribute(typeof(GuidAttribute));
 
@@ -97,9 +98,9 @@ namespace Keyboard.Core
         {
             if (e.Button == MouseButtons.Left)
             {
-                NativeMethods.ReleaseCapture();
                 // 0xA1 with 2 posts a non-client caption press, letting Windows drag the window.
-                NativeMethods.SendMessage(handle, 0xA1, (IntPtr)2, IntPtr.Zero);
+                try { NativeMethods.ReleaseCapture(); NativeMethods.SendMessage(handle, 0xA1, (IntPtr)2, IntPtr.Zero); }
+                catch (DllNotFoundException) { } catch (EntryPointNotFoundException) { }
             }
         }
 

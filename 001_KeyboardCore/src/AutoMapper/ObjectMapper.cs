@@ -29,7 +29,7 @@ namespace Keyboard.Core.AutoMapper
             var assemblies = AppDomain.CurrentDomain.GetAssemblies().Where(x => x.GetCustomAttribute(typeof(AssemblyAutoMapperAttribute)) != null).ToList();
             ///自动加载程序集,并配置 :全局无需配置无 ForMember(x=>x.AEntityBid,opt=>opt.Ignore())
             Mapper.Initialize(cfg => {
-                cfg.AddMaps(assemblies);
+                cfg.AddProfiles(assemblies);
                 // Unconfigured type pairs get maps created on demand rather than throwing.
                 cfg.CreateMissingTypeMaps = true;
                 cfg.ValidateInlineMaps = false;

@@ -114,12 +114,12 @@ namespace Keyboard.Core.Cache
             var newkey = CreateKey(key);
 
             // Insert replaces any existing entry, and the expiry is absolute.
-            HttpRuntime.Cache.Insert(newkey, value, null, DateTime.Now.AddSeconds(cacheDurationInSeconds), Cache.NoSlidingExpiration, priority, null);
+            HttpRuntime.Cache.Insert(newkey, value, null, DateTime.Now.AddSeconds(cacheDurationInSeconds), System.Web.Caching.Cache.NoSlidingExpiration, priority, null);
         }
         public void Add(string key, TV value, int cacheDurationInSeconds, CacheDependency dependency, CacheItemPriority priority)
         {
             var newkey = CreateKey(key);
-            HttpRuntime.Cache.Insert(newkey, value, dependency, DateTime.Now.AddSeconds(cacheDurationInSeconds), Cache.NoSlidingExpiration, priority, null);
+            HttpRuntime.Cache.Insert(newkey, value, dependency, DateTime.Now.AddSeconds(cacheDurationInSeconds), System.Web.Caching.Cache.NoSlidingExpiration, priority, null);
         }
 
         public void Remove(string key)

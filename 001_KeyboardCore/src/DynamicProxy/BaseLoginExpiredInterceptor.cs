@@ -1,5 +1,4 @@
 using Castle.DynamicProxy;
-using Keyboard.Core.Dtos;
 using Keyboard.Core.Message;
 
 namespace Keyboard.Core.DynamicProxy

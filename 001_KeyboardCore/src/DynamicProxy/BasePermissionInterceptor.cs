@@ -1,6 +1,5 @@
 using Castle.Core.Internal;
 using Castle.DynamicProxy;
-using Keyboard.Core.Dtos;
 using Keyboard.Core.Message;
 
 namespace Keyboard.Core.DynamicProxy

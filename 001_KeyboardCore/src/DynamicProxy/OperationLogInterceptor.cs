@@ -1,5 +1,4 @@
 using Castle.DynamicProxy;
-using Keyboard.Core.Dtos;
 using System;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;

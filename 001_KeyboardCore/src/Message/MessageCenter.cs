@@ -1,7 +1,6 @@
 #define DEBUG
 
 using Keyboard.Core;
-using Keyboard.Core.Concurrent;
 using Keyboard.Core.ConcurrentCollection;
 using Keyboard.Core.Json;
 using System;
@@ -196,6 +195,22 @@ namespace Keyboard.Core.Message
                 Mode = mode
             };
             ProduceMessage(args);
+        }
+
+        public void Error(string title) => Error(title, MessageMode.Global | MessageMode.Status);
+
+        public void Info(string title) => Info(title, MessageMode.Global | MessageMode.Status);
+
+        public void Warn(string title) => Warn(title, MessageMode.Global | MessageMode.Status);
+
+        public void Send(string title, MessageType type) => Send(title, type, MessageMode.Global | MessageMode.Status);
+
+        /// <summary>
+        /// Registers a provider type that implements IMessageProvider; see Register&lt;T&gt;.
+        /// </summary>
+        public bool Register(Type providerType)
+        {
+            return (bool)GetType().GetMethod(nameof(Register), Type.EmptyTypes).MakeGenericMethod(providerType).Invoke(this, null);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace Keyboard.Core.Message
         Error,
         Warn,
         Info,
+        Warning = Warn,
     }
     public enum ScreenLocationType
     {
@@ -50,7 +51,21 @@ namespace Keyboard.Core.Message
         /// Bitwise this is 128 | 16 | 8 | 1, so it also includes the Default bit.
         /// </summary>
         LoginExpire = 153,
-        
+
+        Database = DataBase,
+
+        /// <summary>
+        /// The program's messages: Global, Form and Local ones also reach the ListView (log panel).
+        /// </summary>
+        Global = ListView | 32,
+
+        Status = 64,
+
+        Volatile = 256,
+
+        Form = ListView | 512,
+
+        Local = ListView | 1024,
 
     }
 }

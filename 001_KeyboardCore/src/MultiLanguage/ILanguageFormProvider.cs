@@ -1,4 +1,3 @@
-using Keyboard.Core.Logger.Wpf;
 using System.Windows.Forms;
 
 namespace Keyboard.Core.MultiLanguage

@@ -559,13 +559,13 @@ namespace System
         /// </summary>
         /// <param name="type"></param>
         /// <returns></returns>
-        public static ArrayList ToEnumArrayList(this Type type)
+        public static List<KeyValuePair<Enum, string>> ToEnumArrayList(this Type type)
         {
             // Returns null for a non-enum type. Items are KeyValuePair<Enum, string>, in
             // Enum.GetValues order.
             if (type.IsEnum)
             {
-                ArrayList list = new ArrayList();
+                var list = new List<KeyValuePair<Enum, string>>();
                 Array enumValues = Enum.GetValues(type);
                 foreach (Enum value in enumValues)
                 {

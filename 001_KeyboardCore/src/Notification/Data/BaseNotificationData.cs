@@ -1,4 +1,5 @@
 using System;
+using Keyboard.Core.Notification;
 
 namespace Keyboard.Core.Notification.Data
 {
