@@ -44,7 +44,7 @@ namespace Keyboard.Core.ConcurrentCollection
             // Captured on the constructing thread so CollectionChanged handlers run there, such as
             // the UI thread.
             _context = AsyncOperationManager.SynchronizationContext;
-            _objectCollection = new BlockingCollection<T>(collection, boundedCapacity);
+            _objectCollection = boundedCapacity > 0 ? new BlockingCollection<T>(collection, boundedCapacity) : new BlockingCollection<T>(collection);
             _monitorTokenSource = new CancellationTokenSource();
             _isEnablePoolTask = isEnablePoolTask;
             if(isEnablePoolTask)

@@ -65,8 +65,8 @@ namespace Keyboard.Material.Component
         #region Private Methods
 
         /// <summary>
-        /// Assumes the button toggles Checked before Click fires, so Checked here is the state
-        /// after the press.
+        /// Assumes the button does not toggle itself (CheckOnClick off), so Checked here is the state
+        /// before the press, which SelectedToolChanged keeps equal to whether its tool is active.
         /// </summary>
         private void CheckBoxClick(object sender, EventArgs e)
         {

@@ -1,11 +1,9 @@
 using Keyboard.Core;
 using Keyboard.Core.Message;
 using Keyboard.Core.Notification;
-using SeldeVan.Auth;
 using SeldeVan.Detect;
 using SeldeVan.Forms;
 using SeldeVan.Notification;
-using SeldeVan.Notification.NotificationType;
 using SeldeVan.Material;
 using SeldeVan.Properties;
 using System;
@@ -16,7 +14,6 @@ using System.Threading;
 using System.Windows.Forms;
 using SeldeVan.Common;
 using SeldeVan._3D;
-using SeldeVan.Report;
 
 namespace SeldeVan.Forms
 {
@@ -578,7 +575,8 @@ namespace SeldeVan.Forms
             HeaderGroupResult.ValuesPrimary.Description = mode.GetDescription();
             switch (mode)
             {
-                case DetectMode.BianMian:
+                case DetectMode.Normal:
+                case DetectMode.Thimble:
                 {
                     this.canvasWorkspaceCell1.Visible = true;
                     // In the single-scan mode, only cell 1 is shown, and its maximize button is
@@ -587,8 +585,8 @@ namespace SeldeVan.Forms
                     this.canvasWorkspaceCell2.Visible = false;
                     break;
                 }
-                case DetectMode.DingZhen:
-                case DetectMode.BianMianAndDingZhen:
+                case DetectMode.Thimble_Normal:
+                case DetectMode.Normal_Thimble:
                 {
                     this.canvasWorkspaceCell1.Visible = true;
                     this.canvasWorkspaceCell1.MaximizeRestoreButton.Visible = true;

@@ -2,7 +2,6 @@ using Keyboard.Core.ConcurrentCollection;
 using Keyboard.Core.CustomEventArgs;
 using Keyboard.Core.Json;
 using Keyboard.Material;
-using Keyboard.Material.AppSettings;
 using Keyboard.Material.Component;
 using Keyboard.Material.Data;
 using Keyboard.Material.Object;
@@ -21,7 +20,6 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using SeldeVan.Helper;
 
 namespace SeldeVan.Forms
 {
@@ -597,6 +595,42 @@ namespace SeldeVan.Forms
             }
             return p;
         }
+
+        /// <summary>
+        /// 生成按键的测量点：四个角，空格键另加上下边中点
+        /// </summary>
+        /// <param name="keyItem"></param>
+        private void CreateKeyPoints(KeyItem keyItem)
+        {
+            if (keyItem == null) return;
+            var locations = new List<PointLocation> { PointLocation.KeyTopLeft, PointLocation.KeyTopRight, PointLocation.KeyDownLeft, PointLocation.KeyDownRight };
+            if (keyItem.IsSpace())
+            {
+                locations.Add(PointLocation.KeyUp);
+                locations.Add(PointLocation.KeyDown);
+            }
+            var pointList = _bindKeyPointSourceDic[_currentSettingMode];
+            var range = _managerItem.ToleranceRanges[_currentSettingMode][ToleranceType.Ball];
+            var radius = GetKeyPointRadius(keyItem.Width);
+            var sequence = pointList.Count(x => x.KeyId == keyItem.Id);
+            var points = locations.Select(location => new KeyPointItem()
+            {
+                KeyId = keyItem.Id,
+                Name = $"Z_{++sequence}",
+                Location = GetKeyCorner(keyItem, location),
+                LocationType = location,
+                Radius = radius,
+                Sequence = sequence,
+                Tolerance = range.SerializingClone()
+            }).ToArray();
+            foreach (var point in points)
+            {
+                pointList.Add(point);
+            }
+            // The callers pause the point list, so the canvas objects are made here.
+            CreateKeyPointRoiObjects(points);
+        }
+
         private void KeyItem_InsertHandler(int index, KeyItem keyItem)
         {
             Debug.WriteLine($"KeyItem_InsertHandler: {index} {keyItem?.Name}");

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Keyboard.Core.MultiLanguage;
-using SeldeVan.Keys;
 
 namespace SeldeVan.Forms;
 

@@ -1,4 +1,3 @@
-using SeldeVan.HardDogs;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -26,11 +25,11 @@ namespace SeldeVan.Forms
             // 权限编码
             listViewPermission.Items.Clear();
             listViewPermission.Items.AddRange(new ListViewItem[] {
-                new ListViewItem(new string[] {"", "物料管理", nameof(UserPermission.Permission_MaterialManager)}, -1) { Tag = nameof(UserPermission.Permission_MaterialManager)},
-                new ListViewItem(new string[] {"", "全局参数", nameof(UserPermission.Permission_GlobalSetting)}, -1) { Tag = nameof(UserPermission.Permission_GlobalSetting)},
-                new ListViewItem(new string[] {"", "系统权限", nameof(UserPermission.Permission_SystemUser) }, -1) { Tag = nameof(UserPermission.Permission_SystemUser)},
-                new ListViewItem(new string[] {"", "系统日志", nameof(UserPermission.Permission_DetectLogOperation)}, -1) { Tag = nameof(UserPermission.Permission_DetectLogOperation)},
-                new ListViewItem(new string[] {"", "运行检测", nameof(UserPermission.Permission_DetectOperation)}, -1) { Tag = nameof(UserPermission.Permission_DetectOperation)}
+                new ListViewItem(new string[] {"", "物料管理", UserPermissionConst.MaterialManager}, -1) { Tag = UserPermissionConst.MaterialManager},
+                new ListViewItem(new string[] {"", "全局参数", UserPermissionConst.GlobalSetting}, -1) { Tag = UserPermissionConst.GlobalSetting},
+                new ListViewItem(new string[] {"", "系统权限", UserPermissionConst.SystemUser }, -1) { Tag = UserPermissionConst.SystemUser},
+                new ListViewItem(new string[] {"", "系统日志", UserPermissionConst.DetectLogOperation}, -1) { Tag = UserPermissionConst.DetectLogOperation},
+                new ListViewItem(new string[] {"", "运行检测", UserPermissionConst.DetectOperation}, -1) { Tag = UserPermissionConst.DetectOperation}
             });
         }
 

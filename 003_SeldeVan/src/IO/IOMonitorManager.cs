@@ -327,7 +327,7 @@ namespace SeldeVan.IO
         {
             try
             {
-                LoggerHelper.Info($"IO触发命令执行线程开始,Running on CPU #{NativeMethods.NtGetCurrentProcessorNumber()}");
+                LoggerHelper.Info($"IO触发命令执行线程开始,Running on thread #{Thread.CurrentThread.ManagedThreadId}");
                 while (!_ioCommandTokenSource.IsCancellationRequested)
                 {
                     try
@@ -411,7 +411,7 @@ namespace SeldeVan.IO
         {
             try
             {
-                LoggerHelper.Info($"IO输出线程开始,Running on CPU #{NativeMethods.NtGetCurrentProcessorNumber()}");
+                LoggerHelper.Info($"IO输出线程开始,Running on thread #{Thread.CurrentThread.ManagedThreadId}");
                 while (!_ioOutputTokenSource.IsCancellationRequested)
                 {
                     int startTime = Environment.TickCount;
@@ -460,7 +460,7 @@ namespace SeldeVan.IO
                     _ioPingOutputSignalQueue = new SemaphoreSlimQueueWorker();
                     i = 1;
                 }
-                LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(i == 0 ? "持续切换电平" : "问答模式")} Running on CPU #{NativeMethods.NtGetCurrentProcessorNumber()}");
+                LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(i == 0 ? "持续切换电平" : "问答模式")} Running on thread #{Thread.CurrentThread.ManagedThreadId}");
                 while (!_ioPingTokenSource.IsCancellationRequested) // 检查取消请求
                 {
                     if (_ioPingTokenSource.Token.IsCancellationRequested) return;

@@ -1,4 +1,3 @@
-using Keyboard.Core.NativeMethod.SDKs;
 using System;
 
 namespace SeldeVan.IO

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using Keyboard.Core;
-using Keyboard.Core.Setting;
-using Keyboard.Core.Setting.Option;
-using SeldeVan.Setting;
 
 namespace SeldeVan.IO
 {

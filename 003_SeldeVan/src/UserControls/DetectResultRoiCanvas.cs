@@ -10,10 +10,8 @@ using System.Xml.Linq;
 using Keyboard.Material;
 using Keyboard.Material.Object;
 using Keyboard.Core;
-using Keyboard.Core.AppTask;
 using Keyboard.Core.Message;
 using Keyboard.Core.Notification;
-using Keyboard.Core.UI.UserControls;
 
 using Newtonsoft.Json;
 
@@ -30,7 +28,6 @@ using SeldeVan.Detect;
 using SeldeVan.Material;
 using SeldeVan.Common;
 using SeldeVan.Scan3D;
-using SeldeVan.Scan3D.AlgControl;
 using SeldeVan.Notification;
 using SeldeVan.Detect.Object;
 

@@ -265,7 +265,7 @@ namespace SeldeVan.UserControls
             // 
             // colMaxTitl
             // 
-            this.colMaxTitl.DataPropertyName = "MaxTitl";
+            this.colMaxTitl.DataPropertyName = "MaxTilt";
             dataGridViewCellStyle9.Format = "F4";
             this.colMaxTitl.DefaultCellStyle = dataGridViewCellStyle9;
             this.colMaxTitl.HeaderText = "最大倾斜";

@@ -6,7 +6,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using Keyboard.Material.Annotations;
+using SeldeVan.Annotations;
 
 namespace SeldeVan.Detect.Object
 {

@@ -2,7 +2,7 @@ using Keyboard.Core;
 using Keyboard.Core.Message;
 using Keyboard.Material;
 using Keyboard.Material.Component;
-using Keyboard_MISADEX.Material;
+using SeldeVan.Material;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
 using System;
@@ -12,7 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-namespace Keyboard_MISADEX.Detect
+namespace SeldeVan.Detect
 {
     public class ResultStorageProvider
     {

@@ -1,4 +1,3 @@
-using Keyboard.Core.ModbusAssist;
 using Keyboard.Material;
 using Keyboard.Material.PropertyConverter;
 using System;

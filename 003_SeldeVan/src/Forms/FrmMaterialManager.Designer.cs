@@ -1,0 +1,1 @@
+namespace SeldeVan.Forms { public partial class FrmMaterialManager { private void InitializeComponent() { } } }
