@@ -614,10 +614,9 @@ namespace SeldeVan
                     MessageCenter.Instance.Error(LastError, MessageMode.Global | MessageMode.Status);
                     return;
                 }
+                // The part's results are saved in the background; the finished parts beyond
+                // KeepHistoryResultCount are cleared once that save ends.
                 StopDetection(detect);
-                // After each completed part, Clear empties all queues and resets the sequence and
-                // statistics.
-                Clear();
             }
             catch (Exception e)
             {

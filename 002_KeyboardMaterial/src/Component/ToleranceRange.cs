@@ -1,5 +1,3 @@
-using System.ComponentModel;
-using Keyboard.Material.PropertyConverter;
 
 namespace Keyboard.Material.Component
 {
@@ -8,7 +6,6 @@ namespace Keyboard.Material.Component
     /// its offset v - Standard (GetOffsetValue), and an offset below ToleranceLowerLimit or above
     /// ToleranceUpperLimit is NG. A range with Standard or a limit unset is always NG.
     /// </summary>
-    [TypeConverter(typeof(SorterObjectConverter))]
     public class ToleranceRange
     {
         public ToleranceType Type { get; set; }

@@ -499,6 +499,10 @@ namespace SeldeVan.Detect
             // location type, so with duplicate location types the lowest name wins.
             var keyPoints = Result.KeyPoints.Where(x => x.KeyId == keyItem.Id).OrderBy(o => o.Name).ToArray();
 
+            // The editor makes a key's points at its corners, and a space key's also at the middle
+            // of its upper and lower edges: the pairs below take the lower-left corner as the left
+            // point, the upper-right as the right, the upper-left as the upper and the lower-right
+            // as the lower one, and the space key's edge middles as its two extra points.
             var errorMsg = string.Empty;
             for (var index = 0; index < toleranceTypes.Count; index++)
             {
@@ -509,53 +513,53 @@ namespace SeldeVan.Detect
                 {
                     //左右侧两个检测点的高度差（ZL - ZR）
                     case ToleranceType.DistanceX:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Left);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Right);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDownLeft);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyTopRight);
                         break;
                     //上下侧两个检测点的高度差（ZU - ZD）
                     case ToleranceType.DistanceY:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Up);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Down);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyTopLeft);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDownRight);
                         break;
                     //键内倾斜（X轴方向）
                     case ToleranceType.InKeySlantLeft2Right:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Left);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Down);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDownLeft);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDownRight);
                         break;
                     //键内倾斜（Y轴方向）
                     case ToleranceType.InKeySlantUp2Down:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Left);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Up);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDownLeft);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyTopLeft);
                         break;
                     //键内倾斜（对角X轴方向）
                     case ToleranceType.InKeySlantLeftUp2RightDown:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Right);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Down);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyTopRight);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDownRight);
                         break;
                     //键内倾斜（对角Y轴方向）
                     case ToleranceType.InKeySlantRightUp2LeftDown:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Right);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Up);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyTopRight);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyTopLeft);
                         break;
                     //空格键（X轴向上）
                     case ToleranceType.InKeySlantXUp:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Left);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.LeftUp);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDownLeft);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyUp);
                         break;
                     //空格键（X轴向下）
                     case ToleranceType.InKeySlantXDown:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Right);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.LeftUp);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyTopRight);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyUp);
                         break;
                     //空格键（Y轴向左）
                     case ToleranceType.InKeySlantYLeft:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Up);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.RightUp);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyTopLeft);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDown);
                         break;
                     //空格键（Y轴向右）
                     case ToleranceType.InKeySlantYRight:
-                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.Down);
-                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.RightUp);
+                        start = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDownRight);
+                        end = keyPoints.FirstOrDefault(x => x.LocationType == PointLocation.KeyDown);
                         break;
                 }
 
@@ -602,6 +606,7 @@ namespace SeldeVan.Detect
             }
 
             keyResult.Tilts = temps;
+            keyResult.ZAverage = keyPoints.Length == 0 ? 0 : keyPoints.Average(x => x.ZValue);
             // Null slots from missing points are ignored here.
             keyResult.IsTiltNG = keyResult.Tilts.Any(x => x != null && x.IsNG);
             keyResult.IsNG = keyPoints.Any(x => x.IsNG) || keyResult.IsTiltNG;

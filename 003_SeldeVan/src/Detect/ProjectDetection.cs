@@ -213,6 +213,7 @@ namespace SeldeVan.Detect
             // This runs on the step's callback thread. If it fires after Dispose, Result is null
             // and this line throws.
             Result.Results[e.StepItem.Index] = e.Result;
+            EventNotificationCenter.Publish(e);
         }
         private void OnStepItemDetectFinished(object sender, ProjectDetectFinishedNotificationData e)
         {

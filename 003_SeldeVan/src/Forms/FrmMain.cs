@@ -47,6 +47,9 @@ namespace SeldeVan.Forms
 			Bootstrapper.Init(true);
 			Bootstrapper.DetectStartedHandler += RefreshDetectButton;
 			Bootstrapper.DetectStopHandler += RefreshDetectButton;
+			_eventSubcribes.Add(EventNotificationCenter.Subcribe<ProjectScanFinishedNotificationData>(OnProjectScanFinished, true));
+			_eventSubcribes.Add(EventNotificationCenter.Subcribe<ProjectDetectFinishedNotificationData>(OnProjectDetectFinished, true));
+			_eventSubcribes.Add(EventNotificationCenter.Subcribe<ProjectChangedEventNotificationData>(OnProjectChanged, true));
 
 			// The window has no border, so dragging the top bar moves it. This is skipped while in
 			// full screen.
@@ -708,6 +711,19 @@ namespace SeldeVan.Forms
 			// controls.
 			if (!IsHandleCreated)
 				return;
+		}
+
+		/// <summary>
+		/// A material chosen by its IO port: load it and, when asked, start again on it.
+		/// </summary>
+		private void OnProjectChanged(ProjectChangedEventNotificationData data)
+		{
+			if (!IsHandleCreated)
+				return;
+			MaterialManager.Instance.LoadProject(data.ProjectName);
+			SetMaterialName();
+			if (data.AutoStart)
+				Bootstrapper.Start();
 		}
 
 		#endregion

@@ -144,11 +144,11 @@ namespace SeldeVan.Detect
                         var tilts = new List<ToleranceType>();
                         if (keyItem.IsSpace())
                         {
-                            tilts.AddRange(new ToleranceType[] { ToleranceType.HDistance, ToleranceType.HLevel, ToleranceType.VDistance, ToleranceType.VLevel });
+                            tilts.AddRange(new ToleranceType[] { ToleranceType.InKeySlantXUp, ToleranceType.InKeySlantXDown, ToleranceType.InKeySlantYLeft, ToleranceType.InKeySlantYRight });
                         }
                         else
                         {
-                            tilts.AddRange(new ToleranceType[] { ToleranceType.X, ToleranceType.X1, ToleranceType.X2, ToleranceType.Y, ToleranceType.Y1, ToleranceType.Y2 });
+                            tilts.AddRange(new ToleranceType[] { ToleranceType.DistanceX, ToleranceType.InKeySlantLeft2Right, ToleranceType.InKeySlantLeftUp2RightDown, ToleranceType.DistanceY, ToleranceType.InKeySlantUp2Down, ToleranceType.InKeySlantRightUp2LeftDown });
                         }
                         foreach (var tiltType in tilts)
                         {
@@ -230,11 +230,11 @@ namespace SeldeVan.Detect
                         var tilts = new List<ToleranceType>();
                         if (keyItem.IsSpace())
                         {
-                            tilts.AddRange(new ToleranceType[] { ToleranceType.HDistance, ToleranceType.HLevel, ToleranceType.VDistance, ToleranceType.VLevel });
+                            tilts.AddRange(new ToleranceType[] { ToleranceType.InKeySlantXUp, ToleranceType.InKeySlantXDown, ToleranceType.InKeySlantYLeft, ToleranceType.InKeySlantYRight });
                         }
                         else
                         {
-                            tilts.AddRange(new ToleranceType[] { ToleranceType.X, ToleranceType.X1, ToleranceType.X2, ToleranceType.Y, ToleranceType.Y1, ToleranceType.Y2 });
+                            tilts.AddRange(new ToleranceType[] { ToleranceType.DistanceX, ToleranceType.InKeySlantLeft2Right, ToleranceType.InKeySlantLeftUp2RightDown, ToleranceType.DistanceY, ToleranceType.InKeySlantUp2Down, ToleranceType.InKeySlantRightUp2LeftDown });
                         }
                         foreach (var tiltType in tilts)
                         {
@@ -379,11 +379,11 @@ namespace SeldeVan.Detect
                 var tilts = new List<ToleranceType>();
                 if (keyItem.IsSpace())
                 {
-                    tilts.AddRange(new ToleranceType[] { ToleranceType.HDistance, ToleranceType.HLevel, ToleranceType.VDistance, ToleranceType.VLevel });
+                    tilts.AddRange(new ToleranceType[] { ToleranceType.InKeySlantXUp, ToleranceType.InKeySlantXDown, ToleranceType.InKeySlantYLeft, ToleranceType.InKeySlantYRight });
                 }
                 else
                 {
-                    tilts.AddRange(new ToleranceType[] { ToleranceType.X, ToleranceType.X1, ToleranceType.X2, ToleranceType.Y, ToleranceType.Y1, ToleranceType.Y2 });
+                    tilts.AddRange(new ToleranceType[] { ToleranceType.DistanceX, ToleranceType.InKeySlantLeft2Right, ToleranceType.InKeySlantLeftUp2RightDown, ToleranceType.DistanceY, ToleranceType.InKeySlantUp2Down, ToleranceType.InKeySlantRightUp2LeftDown });
                 }
                 foreach (var tiltType in tilts)
                 {
@@ -435,11 +435,11 @@ namespace SeldeVan.Detect
                 var tilts = new List<ToleranceType>();
                 if (keyItem.IsSpace())
                 {
-                    tilts.AddRange(new ToleranceType[] { ToleranceType.HDistance, ToleranceType.HLevel, ToleranceType.VDistance, ToleranceType.VLevel });
+                    tilts.AddRange(new ToleranceType[] { ToleranceType.InKeySlantXUp, ToleranceType.InKeySlantXDown, ToleranceType.InKeySlantYLeft, ToleranceType.InKeySlantYRight });
                 }
                 else
                 {
-                    tilts.AddRange(new ToleranceType[] { ToleranceType.X, ToleranceType.X1, ToleranceType.X2, ToleranceType.Y, ToleranceType.Y1, ToleranceType.Y2 });
+                    tilts.AddRange(new ToleranceType[] { ToleranceType.DistanceX, ToleranceType.InKeySlantLeft2Right, ToleranceType.InKeySlantLeftUp2RightDown, ToleranceType.DistanceY, ToleranceType.InKeySlantUp2Down, ToleranceType.InKeySlantRightUp2LeftDown });
                 }
                 foreach (var tiltType in tilts)
                 {
