@@ -125,6 +125,8 @@ namespace ComponentFactory.Krypton.Toolkit
             for (int i = 0; i < ButtonSpecs.Count; i++)
             {
                 var bounds = ButtonBounds(i);
+                using (var frame = new Pen(Color.FromArgb(90, PaletteModeColors.HeaderText(PaletteMode))))
+                    g.DrawRectangle(frame, Rectangle.Inflate(bounds, -3, -3));
                 if (ButtonSpecs[i].Image != null)
                     g.DrawImage(ButtonSpecs[i].Image, Rectangle.Inflate(bounds, -4, -4));
                 if (ButtonSpecs[i].Enabled == ButtonEnabled.False)
