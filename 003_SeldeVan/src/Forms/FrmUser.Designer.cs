@@ -191,9 +191,11 @@ namespace SeldeVan.Forms
             this.gridUserView.RowHeadersVisible = false;
             this.gridUserView.RowHeadersWidth = 62;
             this.gridUserView.RowTemplate.Height = 30;
+            this.gridUserView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.gridUserView.Size = new System.Drawing.Size(764, 403);
             this.gridUserView.TabIndex = 0;
             this.gridUserView.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.gridUserView_CellFormatting);
+            this.gridUserView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.gridUserView_CellValueChanged);
             this.gridUserView.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.gridUserView_EditingControlShowing);
             // 
             // colName
@@ -223,6 +225,7 @@ namespace SeldeVan.Forms
             this.colPermission.HeaderText = "权限集合";
             this.colPermission.MinimumWidth = 8;
             this.colPermission.Name = "colPermission";
+            this.colPermission.ReadOnly = true;
             // 
             // colIsDiable
             // 

@@ -13,6 +13,7 @@ namespace SeldeVan.Forms
     {
         //绑定用户权限
         private BindingList<UserPermission> _bindUserPermissions;
+        private bool _isSettingListView;
 
         /// <summary>
         /// 构造函数
@@ -22,6 +23,11 @@ namespace SeldeVan.Forms
             InitializeComponent();
             gridUserView.AutoGenerateColumns = false;
             gridUserView.SelectionChanged += GridUserView_SelectionChanged;
+            listViewPermission.ItemChecked += (sender, e) =>
+            {
+                if (_isSettingListView || gridUserView.SelectedRows.Count == 0) return;
+                _bindUserPermissions[gridUserView.SelectedRows[0].Index].PermissionStrings = listViewPermission.CheckedItems.Cast<ListViewItem>().Select(x => x.Tag.ToString()).ToArray();
+            };
             // 权限编码
             listViewPermission.Items.Clear();
             listViewPermission.Items.AddRange(new ListViewItem[] {
@@ -83,9 +89,10 @@ namespace SeldeVan.Forms
             var count = gridUserView.SelectedRows.Count;
             if (count == 0) return;
             DataGridViewRow selected = gridUserView.SelectedRows[0];
-            if (selected == null) return;
             // Grid row index equals binding-list index because the grid is bound directly and
-            // users cannot add or sort rows themselves.
+            // users cannot add or sort rows themselves; while a row is being removed the grid can
+            // still select a row past the end of the list.
+            if (selected == null || selected.Index >= _bindUserPermissions.Count) return;
             UserPermission permission = _bindUserPermissions[selected.Index];
             SetListViewState(permission.PermissionStrings);
         }
@@ -120,6 +127,18 @@ namespace SeldeVan.Forms
                 gridUserView.Rows[e.RowIndex].Tag = e.Value;//密码原文内容
                 e.Value = new string('●', e.Value.ToString().Length);//密文密码
             }
+            else if (e.ColumnIndex == 3 && e.Value is string[] codes)
+            {
+                e.Value = string.Join(",", codes);
+            }
+        }
+
+        /// <summary>
+        /// 密码列输入的原文加密后保存
+        /// </summary>
+        private void gridUserView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.ColumnIndex == 2) _bindUserPermissions[e.RowIndex].SetPassword(_bindUserPermissions[e.RowIndex].Password);
         }
 
         /// <summary>
@@ -159,6 +178,7 @@ namespace SeldeVan.Forms
                 return;
             }
             _bindUserPermissions.RemoveAt(rowIndex);
+            GridUserView_SelectionChanged(gridUserView, EventArgs.Empty);
         }
 
         #endregion
@@ -174,15 +194,9 @@ namespace SeldeVan.Forms
             {
                 UserConfig.Instance.LoginTimeoutMinutes = Convert.ToInt32(txtLoginTimeout.Value);
                 // Rebuilds the dictionary from the grid so deletions and account renames take
-                // effect; keys come from UserAccount, not from the keys loaded at start.
-                UserConfig.Instance.Permissions.Clear();
-                foreach (var item in _bindUserPermissions)
-                {
-                    // Dictionary.Add throws on a duplicate or null account, which the catch below
-                    // reports; by then Permissions was already cleared and only partly refilled,
-                    // and Save has not run.
-                    UserConfig.Instance.Permissions.Add(item.UserAccount, item);
-                }
+                // effect; keys come from UserAccount, not from the keys loaded at start. A duplicate
+                // or null account throws before Permissions is replaced, and the catch reports it.
+                UserConfig.Instance.Permissions = _bindUserPermissions.ToDictionary(x => x.UserAccount);
                 UserConfig.Instance.Save();
                 this.DialogResult = DialogResult.OK;
                 Close();
@@ -202,6 +216,7 @@ namespace SeldeVan.Forms
         /// </summary>
         private void SetListViewState(string[] permissions)
         {
+            _isSettingListView = true;
             foreach (ListViewItem listItem in listViewPermission.Items)
             {
                 listItem.Checked = false;
@@ -210,6 +225,7 @@ namespace SeldeVan.Forms
                 // unchecked; matching uses the Tag code, not the display name.
                 listItem.Checked = permissions != null && permissions.Contains(listItem.Tag.ToString());
             }
+            _isSettingListView = false;
         }
 
         #endregion
