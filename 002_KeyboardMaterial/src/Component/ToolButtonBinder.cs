@@ -72,20 +72,9 @@ namespace Keyboard.Material.Component
         {
             var button = sender as ToolStripButton;
             if (button is null) return;
-            // An unchecked press restores the tool remembered in _toolName.
-            if (button.Checked) _canvas.SelectTool(_toolName);
-            else
-            {
-                var bindItem =
-                    _mappings.FirstOrDefault(d => d.Button.Equals(button));
-                // If the remembered tool is already active, the remembered name is kept and the
-                // bound tool is not selected.
-                if (_toolName != null &&
-                    _toolName.Equals(_canvas.SelectedTool?.Name)) return;
-                // Remembers the current tool before switching so a second press can return to it.
-                _toolName = _canvas.SelectedTool?.Name;
-                _canvas.SelectTool(bindItem?.ToolName);
-            }
+            // A checked press turns its tool off (no tool); an unchecked press selects its tool.
+            if (button.Checked) _canvas.CancelSelectTool();
+            else _canvas.SelectTool(_mappings.FirstOrDefault(d => d.Button.Equals(button))?.ToolName);
         }
 
         private void SelectedToolChanged(object sender, EventArgs e)
@@ -120,10 +109,5 @@ namespace Keyboard.Material.Component
         }
 
         #endregion
-
-        /// <summary>
-        /// Tool active before the last switch; null until a bound button is first pressed.
-        /// </summary>
-        private string _toolName;
     }
 }

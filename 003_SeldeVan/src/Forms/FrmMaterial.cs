@@ -56,8 +56,9 @@ public class FrmMaterial : Form
     {
         using (var frm = new FrmMaterialManager() { MaterialName = materialName, IsCopy = isCopy })
         {
-            if (frm.ShowDialog() == DialogResult.OK)
-                _changed = true;
+            // The editor loads the material it opens as the current one, saved or not.
+            frm.ShowDialog();
+            _changed = true;
         }
         LoadMaterials();
     }

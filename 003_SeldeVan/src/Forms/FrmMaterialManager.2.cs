@@ -330,9 +330,9 @@ namespace SeldeVan.Forms
                 // Point numbers run per key: with 3 points already on this key the new one is Z_4.
                 // Numbers can repeat after a point is deleted, because the count shrinks.
                 var sequence = pointList.Count(x => x.KeyId == keyItem.Id) + 1;
-                // New points take the Normal tolerance of the current mode's tolerance map, so
-                // that map must hold a Normal entry.
-                var range = toleranceMap[ToleranceType.Normal];
+                // New points take a copy of the Normal tolerance of the current mode's tolerance
+                // map, so that map must hold a Normal entry.
+                var range = toleranceMap[ToleranceType.Normal].SerializingClone();
                 var pointItem = new KeyPointItem()
                 {
                     KeyId = keyItem.Id,
@@ -606,10 +606,12 @@ namespace SeldeVan.Forms
             {
                 var material = MaterialManager.Instance.LoadProject(MaterialName);
                 // A copy gets a new name and a code, and is then treated as a new material, so the
-                // source material keeps its own name.
+                // source material keeps its own name; its template image and 3D data are read
+                // from the source's folder before the rename.
                 if(IsCopy)
                 {
-                    _managerItem = material.SerializingClone();
+                    _managerItem = (SeldeVanMaterial)material.Clone();
+                    _managerItem.Load3dData();
                     _managerItem.Name = "Untitled";
                     // The code comes from the current tick count, which gives a different code on
                     // each call.
@@ -675,7 +677,8 @@ namespace SeldeVan.Forms
 
             if(_managerItem.Template != null)
             {
-                SetCanvasImage(_managerItem.Template);
+                // The canvas owns and disposes its bitmap, so it shows a copy of the template.
+                SetCanvasImage(_managerItem.Template.CloneBitmap());
             }
 
             //绑定测量点

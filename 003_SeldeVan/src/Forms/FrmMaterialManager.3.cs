@@ -403,9 +403,10 @@ namespace SeldeVan.Forms
                 if (e.PropertyName == "Location")
                 {
                     //按键位置变动的时候 位置points变化
-                    var filterPoints = this._bindKeyPointSourceDic[_currentSettingMode].Where(x => x.KeyId == keyItem.Id).ToArray();
+                    var filterPoints = this._bindKeyPointSourceDic[_currentSettingMode].Where(x => x.KeyId == keyItem.Id && x.LocationType != PointLocation.KeyCustom).ToArray();
                     // When a key moves or is resized, its linked points get a new radius from the
-                    // key width and are re-placed at their corners using the current offsets.
+                    // key width and are re-placed at their corners using the current offsets;
+                    // hand-placed (KeyCustom) points have no corner and stay where they were put.
                     var radius = GetKeyPointRadius(keyItem.Width);
                     for (int i = 0; i < filterPoints.Length; i++)
                     {
@@ -603,7 +604,7 @@ namespace SeldeVan.Forms
         private void CreateKeyPoints(KeyItem keyItem)
         {
             if (keyItem == null) return;
-            var locations = new List<PointLocation> { PointLocation.KeyTopLeft, PointLocation.KeyTopRight, PointLocation.KeyDownLeft, PointLocation.KeyDownRight };
+            var locations = new List<PointLocation> { PointLocation.KeyTopLeft, PointLocation.KeyTopRight, PointLocation.KeyDownRight, PointLocation.KeyDownLeft };
             if (keyItem.IsSpace())
             {
                 locations.Add(PointLocation.KeyUp);

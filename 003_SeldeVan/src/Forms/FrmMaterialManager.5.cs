@@ -205,13 +205,15 @@ namespace SeldeVan.Forms
             bool ok = false;
             switch (toleranceType)
             {
+                case ToleranceType.Normal:
                 case ToleranceType.Ball:
                 {
-                    // Ball tolerances live on the measuring points; the two adjacent-point types
-                    // live on the link list and are filtered by their own tolerance type.
+                    // Ball (corner) and Normal (hand-placed) tolerances live on the measuring
+                    // points; each type and the two adjacent-point types on the link list are
+                    // filtered by their own tolerance type.
                     foreach (var keyPoint in _bindKeyPointSourceDic[_currentSettingMode])
                     {
-                        if (keyPoint.Tolerance != null)
+                        if (keyPoint.Tolerance?.Type == toleranceType)
                         {
                             keyPoint.Tolerance.Replace(ctToleranceRange);
                         }

@@ -65,22 +65,22 @@ namespace SeldeVan.Material
         #endregion
 
         #region Method
-        public void SaveAllProjects()
+        public void SaveAllProjects(SeldeVanMaterial project)
         {
-            if (Current == null) return;
+            if (project == null) return;
             bool needSave = false;
             SeldeVanMaterialSimple item;
-            if (!Projects.TryGetValue(Current.Name, out item))
+            if (!Projects.TryGetValue(project.Name, out item))
             {
-                item = new SeldeVanMaterialSimple() { Name = Current.Name, Code = Current.Code, IoPort = Current.IoPort };
+                item = new SeldeVanMaterialSimple() { Name = project.Name, Code = project.Code, IoPort = project.IoPort };
                 needSave = true;
             }
-            // The file is written only when the current recipe is new to the index or its name,
+            // The file is written only when the saved recipe is new to the index or its name,
             // code or IO port changed.
-            needSave = needSave || (!(item.Name == Current.Name && item.Code == Current.Code) || item.IoPort != Current.IoPort);
-            item.Name = Current.Name;
-            item.Code = Current.Code;
-            item.IoPort = Current.IoPort;
+            needSave = needSave || (!(item.Name == project.Name && item.Code == project.Code) || item.IoPort != project.IoPort);
+            item.Name = project.Name;
+            item.Code = project.Code;
+            item.IoPort = project.IoPort;
             // Entries are keyed by name, so after a rename the old name's entry stays in the
             // index.
             Projects[item.Name] = item;
@@ -114,10 +114,11 @@ namespace SeldeVan.Material
         public override bool DeleteProject(string name)
         {
             var flag = base.DeleteProject(name);
-            if (flag)
+            if (flag && Projects.Remove(name))
+                File.WriteAllText(Path.Combine(Folder, "data.json"), JsonConvert.SerializeObject(Projects));
+            if (flag && name == Current?.Name)
             {
-                // Clears the current recipe after any successful delete, even one for a different
-                // name.
+                // Deleting the current recipe clears it.
                 Current = null;
                 AppConfig.Instance.LastProjectName = string.Empty;
                 AppConfig.Instance.Save();

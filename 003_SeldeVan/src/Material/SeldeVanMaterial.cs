@@ -181,7 +181,7 @@ namespace SeldeVan.Material
             // The key-name files are written before the manager index, so a failure there throws
             // before data.json is updated.
             SaveKeyNameConfig();
-            MaterialManager.Instance.SaveAllProjects();
+            MaterialManager.Instance.SaveAllProjects(this);
         }
         protected override void OnLoading()
         {
@@ -237,9 +237,12 @@ namespace SeldeVan.Material
         }
         public override object Clone()
         {
-            // The serialising copy skips JsonIgnore members, so the bitmap is copied by hand;
+            // The serialising copy skips JsonIgnore members: OnLoading links the lines to their
+            // points again (and reads the saved bitmap, which is replaced by a copy of this one's);
             // Data3d is not copied and stays null in the clone.
             var obj = this.SerializingClone();
+            obj.OnLoading();
+            obj.Template?.Dispose();
             obj.Template = Template?.CloneBitmap();
             return obj;
         }
