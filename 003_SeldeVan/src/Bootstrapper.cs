@@ -302,6 +302,8 @@ namespace SeldeVan
                     detection?.Dispose();
                 }
             }
+            // The SN input paused by a dropped part's feed is taken up again.
+            KeyboardInputMonitor.Instance.ReStart();
         }
 
         public static void ClearDetectionFinishedProcess(int leaveCount = 0)

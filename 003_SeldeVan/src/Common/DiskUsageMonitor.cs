@@ -48,8 +48,7 @@ namespace SeldeVan.Common
         public string LastError { get; private set; }
 
         /// <summary>
-        /// Init can only be called once. After UnInit the instance is disposed and Init cannot run
-        /// it again, because the queue has been disposed.
+        /// Init starts the cleanup worker; after UnInit has ended it, Init starts a new one.
         /// </summary>
         public void Init()
         {
@@ -65,7 +64,7 @@ namespace SeldeVan.Common
         public void UnInit()
         {
             _isInitialize = false;
-            this.Dispose();
+            _cancellationToken?.Cancel();
         }
 
         /// <summary>
@@ -92,6 +91,7 @@ namespace SeldeVan.Common
 
         private Task RunMonitorTask()
         {
+            var token = _cancellationToken.Token;
             return Task.Factory.StartNew(() =>
                 {
                     // Cleanup runs at the lowest priority so deleting files does not slow down
@@ -99,11 +99,11 @@ namespace SeldeVan.Common
                     Thread.CurrentThread.Priority = ThreadPriority.Lowest;
 
                     LoggerHelper.Info("DiskUsage Monitor Task Begin");
-                    while (!_cancellationToken.IsCancellationRequested)
+                    while (!token.IsCancellationRequested)
                     {
                         try
                         {
-                            if (!_checkCommandQueue.Take(out var item, _cancellationToken.Token, DequeueItemMaxTimeout))
+                            if (!_checkCommandQueue.Take(out var item, token, DequeueItemMaxTimeout))
                             {
                                 continue;
                             }

@@ -327,9 +327,8 @@ namespace SeldeVan.Forms
                     fileDialog.DefaultExt = ".data".TrimStart('.');
                     if (fileDialog.ShowDialog() != DialogResult.OK)
                     {
-	                    // Returning from inside the try still runs the finally. Because success is
-	                    // still false, cancelling the dialog also shows the failure box with an
-	                    // empty message.
+	                    // Returning from inside the try still runs the finally, which shows no box
+	                    // while there is no message.
 	                    return;
                     }
                     string fileName = fileDialog.FileName;
@@ -355,11 +354,11 @@ namespace SeldeVan.Forms
             finally
             {
                 this.menuMaterialReDetect.Enabled = true;
-                if (!success)
+                if (!success && !string.IsNullOrEmpty(msg))
                 {
                     MessageBox.Show("手动复检失败:"+msg, @"提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
-                else
+                else if (success)
                 {
                     MessageBox.Show("手动复检完成", @"提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }

@@ -123,9 +123,8 @@ namespace SeldeVan.UserControls
 
         private void GridViewRecord_RowStateChanged(object sender, DataGridViewRowStateChangedEventArgs e)
         {
-            // Only a change to the Selected state matters. Other row state changes, such as
-            // display or frozen, are ignored.
-            if (e.StateChanged != DataGridViewElementStates.Selected)
+            // Only a change to the Selected state matters (mono reports the row's whole state).
+            if (!e.StateChanged.HasFlag(DataGridViewElementStates.Selected))
                 return;
             try
             {
@@ -444,8 +443,7 @@ namespace SeldeVan.UserControls
         }
 
         /// <summary>
-        /// Clears what is shown but keeps the last result, so export still uses it while the grid
-        /// is empty.
+        /// Clears what is shown; export, which needs grid rows, waits for the next result.
         /// </summary>
         public void ClearData()
         {
@@ -454,6 +452,7 @@ namespace SeldeVan.UserControls
             this.propertyGridRoi.Refresh();
             this.labSN.Values.ExtraText = string.Empty;
             this.labStepName.Text = string.Empty;
+            this.labOK.Text = this.labNG.Text = "0";
         }
 
         #endregion

@@ -117,10 +117,9 @@ namespace SeldeVan.UserControls
                             var line = string.Empty;
                             foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
                             {
-                                // Each cell is followed by a comma, so every row ends with one.
-                                // For example, "Start OK" at 10:42:22 is written as "Start
-                                // OK,10:42:22,". Cell text is written as it stands.
-                                line += subItem.Text + ",";
+                                // Each cell is quoted, as messages hold commas, and followed by a
+                                // comma: "Start, OK" at 10:42:22 is written as "Start, OK","10:42:22",
+                                line += $"\"{subItem.Text.Replace("\"", "\"\"")}\",";
                             }
                             stringBuilder.AppendLine(line);
                         }
