@@ -84,16 +84,16 @@ namespace Keyboard.Tests
                 var recheck = MenuItem(frm, "menuMaterial", "menuMaterialReDetect");
                 _file = SaveScan("xyz");
                 recheck.PerformClick();
-                Assert.True(Pump(() => _boxes.Count == 1));
+                Assert.True(Pump(() => Boxes("手动复检").Length == 1));
                 _file = null;
                 recheck.PerformClick();
                 _file = SaveScan("lmi1");
                 recheck.PerformClick();
                 var grid = Find<DataGridView>(frm, "gridViewRecord");
-                Assert.True(Pump(() => _boxes.Count == 2 && grid.Rows.Count == 2), $"{string.Join("|", _boxes)} rows:{grid.Rows.Count}");
+                Assert.True(Pump(() => Boxes("手动复检").Length == 2 && grid.Rows.Count == 2));
 
-                Assert.StartsWith("手动复检失败:选择的Lmi 3D数据不合法", _boxes[0]);
-                Assert.Equal("手动复检完成", _boxes[1]);
+                Assert.StartsWith("手动复检失败:选择的Lmi 3D数据不合法", Boxes("手动复检")[0]);
+                Assert.Equal("手动复检完成", Boxes("手动复检")[1]);
                 Assert.Equal(AppConfig.Instance.ShopFloor.NGName, Find<Label>(frm, "labResult").Text);
                 var b = (KeyResultDto)grid.Rows[1].DataBoundItem;
                 Assert.Equal(new object[] { "B", true, 0.0, 0.6, 0.6 }, new object[] { b.Name, b.IsNG, Math.Round(b.Z1, 4), Math.Round(b.Z2, 4), Math.Round(b.MaxTilt, 4) });
@@ -108,7 +108,7 @@ namespace Keyboard.Tests
                 _file = SaveScan("lmi1");
                 MenuItem(frm, "menuMaterial", "menuMaterialReDetect").PerformClick();
                 var grid = Find<DataGridView>(frm, "gridViewRecord");
-                Assert.True(Pump(() => _boxes.Count == 1 && grid.Rows.Count == 2), $"{string.Join("|", _boxes)} rows:{grid.Rows.Count}");
+                Assert.True(Pump(() => Boxes("手动复检完成").Any() && grid.Rows.Count == 2));
                 MenuItem(frm, "menuMaterial", "menuClearDetection").PerformClick();
 
                 var summary = Find<Label>(frm, "labSummary");
@@ -135,7 +135,7 @@ namespace Keyboard.Tests
 
             list.Items[0].Selected = true;
             typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
-            Assert.Equal($"物料:K-1,步骤:1,检测完成{Environment.NewLine}{time}{Environment.NewLine}", _boxes.Single());
+            Assert.Equal($"物料:K-1,步骤:1,检测完成{Environment.NewLine}{time}{Environment.NewLine}", Boxes("物料:K-1").Single());
 
             Find<ContextMenuStrip>(log, "contextMenuLogs").Items["toolMenuItemClear"].PerformClick();
             Assert.Empty(list.Items);
@@ -165,7 +165,7 @@ namespace Keyboard.Tests
 
             _file = Path.Combine(_dir, "ignored.csv");
             Find<ContextMenuStrip>(stats, "contextMenus").Items["toolMenuItemExport"].PerformClick();
-            Assert.Equal("保存完成", _boxes.Single());
+            Assert.Single(Boxes("保存完成"));
             Assert.True(recheck.Result.Success);
             var serial = Bootstrapper.RecheckFinishedProcess.Single().SerialNumber;
             Assert.Equal("\"B\",True,0.6000,0.1500,0.0000,0.6000,0.0000,0.0000, , ,",
@@ -290,6 +290,9 @@ namespace Keyboard.Tests
                 controls.OfType<Button>().First(x => button.Contains(x.Text)).PerformClick();
             }
         }
+
+        /// <summary>The message boxes shown so far that start with the text (boxes of other tests' messages may show too).</summary>
+        private string[] Boxes(string start) => _boxes.Where(x => x?.StartsWith(start) == true).ToArray();
 
         private static bool Pump(Func<bool> done, int milliseconds = 10000)
         {
