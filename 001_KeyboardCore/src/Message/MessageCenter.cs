@@ -206,14 +206,6 @@ namespace Keyboard.Core.Message
         public void Send(string title, MessageType type) => Send(title, type, MessageMode.Global | MessageMode.Status);
 
         /// <summary>
-        /// Registers a provider type that implements IMessageProvider; see Register&lt;T&gt;.
-        /// </summary>
-        public bool Register(Type providerType)
-        {
-            return (bool)GetType().GetMethod(nameof(Register), Type.EmptyTypes).MakeGenericMethod(providerType).Invoke(this, null);
-        }
-
-        /// <summary>
         /// Produces the specified message in new thread by consumer thread.
         /// </summary>
         /// <param name="message">The message.</param>
@@ -297,9 +289,13 @@ namespace Keyboard.Core.Message
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <returns></returns>
-        public bool Register<T>() where T : IMessageProvider
+        public bool Register<T>() where T : IMessageProvider => Register(typeof(T));
+
+        /// <summary>
+        /// 注册消息提供者: a type that implements IMessageProvider
+        /// </summary>
+        public bool Register(Type providerType)
         {
-            var providerType = typeof(T);
             var providerName = providerType.FullName;
             // The key is the provider type's full name, so each provider type is registered at
             // most once and a second call returns false.

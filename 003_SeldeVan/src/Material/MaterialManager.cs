@@ -85,6 +85,14 @@ namespace SeldeVan.Material
             // index.
             Projects[item.Name] = item;
             if (!needSave) return;
+            SaveIndex();
+        }
+
+        /// <summary>
+        /// Writes the name-keyed index to data.json.
+        /// </summary>
+        private void SaveIndex()
+        {
             var fileFullName = Path.Combine(Folder, "data.json");
             File.WriteAllText(fileFullName, JsonConvert.SerializeObject(Projects));
         }
@@ -115,7 +123,7 @@ namespace SeldeVan.Material
         {
             var flag = base.DeleteProject(name);
             if (flag && Projects.Remove(name))
-                File.WriteAllText(Path.Combine(Folder, "data.json"), JsonConvert.SerializeObject(Projects));
+                SaveIndex();
             if (flag && name == Current?.Name)
             {
                 // Deleting the current recipe clears it.

@@ -191,7 +191,14 @@ namespace SeldeVan.Material
             // Run again after loading so that enum values added since the file was saved still get
             // a default tolerance.
             InitToleranceRanges();
+            LinkAdjacentPoints();
+        }
 
+        /// <summary>
+        /// Links each adjacent-point line to its two points by their Ids.
+        /// </summary>
+        private void LinkAdjacentPoints()
+        {
             foreach (var item in AdjacentPoints)
             {
                 var pointType = item.Key;
@@ -237,12 +244,10 @@ namespace SeldeVan.Material
         }
         public override object Clone()
         {
-            // The serialising copy skips JsonIgnore members: OnLoading links the lines to their
-            // points again (and reads the saved bitmap, which is replaced by a copy of this one's);
-            // Data3d is not copied and stays null in the clone.
+            // The serialising copy skips JsonIgnore members: the lines are linked to their points
+            // again and the bitmap is copied by hand; Data3d is not copied and stays null in the clone.
             var obj = this.SerializingClone();
-            obj.OnLoading();
-            obj.Template?.Dispose();
+            obj.LinkAdjacentPoints();
             obj.Template = Template?.CloneBitmap();
             return obj;
         }
