@@ -210,11 +210,9 @@ namespace Keyboard.Tests
         }
 
         [Fact]
-        public void AcceleratorMenuRestartsTheProgramNamedInTheSettings()
+        public void AcceleratorMenuRestartsTheProgramNamedInTheSettingsAndFailsForAMissingOne()
         {
-            var program = Path.Combine(_dir, "GoAccel");
-            File.WriteAllText(program + ".c", "#include <unistd.h>\nint main(){for(;;)pause();}\n");
-            Process.Start("gcc", $"-o {program} {program}.c").WaitForExit();
+            var program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GoAccelerator");
             var config = AppConfig.Instance;
             var saved = (config.LmiGoAcceleratorEnable, config.LmiGoAccelerator, config.LmiInitSleepMilliseconds);
             try
@@ -223,18 +221,25 @@ namespace Keyboard.Tests
                 {
                     (config.LmiGoAcceleratorEnable, config.LmiGoAccelerator, config.LmiInitSleepMilliseconds) = (true, program, 100);
                     Assert.True(LMI3DManager.Instance.StartGoAccelerator());
-                    var before = Process.GetProcessesByName("GoAccel").Select(x => x.Id).ToArray();
-                    MenuItem(frm, "menuSystem", "btnRestartAccelerator").PerformClick();
+                    var before = Process.GetProcessesByName("GoAccelerator").Select(x => x.Id).ToArray();
                     var log = Find<ListView>(frm, "listRecord");
+                    MenuItem(frm, "menuSystem", "btnRestartAccelerator").PerformClick();
                     Assert.True(Pump(() => log.Items.Cast<ListViewItem>().Any(x => x.Text == "LMI加速器手动重启成功")));
-                    var after = Process.GetProcessesByName("GoAccel").Select(x => x.Id).ToArray();
+                    var after = Process.GetProcessesByName("GoAccelerator").Select(x => x.Id).ToArray();
                     Assert.NotEmpty(before);
                     Assert.NotEmpty(after);
                     Assert.Empty(before.Intersect(after));
+
+                    LMI3DManager.Instance.StopGoAccelerator();
+                    config.LmiGoAccelerator = Path.Combine(_dir, "GoAccelerator");
+                    MenuItem(frm, "menuSystem", "btnRestartAccelerator").PerformClick();
+                    Assert.True(Pump(() => log.Items.Cast<ListViewItem>().Any(x => x.Text == "LMI加速器手动重启失败")));
+                    Assert.StartsWith("Lmi GoAccelerator 服务启动失败,无效的路径", LMI3DManager.Instance.LastError);
                 });
             }
             finally
             {
+                config.LmiGoAccelerator = program;
                 LMI3DManager.Instance.StopGoAccelerator();
                 (config.LmiGoAcceleratorEnable, config.LmiGoAccelerator, config.LmiInitSleepMilliseconds) = saved;
             }
@@ -257,6 +262,7 @@ namespace Keyboard.Tests
         /// <summary>Opens the main window as Program.Main does and runs the action in it.</summary>
         private static void RunMain(Action<FrmMain> act)
         {
+            Keyboard.Core.FileDirectory.Init();
             var frm = new FrmMain();
             frm.FormClosed += (sender, e) => Bootstrapper.UnInit();
             frm.Show();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Newtonsoft.Json;
@@ -14,7 +15,7 @@ using Xunit;
 namespace Keyboard.Tests
 {
     /// <summary>
-    /// P3-P5: the operator, settings and users dialogs driven as FrmMain opens them, with the files they save.
+    /// P2-P5: the admin gate, the operator, settings and users dialogs driven as FrmMain opens them, with the files they save.
     /// </summary>
     public class SettingsTests : IDisposable
     {
@@ -50,6 +51,34 @@ namespace Keyboard.Tests
         /// <summary>The add and delete "buttons" are labels, which have no PerformClick.</summary>
         private static void Click(Control label) =>
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(label, new object[] { EventArgs.Empty });
+
+        [Fact]
+        public void AdminGate_RefusesAnEmptyOrWrongPasswordAndHoldsAGoodOneUntilTheTimeout()
+        {
+            var lastLogin = typeof(FrmPwdConfirm).GetField("_lastLoginTime", BindingFlags.NonPublic | BindingFlags.Static);
+            lastLogin.SetValue(null, null);
+            Assert.False(FrmPwdConfirm.CheckLogin(false));
+            Assert.False(FrmPwdConfirm.Login(""));
+            Assert.False(FrmPwdConfirm.Login(AppConfig.Instance.Admin.AdminPassword + "x"));
+            Assert.False(FrmPwdConfirm.CheckLogin(false));
+
+            // The dialog as a gated menu opens it, answered with the password from the settings.
+            using (var answer = new Timer { Interval = 100, Enabled = true })
+            {
+                answer.Tick += (sender, args) =>
+                {
+                    foreach (var frm in Application.OpenForms.OfType<FrmPwdConfirm>().ToList())
+                    {
+                        Get<TextBox>(frm, "txtPassword").Text = AppConfig.Instance.Admin.AdminPassword;
+                        Get<Button>(frm, "btnOk").PerformClick();
+                    }
+                };
+                Assert.True(FrmPwdConfirm.CheckLogin(true));
+            }
+            Assert.True(FrmPwdConfirm.CheckLogin(false));
+            lastLogin.SetValue(null, DateTime.Now.AddMinutes(-AppConfig.Instance.Admin.LoginTimeoutMinutes - 1));
+            Assert.False(FrmPwdConfirm.CheckLogin(false));
+        }
 
         [Fact]
         public void SwitchUser_SavesTheTrimmedOperatorNumberForTheTopBarAndShopFloor()
