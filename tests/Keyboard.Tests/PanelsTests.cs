@@ -215,12 +215,13 @@ namespace Keyboard.Tests
             var program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GoAccelerator");
             var config = AppConfig.Instance;
             var saved = (config.LmiGoAcceleratorEnable, config.LmiGoAccelerator, config.LmiInitSleepMilliseconds);
+            (config.LmiGoAcceleratorEnable, config.LmiGoAccelerator, config.LmiInitSleepMilliseconds) = (true, program, 100);
             try
             {
                 RunMain(frm =>
                 {
-                    (config.LmiGoAcceleratorEnable, config.LmiGoAccelerator, config.LmiInitSleepMilliseconds) = (true, program, 100);
-                    Assert.True(LMI3DManager.Instance.StartGoAccelerator());
+                    // The main window's sensor start (Bootstrapper.Init) starts the accelerator first.
+                    Assert.True(Pump(() => LMI3DManager.Instance.Initialized));
                     var before = Process.GetProcessesByName("GoAccelerator").Select(x => x.Id).ToArray();
                     var log = Find<ListView>(frm, "listRecord");
                     MenuItem(frm, "menuSystem", "btnRestartAccelerator").PerformClick();
