@@ -9,6 +9,9 @@ int main(void)
 {
     printf("GoAccelerator stand-in running, pid %d\n", (int)getpid());
     fflush(stdout);
+    /* Like a service it keeps no hold on the console or pipe of the program that started it. */
+    freopen("/dev/null", "w", stdout);
+    freopen("/dev/null", "w", stderr);
     for (;;)
         pause();
 }

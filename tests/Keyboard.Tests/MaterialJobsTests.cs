@@ -258,6 +258,8 @@ namespace Keyboard.Tests
                 }
                 finally
                 {
+                    // The sensor start waits for the settings' accelerator; closing before it is up would leave it waiting.
+                    System.Threading.SpinWait.SpinUntil(() => SeldeVan._3D.LMI3DManager.Instance.Initialized, 10000);
                     Bootstrapper.UnInit();
                 }
             }

@@ -220,8 +220,6 @@ namespace Keyboard.Tests
             {
                 RunMain(frm =>
                 {
-                    // The main window's sensor start (Bootstrapper.Init) starts the accelerator first.
-                    Assert.True(Pump(() => LMI3DManager.Instance.Initialized));
                     var before = Process.GetProcessesByName("GoAccelerator").Select(x => x.Id).ToArray();
                     var log = Find<ListView>(frm, "listRecord");
                     MenuItem(frm, "menuSystem", "btnRestartAccelerator").PerformClick();
@@ -269,7 +267,8 @@ namespace Keyboard.Tests
             frm.Show();
             try
             {
-                Pump(() => false, 300);
+                // The sensor start (Bootstrapper.Init) first starts the settings' accelerator and waits for it.
+                Assert.True(Pump(() => LMI3DManager.Instance.Initialized), LMI3DManager.Instance.LastError);
                 act(frm);
             }
             finally

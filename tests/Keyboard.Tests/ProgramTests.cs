@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Keyboard.Core;
 using Keyboard.Core.Message;
 using SeldeVan;
+using SeldeVan._3D;
 using SeldeVan.Forms;
 using SeldeVan.Material;
 using Xunit;
@@ -30,7 +31,7 @@ namespace Keyboard.Tests
             timer.Tick += (sender, e) =>
             {
                 log = log ?? frmMain.Controls.Find("listRecord", true).OfType<ListView>().FirstOrDefault();
-                if (++ticks > 200 || log?.Items.Cast<ListViewItem>().Any(x => x.Text.Contains("P1 message")) == true)
+                if (++ticks > 200 || log?.Items.Cast<ListViewItem>().Any(x => x.Text.Contains("P1 message")) == true && LMI3DManager.Instance.Initialized)
                 {
                     timer.Stop();
                     materialText = ((ToolStrip)frmMain.Controls.Find("toolStripTopBar", true)[0]).Items["menuMaterial"].Text;

@@ -69,6 +69,7 @@ namespace Keyboard.Tests
         public void Dispose()
         {
             Bootstrapper.Stop();
+            SeldeVan._3D.LMI3DManager.Instance.UnInit();
             IOMonitorManager.IoSignalTrigger -= OnTrigger;
             EventNotificationCenter.UnSubscribe(_ioPanel);
             Environment.SetEnvironmentVariable("LMI3D_HEIGHTMAP", null);
