@@ -216,26 +216,6 @@ namespace Keyboard.Tests
         }
 
         [Fact]
-        public void A_checked_tool_button_turns_the_tool_off_and_another_button_then_selects_its_own()
-        {
-            var canvas = new Canvas(new Panel());
-            canvas.AddTool(new KeyCreator());
-            canvas.AddTool(new KeyPointCreator());
-            ToolStripButton keys = new ToolStripButton(), points = new ToolStripButton();
-            using (var binder = new ToolButtonBinder(canvas))
-            {
-                binder.Bind(keys, "KeyCreator");
-                binder.Bind(points, "KeyPointCreator");
-                keys.PerformClick();
-                points.PerformClick();
-                points.PerformClick();
-                Assert.Null(canvas.SelectedTool);
-                keys.PerformClick();
-                Assert.Equal("KeyCreator", canvas.SelectedTool?.Name);
-            }
-        }
-
-        [Fact]
         public void The_mode_menu_on_the_result_header_switches_the_detection_mode_and_the_canvas_layout()
         {
             FileDirectory.Init();

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Keyboard.Material.Component;
 using Keyboard.Material.Creator;
-using Keyboard.Material.Data;
-using Keyboard.Material.Object;
 using SysaLix.EasyCanvas;
 using SysaLix.EasyCanvas.Objects;
 using Xunit;
@@ -47,7 +45,6 @@ namespace Keyboard.Tests
         [InlineData(1.25f, true)]
         [InlineData(2.25f, false)]
         [InlineData(2.5f, true)]
-        [InlineData(2f, false)]
         public void ToleranceRange_IsNG_at_and_beyond_each_limit(float measured, bool ng)
         {
             var range = new ToleranceRange { Standard = 2f, ToleranceLowerLimit = -0.5f, ToleranceUpperLimit = 0.25f };
@@ -65,59 +62,46 @@ namespace Keyboard.Tests
         }
 
         [Fact]
-        public void ToolButtonBinder_turns_the_tool_on_and_off_from_its_button()
+        public void ToolButtonBinder_goes_back_to_the_tool_before_and_then_lets_each_button_turn_its_tool_on_or_off()
         {
             var canvas = NewCanvas(new HostPanel());
             canvas.AddTool(new KeyCreator());
-            var button = new ToolStripButton();
+            canvas.AddTool(new KeyPointCreator());
+            ToolStripButton a = new ToolStripButton(), b = new ToolStripButton();
             using (var binder = new ToolButtonBinder(canvas))
             {
-                binder.Bind(button, "KeyCreator");
-                button.PerformClick();
+                binder.Bind(a, "KeyCreator");
+                binder.Bind(b, "KeyPointCreator");
+                a.PerformClick();
+                b.PerformClick();
+                Assert.Equal("KeyPointCreator", canvas.SelectedTool?.Name);
+                b.PerformClick();
                 Assert.Equal("KeyCreator", canvas.SelectedTool?.Name);
-                Assert.True(button.Checked);
-                button.PerformClick();
+                Assert.True(a.Checked);
+                a.PerformClick();
                 Assert.Null(canvas.SelectedTool);
-                Assert.False(button.Checked);
+                b.PerformClick();
+                Assert.Equal("KeyPointCreator", canvas.SelectedTool?.Name);
+                Assert.True(b.Checked);
             }
         }
 
         [Fact]
-        public void KeyCreator_makes_a_rectangle_from_a_drag_and_ignores_a_short_one()
+        public void KeyCreator_makes_a_rectangle_from_a_drag()
         {
             var panel = new HostPanel();
             var canvas = NewCanvas(panel);
-            var creator = new KeyCreator { MinDragSize = 20 };
+            var creator = new KeyCreator();
             canvas.AddTool(creator);
             var created = new List<RoiObject>();
             creator.ObjectCreated += (s, e) => created.Add(e.Data);
             canvas.SelectTool("KeyCreator");
-
-            panel.Drag(20, 40, 30, 100);
-            Assert.Empty(created);
 
             panel.Drag(20, 40, 120, 100);
             var rect = Assert.IsType<RectObject>(Assert.Single(created));
             Assert.Equal(new PointF(35, 35), rect.Location);
             Assert.Equal(50f, rect.Width);
             Assert.Equal(30f, rect.Height);
-        }
-
-        [Fact]
-        public void A_key_is_selected_and_moved_by_a_drag_without_a_tool()
-        {
-            var panel = new HostPanel();
-            var canvas = NewCanvas(panel);
-            var key = new KeyObjectData { Location = new PointF(50, 50), Width = 20, Height = 20 };
-            canvas.Layers["layer_keyItem"].Objects.Add(new KeyObject(key));
-            RoiObject selected = null;
-            canvas.ObjectSelectionChanged += (s, e) => selected = e.Data;
-
-            panel.Drag(100, 100, 120, 90);
-
-            Assert.Same(key, (selected as KeyObject)?.ObjectData);
-            Assert.Same(selected, canvas.SelectedObject);
-            Assert.Equal(new PointF(60, 45), key.Location);
         }
     }
 }

@@ -46,15 +46,5 @@ namespace Keyboard.Material.Component
         [Description("空格键(X轴向下)")] InKeySlantXDown,
         [Description("空格键(Y轴向左)")] InKeySlantYLeft,
         [Description("空格键(Y轴向右)")] InKeySlantYRight,
-        [Description("X")] X,
-        [Description("X1")] X1,
-        [Description("X2")] X2,
-        [Description("Y")] Y,
-        [Description("Y1")] Y1,
-        [Description("Y2")] Y2,
-        [Description("水平距离")] HDistance,
-        [Description("水平度")] HLevel,
-        [Description("垂直距离")] VDistance,
-        [Description("垂直度")] VLevel,
     }
 }

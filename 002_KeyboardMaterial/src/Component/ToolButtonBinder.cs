@@ -72,9 +72,25 @@ namespace Keyboard.Material.Component
         {
             var button = sender as ToolStripButton;
             if (button is null) return;
-            // A checked press turns its tool off (no tool); an unchecked press selects its tool.
-            if (button.Checked) _canvas.CancelSelectTool();
-            else _canvas.SelectTool(_mappings.FirstOrDefault(d => d.Button.Equals(button))?.ToolName);
+            // A press on a checked button restores the tool remembered in _toolName and forgets it,
+            // so that tool's own button then turns it off.
+            if (button.Checked)
+            {
+                _canvas.SelectTool(_toolName);
+                _toolName = null;
+            }
+            else
+            {
+                var bindItem =
+                    _mappings.FirstOrDefault(d => d.Button.Equals(button));
+                // If the remembered tool is already active, the remembered name is kept and the
+                // bound tool is not selected.
+                if (_toolName != null &&
+                    _toolName.Equals(_canvas.SelectedTool?.Name)) return;
+                // Remembers the current tool before switching so a second press can return to it.
+                _toolName = _canvas.SelectedTool?.Name;
+                _canvas.SelectTool(bindItem?.ToolName);
+            }
         }
 
         private void SelectedToolChanged(object sender, EventArgs e)
@@ -109,5 +125,11 @@ namespace Keyboard.Material.Component
         }
 
         #endregion
+
+        /// <summary>
+        /// Tool active before the last switch; null until a bound button is first pressed and again
+        /// once it has been restored.
+        /// </summary>
+        private string _toolName;
     }
 }

@@ -157,7 +157,7 @@ namespace SeldeVan.Scan3D
                 var bytes = File.ReadAllBytes(fileName);
                 // Any deserialization failure is caught below and reported as null, the same as a
                 // missing file.
-                data3D = MessagePackSerializer.Deserialize<Scan3DDataSimple>(bytes, MessagePackSerializerOptions.Standard.WithCompression(MessagePackCompression.Lz4Block));
+                data3D = LZ4MessagePackSerializer.Deserialize<Scan3DDataSimple>(bytes);
                 LoggerHelper.Debug($"读取LMI 3D数据完成，文件:{fileName},耗时:{Environment.TickCount - startTicks}ms");
                 bytes = null;
                 return data3D;
@@ -171,7 +171,7 @@ namespace SeldeVan.Scan3D
 
         public static bool SaveData(string saveFileName, Scan3DDataSimple data3d)
         {
-            var bytes = MessagePackSerializer.Serialize(data3d, MessagePackSerializerOptions.Standard.WithCompression(MessagePackCompression.Lz4Block));
+            var bytes = LZ4MessagePackSerializer.Serialize(data3d);
             File.WriteAllBytes(saveFileName, bytes);
             return true;
         }
