@@ -13,6 +13,7 @@ using SeldeVan;
 using SeldeVan._3D;
 using SeldeVan.Detect;
 using SeldeVan.Forms;
+using SeldeVan.IO;
 using SeldeVan.Material;
 using SeldeVan.Material.Dto;
 using SeldeVan.Scan3D;
@@ -23,7 +24,8 @@ using Xunit;
 namespace Keyboard.Tests
 {
     /// <summary>
-    /// P15 recheck, P16 clear, P18 log panel, P19 statistics panel, P20 result canvas, P22 accelerator restart.
+    /// P6 material list, P14 change material by IO, P15 recheck, P16 clear, P17 IO panel, P18 log panel, P19 statistics
+    /// panel, P20 result canvas, P22 accelerator restart.
     /// Material "Panels": keys A and B, a point at each corner, on a 200x150 scan (base 0.5 mm, keys 4.2 mm)
     /// where B's upper right quarter stands 0.6 mm higher, so B is NG.
     /// </summary>
@@ -35,7 +37,10 @@ namespace Keyboard.Tests
         private readonly SynchronizationContext _context = SynchronizationContext.Current;
         private readonly System.Windows.Forms.Timer _answer = new System.Windows.Forms.Timer { Interval = 100 };
         private readonly List<string> _boxes = new List<string>();
+        private readonly HashSet<Form> _driven = new HashSet<Form>();
         private string _file;
+        /// <summary>What the test does in the material list or editor once it is open.</summary>
+        private Action<Form> _drive;
 
         public PanelsTests()
         {
@@ -74,6 +79,102 @@ namespace Keyboard.Tests
             AppConfig.Instance.Save();
             SynchronizationContext.SetSynchronizationContext(_context);
             Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void MaterialListCopiesLoadsAndDeletesWithItsButtonsAndTheTopBarShowsTheCurrentMaterial()
+        {
+            const string copy = Material + "-Copy";
+            var rows = new List<string[]>();
+            void Press(Form list, string name, string button)
+            {
+                var items = Find<ListView>(list, "listMaterials").Items.Cast<ListViewItem>();
+                items.Single(x => (string)x.Tag == name).Selected = true;
+                Find<Button>(list, button).PerformClick();
+                rows.Add(items.Select(x => x.Text).ToArray());
+            }
+            _drive = form =>
+            {
+                if (form is FrmMaterialManager)
+                {
+                    Find<TextBox>(form, "txtName").Text = copy;
+                    Find<Button>(form, "btnSave").PerformClick();
+                }
+                else if (rows.Count == 0)
+                    Press(form, Material, "btnCopy");
+                else
+                {
+                    Press(form, Material, "btnLoad");
+                    Press(form, copy, "btnDelete");
+                }
+            };
+            RunMain(frm =>
+            {
+                var current = Find<ToolStrip>(frm, "toolStripTopBar").Items["menuMaterial"];
+                MenuItem(frm, "menuMaterial", "menuMaterialManager").PerformClick();
+                Assert.Equal(copy, current.Text);
+                MenuItem(frm, "menuMaterial", "menuMaterialManager").PerformClick();
+                Assert.Equal(Material, current.Text);
+            });
+            MaterialManager.Instance.DeleteProject(copy);
+            Assert.Equal(3, rows.Count);
+            Assert.Contains(copy + " (当前)", rows[0]);
+            Assert.Contains(Material, rows[0]);
+            Assert.Contains(Material + " (当前)", rows[1]);
+            Assert.Contains(copy, rows[1]);
+            Assert.Contains(Material + " (当前)", rows[2]);
+            Assert.DoesNotContain(rows[2], x => x.StartsWith(copy));
+        }
+
+        [Fact]
+        public void ChangeSettingInputSwitchesToTheMaterialWithThatIoPortMadeInTheEditorAndStartsAgain()
+        {
+            var change = AppConfig.Instance.IoSetting.Ports.First(x => x.Mode == 0 && x.EventType == IOPortEventType.ChangeSetting);
+            RunMain(frm =>
+            {
+                var editor = new FrmMaterialManager();
+                editor.Show();
+                Find<TextBox>(editor, "txtName").Text = "P14";
+                Find<NumericUpDown>(editor, "txtIoPort").Value = change.Port;
+                Find<Button>(editor, "btnSave").PerformClick();
+                Assert.True(editor.IsDisposed);
+                MaterialManager.Instance.LoadProject(Material);
+                Find<Button>(frm, "btnStart").PerformClick();
+                Assert.True(Bootstrapper.IsStarted, Bootstrapper.LastError);
+
+                IOMonitorManager.WriteInput(change, true);
+                var current = Find<ToolStrip>(frm, "toolStripTopBar").Items["menuMaterial"];
+                Assert.True(Pump(() => Bootstrapper.IsStarted && MaterialManager.Current?.Name == "P14" && current.Text == "P14"), "no switch to P14");
+                IOMonitorManager.WriteInput(change, false);
+            });
+            MaterialManager.Instance.DeleteProject("P14");
+        }
+
+        [Fact]
+        public void IoPanelClickOnAnInputLabelTogglesTheInputAndItsStateImage()
+        {
+            // Under mono with no window manager, a port's tooltip shown under the pointer makes its label leave and
+            // enter again without end, so the pointer is kept in the screen's far corner, away from the panel.
+            Cursor.Position = new Point(10000, 10000);
+            var panel = Host(new IOMonitor());
+            var feed = AppConfig.Instance.IoSetting.Ports.First(x => x.Mode == 0 && x.EventType == IOPortEventType.Feed);
+            var label = Find<Label>(panel, $"labInputIO_{feed.Port}");
+            Assert.True(IOMonitorManager.Start(), IOMonitorManager.LastError);
+            try
+            {
+                // A click before the monitor's first poll would be taken as the starting state.
+                Assert.True(Pump(() => IOMonitorManager.IoBitArrays.Count > 0));
+                foreach (var level in new[] { 0, 1 })
+                {
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(label, new object[] { EventArgs.Empty });
+                    Assert.True(Pump(() => (IOMonitorManager.IoController.ReadInputBatch(0) >> feed.Port & 1) == level && label.ImageIndex == level), $"the input did not go to {level}");
+                }
+            }
+            finally
+            {
+                IOMonitorManager.Stop();
+                panel.FindForm().Close();
+            }
         }
 
         [Fact]
@@ -278,12 +379,18 @@ namespace Keyboard.Tests
             }
         }
 
-        /// <summary>Answers the program's modal windows: a file dialog gets _file (none: cancelled), the admin login
-        /// its password; a message box is closed and its text kept.</summary>
+        /// <summary>Answers the program's modal windows: the material list and editor are handed to _drive, a file dialog
+        /// gets _file (none: cancelled), the admin login its password; a message box is closed and its text kept.</summary>
         private void Answer(object sender, EventArgs e)
         {
             foreach (var form in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToList())
             {
+                if (form is FrmMaterial || form is FrmMaterialManager)
+                {
+                    // Posted, so that a modal window it opens is answered by the next ticks.
+                    if (_driven.Add(form)) form.BeginInvoke(new Action(() => { try { _drive(form); } finally { form.Close(); } }));
+                    continue;
+                }
                 var controls = All(form).ToList();
                 var name = controls.OfType<ComboBox>().FirstOrDefault(x => x.DropDownStyle != ComboBoxStyle.DropDownList);
                 if (name != null)

@@ -26,7 +26,7 @@ using Xunit;
 namespace Keyboard.Tests
 {
     /// <summary>
-    /// The station's jobs (P9-P14, P21) driven through Bootstrapper as the program runs it: the software IO
+    /// The station's jobs (P9-P13, P21) driven through Bootstrapper as the program runs it: the software IO
     /// and ports of Storage/AppConfig.json, inputs written as a click on the IO panel writes them, the sensor
     /// stand-in reading a height map, and materials made and saved through MaterialManager.
     /// </summary>
@@ -61,9 +61,7 @@ namespace Keyboard.Tests
             {
                 foreach (var item in data.PortItems.Where(x => x.Mode == 1)) _outputs.Enqueue(item);
             });
-            SaveMaterial("StationA", 98);
-            SaveMaterial("StationB", Port(IOPortEventType.ChangeSetting).Port);
-            MaterialManager.Instance.LoadProject("StationA");
+            SaveMaterial("StationA");
         }
 
         public void Dispose()
@@ -74,12 +72,9 @@ namespace Keyboard.Tests
             EventNotificationCenter.UnSubscribe(_ioPanel);
             Environment.SetEnvironmentVariable("LMI3D_HEIGHTMAP", null);
             (_config.SummarySave, _config.ShopFloor, _config.DiskUsagePercent, _config.DetectMode) = (_savedSummary, _savedShopFloor, _savedUsage, _savedMode);
-            foreach (var name in new[] { "StationA", "StationB" })
-            {
-                MaterialManager.Instance.DeleteProject(name);
-                var results = Path.Combine(FileDirectory.SavedDetectResultFolder, name);
-                if (Directory.Exists(results)) Directory.Delete(results, true);
-            }
+            MaterialManager.Instance.DeleteProject("StationA");
+            var results = Path.Combine(FileDirectory.SavedDetectResultFolder, "StationA");
+            if (Directory.Exists(results)) Directory.Delete(results, true);
             AppConfig.Instance.Save();
             Directory.Delete(_dir, true);
         }
@@ -112,10 +107,9 @@ namespace Keyboard.Tests
         /// Key A (its four corners) and a space key (corners and the middles of its upper and lower edges), one
         /// adjacent line between them, four base planes; made and saved as the material editor saves.
         /// </summary>
-        private static void SaveMaterial(string name, int ioPort)
+        private static void SaveMaterial(string name)
         {
             var m = MaterialManager.Instance.NewProject(name);
-            m.IoPort = ioPort;
             m.ScanSetting = new Scan3DSetting { Width = W, Height = H, MaxScanMilliseconds = 3000 };
             m.DetectItems = new List<SeldeVanStepItem>
             {
@@ -168,7 +162,8 @@ namespace Keyboard.Tests
             return true;
         }
 
-        /// <summary>Two clicks on the input's label in the IO panel: to its active level, handled, and back.</summary>
+        /// <summary>Writes the input to its active level and back, as two clicks on its label in the IO panel write it,
+        /// waiting until the first is handled.</summary>
         private void Click(IOPortEventType type)
         {
             var seen = _triggers.Count(x => x.EventType == type);
@@ -330,46 +325,20 @@ namespace Keyboard.Tests
         public void AlarmRefusesFeedAndSetsTheLightsUntilItClears()
         {
             StartStation();
-            Assert.Equal((1, 0), (Output(10), Output(12)));
+            Assert.Equal((1, 0), (Output(10), Output(14)));
             while (_outputs.TryDequeue(out _)) { }
             IOMonitorManager.WriteInput(Port(IOPortEventType.Alarm), true);
             Assert.True(WaitUntil(() => Bootstrapper.IsAlarm));
             Click(IOPortEventType.Feed);
             Assert.Empty(Bootstrapper.DetectionInProcess);
             Assert.Equal("当前有异常警报未处理或急停开启，此进料信号无效！", Bootstrapper.LastError);
-            Assert.Equal((1, 1), (Output(10), Output(12)));
+            Assert.Equal((1, 1), (Output(10), Output(14)));
             Assert.True(Pulsed(11), "the yellow light does not blink");
 
             IOMonitorManager.WriteInput(Port(IOPortEventType.Alarm), false);
             Assert.True(WaitUntil(() => !Bootstrapper.IsAlarm));
             Feed();
-            Assert.Equal(0, Output(12));
-        }
-
-        [Fact]
-        public void ChangeSettingInputSwitchesToTheMaterialOfThatPortAndStartsAgain()
-        {
-            var changes = new ConcurrentQueue<ProjectChangedEventNotificationData>();
-            // The main window's handler: load the material named, and start again when asked.
-            var subscription = EventNotificationCenter.Subcribe<ProjectChangedEventNotificationData>(data =>
-            {
-                changes.Enqueue(data);
-                MaterialManager.Instance.LoadProject(data.ProjectName);
-                if (data.AutoStart) Bootstrapper.Start();
-            });
-            try
-            {
-                StartStation();
-                Click(IOPortEventType.ChangeSetting);
-                Assert.True(WaitUntil(() => changes.Count == 1 && Bootstrapper.IsStarted && MaterialManager.Current?.Name == "StationB"), "no switch to StationB");
-                Assert.Equal(("StationB", 8, true), (changes.Single().ProjectName, changes.Single().IoPort, changes.Single().AutoStart));
-                Click(IOPortEventType.Start);
-                Assert.Equal("StationB", Feed().Result.MaterialName);
-            }
-            finally
-            {
-                EventNotificationCenter.UnSubscribe(subscription);
-            }
+            Assert.Equal(0, Output(14));
         }
 
         [Fact]

@@ -668,6 +668,7 @@ namespace SeldeVan.Forms
             txtScanHeight.Value     = Convert.ToDecimal(_managerItem.ScanSetting.Height);
             txtScanTimeout.Value    = Convert.ToDecimal(_managerItem.ScanSetting.MaxScanMilliseconds);
             txtScanPort.Value       = _managerItem.ScanSetting.ScanPort;
+            txtIoPort.Value         = _managerItem.IoPort;
 
             //sn码
             this.chkEnableSNCheck.Checked = this._managerItem.SnCheck.EnableSNCheck;

@@ -426,6 +426,7 @@ namespace SeldeVan.Forms
             _managerItem.ScanSetting.Height = Convert.ToInt32(txtScanHeight.Value);
             _managerItem.ScanSetting.MaxScanMilliseconds = Convert.ToInt32(txtScanTimeout.Value);
             _managerItem.ScanSetting.ScanPort = Convert.ToInt32(txtScanPort.Value);
+            _managerItem.IoPort = Convert.ToInt32(txtIoPort.Value);
 
             _managerItem.SnCheck.EnableSNCheck = chkEnableSNCheck.Checked;
             _managerItem.SnCheck.SNLength = Convert.ToInt32(txtSNLenght.Value);

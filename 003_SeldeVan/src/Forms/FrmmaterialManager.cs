@@ -676,6 +676,8 @@ namespace SeldeVan.Forms
         private DataGridView gvDetectStep;
         private NumericUpDown txtScanPort;
         private System.Windows.Forms.Label label7;
+        private NumericUpDown txtIoPort;
+        private System.Windows.Forms.Label labIoPort;
         private ToolStripSeparator toolStripSeparator9;
         private Button btnReplaceKeyTolerance;
         private ToolTip toolTipDefault;
