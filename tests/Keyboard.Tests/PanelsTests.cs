@@ -129,7 +129,7 @@ namespace Keyboard.Tests
         [Fact]
         public void ChangeSettingInputSwitchesToTheMaterialWithThatIoPortMadeInTheEditorAndStartsAgain()
         {
-            var change = AppConfig.Instance.IoSetting.Ports.First(x => x.Mode == 0 && x.EventType == IOPortEventType.ChangeSetting);
+            var change = StationTests.Port(IOPortEventType.ChangeSetting);
             RunMain(frm =>
             {
                 var editor = new FrmMaterialManager();
@@ -157,7 +157,7 @@ namespace Keyboard.Tests
             // enter again without end, so the pointer is kept in the screen's far corner, away from the panel.
             Cursor.Position = new Point(10000, 10000);
             var panel = Host(new IOMonitor());
-            var feed = AppConfig.Instance.IoSetting.Ports.First(x => x.Mode == 0 && x.EventType == IOPortEventType.Feed);
+            var feed = StationTests.Port(IOPortEventType.Feed);
             var label = Find<Label>(panel, $"labInputIO_{feed.Port}");
             Assert.True(IOMonitorManager.Start(), IOMonitorManager.LastError);
             try
@@ -166,7 +166,7 @@ namespace Keyboard.Tests
                 Assert.True(Pump(() => IOMonitorManager.IoBitArrays.Count > 0));
                 foreach (var level in new[] { 0, 1 })
                 {
-                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(label, new object[] { EventArgs.Empty });
+                    SettingsTests.Click(label);
                     Assert.True(Pump(() => (IOMonitorManager.IoController.ReadInputBatch(0) >> feed.Port & 1) == level && label.ImageIndex == level), $"the input did not go to {level}");
                 }
             }

@@ -48,8 +48,8 @@ namespace Keyboard.Tests
 
         private static JObject Saved(string name) => JObject.Parse(File.ReadAllText(Path.Combine(Folder, name + ".json")));
 
-        /// <summary>The add and delete "buttons" are labels, which have no PerformClick.</summary>
-        private static void Click(Control label) =>
+        /// <summary>Clicks a label (FrmUser's add and delete "buttons", the IO panel's ports), which has no PerformClick.</summary>
+        internal static void Click(Control label) =>
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(label, new object[] { EventArgs.Empty });
 
         [Fact]

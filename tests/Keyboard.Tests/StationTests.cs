@@ -148,7 +148,7 @@ namespace Keyboard.Tests
             MaterialManager.Instance.LoadProject(name);
         }
 
-        private static IOPortSetting Port(IOPortEventType type) =>
+        internal static IOPortSetting Port(IOPortEventType type) =>
             AppConfig.Instance.IoSetting.Ports.First(x => x.Mode == 0 && x.EventType == type);
 
         private static bool WaitUntil(Func<bool> condition, int timeoutMs = 5000)
