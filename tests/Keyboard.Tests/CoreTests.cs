@@ -85,7 +85,7 @@ namespace Keyboard.Tests
             public int Calls;
             [Permission("admin")] public virtual OperationResult Delete() { Calls++; return new OperationResult(true, "deleted"); }
             [OperationLog("保存料号")] public virtual OperationResult Save(string id) { Calls++; return new OperationResult(true, "saved " + id); }
-            [OperationLog("保存料号")] public virtual OperationResult Fail(string id) => throw new InvalidOperationException("failed " + id);
+            [Permission("admin"), OperationLog("保存料号")] public virtual OperationResult Fail(string id) => throw new InvalidOperationException("failed " + id);
         }
 
         public class Gate : BasePermissionInterceptor
@@ -293,6 +293,7 @@ namespace Keyboard.Tests
             gate.Expired = false;
             Assert.Equal("deleted", proxy.Delete().Message);
             Assert.Equal(1, target.Calls);
+            Assert.Throws<InvalidOperationException>(() => proxy.Fail("x"));
         }
 
         [Fact]
@@ -301,7 +302,7 @@ namespace Keyboard.Tests
             var id = Guid.NewGuid().ToString("N");
             var proxy = ProxyContainer.Instance.CreateClassProxy<Station>(null);
             Assert.True(proxy.Save(id).Success);
-            Assert.Null(proxy.Fail(id));
+            Assert.Throws<InvalidOperationException>(() => proxy.Fail(id));
             var db = ReadLog(true);
             Assert.Contains("INFO saved " + id, db);
             Assert.Contains("ERROR 保存料号 出错:failed " + id, db);

@@ -34,14 +34,15 @@ namespace Keyboard.Core.DynamicProxy
         {
             try
             {
-                // Exceptions from the target are swallowed and only written to the debug output,
-                // so callers never see them.
+                // Exceptions from the target are written to the debug output and rethrown to the
+                // caller.
                 invocation.Proceed();
             }
             catch (Exception ex)
             {
                 Debug.WriteLine(
                     $"DynamicProxy Interceptor OnNextProceed {invocation.InvocationTarget.GetType().Name},Method:{invocation.Method?.Name}  Error:{ex.Message}");
+                throw;
             }
         }
 

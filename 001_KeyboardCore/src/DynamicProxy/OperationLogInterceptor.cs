@@ -20,8 +20,8 @@ namespace Keyboard.Core.DynamicProxy
             }
             catch (Exception ex)
             {
-                // A failure is logged with the attribute's title; it goes to the database only
-                // when LogDb is set.
+                // A failure is logged with the attribute's title, to the database only when LogDb
+                // is set, and rethrown to the caller.
                 var attr = GetMethodAttribute<OperationLogAttribute>(invocation);
                 string message =
                     $"{attr?.Title}" +
@@ -31,6 +31,7 @@ namespace Keyboard.Core.DynamicProxy
                 {
                     DbLogger.Error(attr.Title+ " 出错:"+ex.Message,ex);
                 }
+                throw;
             }
         }
 
