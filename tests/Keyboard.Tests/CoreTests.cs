@@ -62,6 +62,18 @@ namespace Keyboard.Tests
         [JsonSerializeFlag("5b0c6f2e-3c1d-4e8a-9f41-7a2d1c0e9b11")]
         public class Circle : Shape { public double Radius { get; set; } }
 
+        public struct Spot { public int X { get; set; } }
+
+        [JsonSerializeFlag("0d4b7a3e-6f1c-4b2a-8e5d-2c9f3a1b7e64")]
+        public class Sketch : Shape
+        {
+            public List<Shape> Parts { get; set; }
+            public List<Spot> Spots { get; set; }
+            public Dictionary<string, List<Shape>> Groups { get; set; }
+        }
+
+        public class Tally { public List<int> Counts { get; set; } public List<string> Tags { get; set; } }
+
         public class Drawing
         {
             public string Title { get; set; }
@@ -176,6 +188,17 @@ namespace Keyboard.Tests
 
             Assert.Null(("{\"Shape\":{\"$ClassId\":\"" + Guid.NewGuid() + "\"}}").Deserialize<Drawing>().Shape);
             Assert.ThrowsAny<JsonException>(() => "{\"Shape\":{\"Name\":\"x\"}}".Deserialize<Drawing>());
+
+            var sketch = new Sketch { Parts = new List<Shape> { null, new Circle { Radius = 1 } }, Spots = new List<Spot> { new Spot { X = 3 } },
+                Groups = new Dictionary<string, List<Shape>> { ["g"] = new List<Shape> { new Circle { Radius = 4 } } } };
+            var read = (Sketch)JsonConvert.DeserializeObject<Drawing>(new Drawing { Shape = sketch }.Serialize(), new JsonAbstractClassConverter()).Shape;
+            Assert.Null(read.Parts[0]);
+            Assert.Equal(new[] { 1.0, 4.0, 3 }, new[] { ((Circle)read.Parts[1]).Radius, ((Circle)read.Groups["g"][0]).Radius, read.Spots[0].X });
+
+            var items = ((IEnumerable<object>)"{\"A\":[1,[\"x\"],{\"B\":2}]}".DeserializeToDictionary()["A"]).ToArray();
+            Assert.Equal(new object[] { 1L, "x", 2L }, new[] { items[0], ((IEnumerable<object>)items[1]).Single(), ((IDictionary<string, object>)items[2])["B"] });
+            var tally = new Tally { Counts = new List<int> { 1, 2 }, Tags = new List<string> { "a" } }.ToDictionary();
+            Assert.Equal(new object[] { 1, 2, "a" }, ((IEnumerable<object>)tally["Counts"]).Concat((IEnumerable<object>)tally["Tags"]));
         }
 
         // C4

@@ -192,17 +192,17 @@ namespace Keyboard.Core.Json
                         SetSerializeClassAttrbute((JObject)jValue, vl);
                         break;
                     case JTokenType.Array:
-                        var ob = valueType.GetPropertyOrFieldValue(value, jKey);
-                        // ds is null when the member does not implement IEnumerable<object>, for
-                        // example arrays of value types, and ElementAt then throws.
-                        var ds = ob as IEnumerable<object>;
-                        var jendChildren = jValue.Children<JObject>().ToArray();
+                        var ob = valueType.IsDictionary()
+                            ? valueType.GetDictionaryValue(value, jKey)
+                            : valueType.GetPropertyOrFieldValue(value, jKey);
+                        // Cast boxes the items, so collections of structs are walked as well.
+                        var ds = (ob as System.Collections.IEnumerable)?.Cast<object>();
+                        var jendChildren = jValue.Children().ToArray();
                         for (var i = 0; i < jendChildren.Length; i++)
                         {
-                            var arrayObj = jendChildren[i];
-                            // Assumes the object children keep their order and their positions
-                            // line up with the source collection, which holds only when every
-                            // array element is an object.
+                            // Every child is counted, so the positions of the object children
+                            // line up with the source collection even past nulls and values.
+                            if (!(jendChildren[i] is JObject arrayObj)) continue;
                             var arrayValue = ds.ElementAt(i);
                             SetSerializeClassAttrbute(arrayObj, arrayValue);
                         }

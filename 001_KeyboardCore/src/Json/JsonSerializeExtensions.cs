@@ -126,9 +126,9 @@ namespace Keyboard.Core.Json
         /// </summary>
         /// <param name="data"></param>
         /// <returns></returns>
-        private static List<Dictionary<string, object>> DeserializeData(JArray data)
+        private static List<object> DeserializeData(JArray data)
         {
-            var values = new List<Dictionary<string, object>>();
+            var values = new List<object>();
             foreach (var item in data)
             {
                 if (item is JObject item1)
@@ -139,10 +139,11 @@ namespace Keyboard.Core.Json
                 if (item is JArray item2)
                 {
                     var values2 = DeserializeData(item2);
-                    // Nested arrays are flattened into the outer list, and scalar array items are
-                    // dropped.
-                    values.AddRange(values2);
+                    // Nested arrays stay lists inside the outer list, and scalar array items keep
+                    // their values.
+                    values.Add(values2);
                 }
+                if (item is JValue item3) values.Add(item3.Value);
             }
             return values;
         }
@@ -195,12 +196,17 @@ namespace Keyboard.Core.Json
             }
             if (propertyType.IsGenericType)
             {
-                // Generic collections whose items are not reference types fail the cast and are
-                // written as an empty list.
-                var enume = propertyValue as IEnumerable<object> ?? new List<object>();
-                var arrayDic = new List<Dictionary<string, object>>();
+                // Items of value types and sealed types such as strings are copied as they are,
+                // like the properties above; a null collection is written as an empty list.
+                var enume = (propertyValue as System.Collections.IEnumerable)?.Cast<object>() ?? new List<object>();
+                var arrayDic = new List<object>();
                 foreach (var item in enume)
                 {
+                    if (item == null || item.GetType().IsValueType || item.GetType().IsSealed)
+                    {
+                        arrayDic.Add(item);
+                        continue;
+                    }
                     var itemDic = new Dictionary<string, object>();
                     AddToDictionary(item, itemDic);
                     arrayDic.Add(itemDic);
