@@ -41,7 +41,7 @@ namespace Keyboard.Core
         {
             using (FileStream fs = new FileStream(filename, FileMode.Open))
             {
-                // This bitmap is never disposed in this method.
+                // This bitmap is disposed once its pixels are copied.
                 Bitmap org = new Bitmap(fs);
                 Bitmap target = new Bitmap(org.Width, org.Height, org.PixelFormat);
 
@@ -50,6 +50,7 @@ namespace Keyboard.Core
 
                 NativeMethods.CopyMemory(targetData.Scan0, orgData.Scan0, orgData.Stride * orgData.Height);
                 org.UnlockBits(orgData);
+                org.Dispose();
                 target.UnlockBits(targetData);
                 if (target.PixelFormat == PixelFormat.Format8bppIndexed)
                     SetGray8Palette(target);
@@ -76,7 +77,7 @@ namespace Keyboard.Core
             try
             {
                 // This temporary is disposed when the block ends, and ConvertToGray8 returns that
-                // same object, so callers receive a disposed bitmap.
+                // same object, so callers receive a copy of it.
                 using (Bitmap bmpSource = new Bitmap(rectSource.Width, rectSource.Height, PixelFormat.Format24bppRgb))
                 {
                     using (Graphics graphics = Graphics.FromImage(bmpSource))
@@ -84,7 +85,7 @@ namespace Keyboard.Core
                         var destRect = new Rectangle(0, 0, rectSource.Width, rectSource.Height);
                         graphics.DrawImage(sourceBitmap, destRect, rectSource, GraphicsUnit.Pixel);
 
-                        target = ConvertToGray8(bmpSource);
+                        target = ConvertToGray8(bmpSource).CloneBitmap();
                     }
                 }
             }
@@ -96,8 +97,8 @@ namespace Keyboard.Core
         }
 
         /// <summary>
-        /// Draws onto a 24bpp temporary first. ConvertToGray8 then returns that temporary, and the
-        /// using block disposes it on exit.
+        /// Draws onto a 24bpp temporary first. ConvertToGray8 then returns that temporary, and a
+        /// copy of it is returned because the using block disposes it on exit.
         /// </summary>
         public static Bitmap CloneAsGray8Bitmap(this Bitmap bitmap)
         {
@@ -107,7 +108,7 @@ namespace Keyboard.Core
                 {
                     graphics.DrawImage(bitmap, Point.Empty);
                 }
-                return ConvertToGray8(tempBitmap);
+                return ConvertToGray8(tempBitmap).CloneBitmap();
             }
         }
 
@@ -354,7 +355,7 @@ namespace Keyboard.Core
                         {
                             return myBitmap.CloneAs24Bitmap();
                         }
-                        else if (myBitmap.PixelFormat == PixelFormat.Format32bppRgb)
+                        else if (myBitmap.PixelFormat == PixelFormat.Format32bppRgb || myBitmap.PixelFormat == PixelFormat.Format32bppArgb)
                         {
                             return myBitmap.CloneAs32Bitmap();
                         }

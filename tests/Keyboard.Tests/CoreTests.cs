@@ -379,9 +379,19 @@ namespace Keyboard.Tests
                     Assert.Equal(new[] { Color.Red.ToArgb(), Color.FromArgb(10, 20, 30).ToArgb() }, new[] { clone.GetPixel(0, 0).ToArgb(), clone.GetPixel(4, 2).ToArgb() });
                 }
                 source.Save(path, ImageFormat.Png);
+                using (var grey = source.CloneAsGray8Bitmap())
+                using (var sub = ImageUtility.GetSubBitmapFromColor2Gray(source, new Rectangle(0, 0, 5, 3)))
+                    Assert.Equal(new[] { Color.Blue.ToArgb(), Color.FromArgb(10, 20, 30).ToArgb() }, new[] { grey.GetPixel(0, 0).ToArgb(), sub.GetPixel(4, 2).ToArgb() });
             }
             using (var loaded = ImageUtility.LoadBitmap(path))
                 Assert.Equal(Color.Blue.ToArgb(), loaded.GetPixel(0, 0).ToArgb());
+            using (var argb = new Bitmap(2, 2, PixelFormat.Format32bppArgb))
+            {
+                argb.SetPixel(1, 1, Color.FromArgb(10, 20, 30));
+                argb.Save(path, ImageFormat.Png);
+            }
+            using (var loaded = ImageUtility.LoadBitmapFromFile(path))
+                Assert.Equal(new[] { 0, Color.FromArgb(10, 20, 30).ToArgb() }, new[] { loaded.GetPixel(0, 0).ToArgb(), loaded.GetPixel(1, 1).ToArgb() });
             File.Delete(path);
             using (var gray = new Bitmap(4, 4, PixelFormat.Format8bppIndexed))
             using (var clone = gray.CloneBitmap())
