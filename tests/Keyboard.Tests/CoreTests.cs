@@ -354,7 +354,7 @@ namespace Keyboard.Tests
                 var open = new ToolStripMenuItem("打开") { Name = "miOpen" };
                 var file = new ToolStripMenuItem("文件", null, open) { Name = "miFile" };
                 var menu = new MenuStrip();
-                menu.Items.Add(file);
+                menu.Items.AddRange(new ToolStripItem[] { new ToolStripSeparator(), file });
                 form.Controls.AddRange(new Control[] { panel, menu });
                 Assert.False(manager.LoadFormResource(form, "fr-FR"));
                 Assert.True(manager.LoadFormResource(form, "en-US"));

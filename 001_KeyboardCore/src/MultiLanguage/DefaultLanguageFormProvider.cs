@@ -46,9 +46,8 @@ namespace Keyboard.Core.MultiLanguage
             languageManger.UpdateText(resource, keyPrefix, control);
             if (control is MenuStrip menuStrip)
             {
-                // Only ToolStripMenuItem entries are expected here; a menu item of any other type
-                // makes the cast throw, and the provider catches that.
-                foreach (ToolStripMenuItem item in menuStrip.Items)
+                // Separators, text boxes and combo boxes are walked along with the menu items.
+                foreach (ToolStripItem item in menuStrip.Items)
                 {
                     LoadToolStripItemResource(languageManger, resource, keyPrefix, item);
                 }
