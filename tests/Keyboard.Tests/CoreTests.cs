@@ -169,6 +169,13 @@ namespace Keyboard.Tests
             EventNotificationCenter.Publish(new Posted());
             Assert.True(posted.Wait(5000));
             EventNotificationCenter.UnSubscribe(sub);
+
+            var left = new ConcurrentQueue<int>();
+            for (var i = 0; i < 8; i++) { var n = i; EventNotificationCenter.Subcribe<Pinged>(p => left.Enqueue(n)); }
+            for (var i = 0; i < 7; i++) EventNotificationCenter.UnSubscribe<Pinged>();
+            EventNotificationCenter.Send(new Pinged());
+            EventNotificationCenter.UnSubscribe<Pinged>();
+            Assert.Equal(new[] { 0 }, left);
         }
 
         // C3

@@ -21,10 +21,12 @@ namespace Keyboard.Core.Notification
         public string Id { get; } = Guid.NewGuid().ToString("N").ToLower();
 
         /// <summary>
-        /// Environment.TickCount is in milliseconds and wraps around after about 24.9 days of
-        /// uptime. RemoveHandler orders handlers by this value to find the newest one.
+        /// Counts up with each handler created, so no two are tied and it never wraps.
+        /// RemoveHandler orders handlers by this value to find the newest one.
         /// </summary>
-        public long Tick { get; } = Environment.TickCount;
+        public long Tick { get; } = Interlocked.Increment(ref _lastTick);
+
+        private static long _lastTick;
 
         public bool IsUiTarget { get; set; }
 

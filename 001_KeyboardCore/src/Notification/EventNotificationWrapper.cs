@@ -76,8 +76,7 @@ namespace Keyboard.Core.Notification
             }
             else
             {
-                // Picks the highest Tick, meaning the newest subscription. Handlers created in the
-                // same tick are tied, so which one is removed is not fixed.
+                // Picks the highest Tick, meaning the newest subscription.
                 notifyHandler = EventHandlers.Values.OrderBy(o => o.Tick).LastOrDefault();
             }
             if (notifyHandler == null)
