@@ -74,6 +74,8 @@ namespace Keyboard.Tests
 
         public class Tally { public List<int> Counts { get; set; } public List<string> Tags { get; set; } }
 
+        public class Reading { public int? Value { get; set; } }
+
         public class Drawing
         {
             public string Title { get; set; }
@@ -415,6 +417,8 @@ namespace Keyboard.Tests
             Assert.Equal(3, new[] { 4, 1, 2 }.NextSequenceInArray(1));
             Assert.Equal(4, new[] { 3, 1, 2 }.NextSequenceInArray(1));
             Assert.Equal(1, new int[0].NextSequenceInArray(1));
+            var table = new List<Reading> { new Reading(), new Reading { Value = 3 } }.ToDataTable();
+            Assert.Equal(new object[] { DBNull.Value, 3 }, new[] { table.Rows[0]["Value"], table.Rows[1]["Value"] });
         }
     }
 }

@@ -775,12 +775,12 @@ namespace System
             Type t = typeof(T);
             var dt = new DataTable(t.Name);
             // Columns come from the static type T, not from each item's runtime type. A Nullable<>
-            // property makes Columns.Add throw.
+            // property takes a column of its underlying type, and a null value is stored as DBNull.
             PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(t);
 
             foreach (PropertyDescriptor info in properties)
             {
-                dt.Columns.Add(info.Name, info.PropertyType);
+                dt.Columns.Add(info.Name, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType);
             }
 
             foreach (T entity in lst)
@@ -788,7 +788,7 @@ namespace System
                 DataRow dataRow = dt.NewRow();
                 foreach (PropertyDescriptor info in properties)
                 {
-                    dataRow[info.Name] = info.GetValue(entity);
+                    dataRow[info.Name] = info.GetValue(entity) ?? DBNull.Value;
                 }
 
                 dt.Rows.Add(dataRow);
@@ -804,14 +804,14 @@ namespace System
             PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(t);
             foreach (PropertyDescriptor info in properties)
             {
-                dt.Columns.Add(info.Name, info.PropertyType);
+                dt.Columns.Add(info.Name, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType);
             }
 
             // The row is detached and is not added to the table.
             DataRow dataRow = dt.NewRow();
             foreach (PropertyDescriptor info in properties)
             {
-                dataRow[info.Name] = info.GetValue(item);
+                dataRow[info.Name] = info.GetValue(item) ?? DBNull.Value;
             }
 
             return dataRow;
@@ -824,7 +824,7 @@ namespace System
             PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(t);
             foreach (PropertyDescriptor info in properties)
             {
-                dt.Columns.Add(info.Name, info.PropertyType);
+                dt.Columns.Add(info.Name, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType);
             }
 
             // AddNew starts a pending row. It joins the table only after EndEdit, and CancelEdit
@@ -832,7 +832,7 @@ namespace System
             DataRowView dataRow = dt.DefaultView.AddNew();
             foreach (PropertyDescriptor info in properties)
             {
-                dataRow[info.Name] = info.GetValue(item);
+                dataRow[info.Name] = info.GetValue(item) ?? DBNull.Value;
             }
 
             return dataRow;
@@ -845,7 +845,7 @@ namespace System
             // rowView needs a column named after every property of T.
             foreach (PropertyDescriptor info in properties)
             {
-                rowView[info.Name] = info.GetValue(item);
+                rowView[info.Name] = info.GetValue(item) ?? DBNull.Value;
             }
         }
 
@@ -858,7 +858,7 @@ namespace System
             // Same column layout as ToDataTable, with no rows.
             foreach (PropertyDescriptor info in properties)
             {
-                dt.Columns.Add(info.Name, info.PropertyType);
+                dt.Columns.Add(info.Name, Nullable.GetUnderlyingType(info.PropertyType) ?? info.PropertyType);
             }
 
             return dt;
