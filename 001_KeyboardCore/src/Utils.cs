@@ -109,6 +109,7 @@ namespace Keyboard.Core
             GraphicsPath if_path = new GraphicsPath();
             if_path.AddEllipse(rect);
             var inside = if_path.IsVisible(location);
+            if_path.Dispose();
             Debug.WriteLine("1-IsInEllipseGraphicsPath Point:{0} {1}", location, inside ? "Inside" : "Outside");
             return inside;
         }

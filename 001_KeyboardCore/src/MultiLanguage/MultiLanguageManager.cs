@@ -120,9 +120,9 @@ namespace Keyboard.Core.MultiLanguage
                 // parse.
                 var code = parts[parts.Length - 3];
                 var localeName = parts[parts.Length - 2];
-                // IndexOf finds the first occurrence, so when the code text also appears inside
-                // the assembly name the split point falls too early.
-                var indexCode = file.Name.IndexOf(code);
+                // The code's position is counted from the end, so code text inside the assembly
+                // name does not move the split point.
+                var indexCode = file.Name.Length - (code + "." + localeName + ".properties").Length;
                 // Example: "App.Core.en-US.English.properties" gives the assembly "App.Core", the
                 // code "en-US" and the locale name "English".
                 var asemblyName = file.Name.Substring(0, indexCode - 1);

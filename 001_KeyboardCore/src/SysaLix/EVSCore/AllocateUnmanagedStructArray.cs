@@ -52,9 +52,8 @@ namespace SysaLix.EVSCore
         {
             fixed (T* p = data)
             {
-                // The third argument is data.Length, an element count, not a byte count; the bytes
-                // cleared equal data.Length times sizeof(T) only when the element is one byte.
-                NativeMethods.MemSet(new IntPtr(p), 0, data.Length);
+                // The third argument is a byte count: data.Length times sizeof(T).
+                NativeMethods.MemSet(new IntPtr(p), 0, sizeof(T) * data.Length);
             }
         }
         public unsafe bool SetData(T[] arrayData)
@@ -66,11 +65,9 @@ namespace SysaLix.EVSCore
             {
                 var newCount = arrayData.Length;
                 var dataSize = sizeof(T) * arrayData.Length;
-                // The buffer only grows; when smaller data is set, ArraySize is not reduced.
-                if (ReAllocHGlobal(dataSize))
-                {
-                    ArraySize = newCount;
-                }
+                // The buffer only grows; ArraySize always follows the data set.
+                ReAllocHGlobal(dataSize);
+                ArraySize = newCount;
                 return CopyArrayDataToPtr(arrayData);
             }
             catch (Exception exception)
