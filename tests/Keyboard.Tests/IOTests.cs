@@ -122,6 +122,18 @@ namespace Keyboard.Tests
         }
 
         [Fact]
+        public void SoftwareIOReadsEachPortAtTheBitItsWriteSets()
+        {
+            var scan = Input(0, IOPortEventType.Scan3D, IOMonitorMode.Low);
+            var ok = Output("正向检测OK", 31, IOPortEventType.Other, 0);
+            Start(nameof(LocalVisualIOController), scan, ok);
+            var card = IOMonitorManager.IoController;
+            Assert.Equal((1, 1, true), (IOMonitorManager.Read(scan), IOMonitorManager.Read(ok), card.IsHighVolt(0)));
+            Assert.True(IOMonitorManager.WriteInput(scan, true) && IOMonitorManager.Write(ok, true));
+            Assert.Equal((0, 0, false, false), (IOMonitorManager.Read(scan), IOMonitorManager.Read(ok), card.IsHighVolt(0), card.IsHighVolt(32)));
+        }
+
+        [Fact]
         public void LeadShineCardInitialisesReadsAndWritesThroughTheCardLibrary()
         {
             var ng = Output("正向检测NG", 24, IOPortEventType.Other, 0);

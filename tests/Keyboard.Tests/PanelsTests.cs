@@ -167,7 +167,7 @@ namespace Keyboard.Tests
                 foreach (var level in new[] { 0, 1 })
                 {
                     SettingsTests.Click(label);
-                    Assert.True(Pump(() => (IOMonitorManager.IoController.ReadInputBatch(0) >> feed.Port & 1) == level && label.ImageIndex == level), $"the input did not go to {level}");
+                    Assert.True(Pump(() => IOMonitorManager.Read(feed) == level && label.ImageIndex == level), $"the input did not go to {level}");
                 }
             }
             finally

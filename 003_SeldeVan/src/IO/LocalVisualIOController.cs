@@ -35,9 +35,9 @@ namespace SeldeVan.IO
 
         public override int ReadInput(int port)
         {
-            // Reads treat port as 1-based and get bit port-1, so with 32 bits, ports 1 to 31 are
-            // read here and port 32 or above returns the default level.
-            return IsPortExist(_inputBitArray, port) ? Convert.ToInt32(_inputBitArray.Get(port - 1)) : DefaultIoValue;
+            // Ports are 0-based and port n is bit n, as the writes and batch reads use them, so with
+            // 32 bits, ports 0 to 31 are read here and port 32 or above returns the default level.
+            return IsPortExist(_inputBitArray, port) ? Convert.ToInt32(_inputBitArray.Get(port)) : DefaultIoValue;
         }
 
         public override uint ReadInputBatch(int portNo)
@@ -55,7 +55,7 @@ namespace SeldeVan.IO
 
         public override int ReadOutput(int port)
         {
-            return IsPortExist(_outputBitArray, port) ? Convert.ToInt32(_outputBitArray.Get(port - 1)) : DefaultIoValue;
+            return IsPortExist(_outputBitArray, port) ? Convert.ToInt32(_outputBitArray.Get(port)) : DefaultIoValue;
         }
         public override uint ReadOutputBatch(int portNo)
         {
@@ -75,7 +75,7 @@ namespace SeldeVan.IO
                     return -1;
                 }
                 // Writes use port as the bit index directly, so port 5 sets bit 5, which
-                // ReadOutput(6) returns.
+                // ReadOutput(5) returns.
                 _outputBitArray.Set(port, Convert.ToBoolean(val));
                 
                 return 0;
@@ -114,9 +114,9 @@ namespace SeldeVan.IO
         }
         public override bool IsHighVolt(int port)
         {
-            if (_inputBitArray.Count < port || port <= 0)
+            if (_inputBitArray.Count <= port || port < 0)
                 return false;
-            // Reads bit port directly, unlike ReadInput.
+            // Reads bit port directly, as ReadInput does.
             return _inputBitArray.Get(port);
         }
         public override int CardNum => 0;
