@@ -122,6 +122,14 @@ namespace Keyboard.Tests
         }
 
         [Fact]
+        public void HeartbeatOutputPulsesWhileStarted()
+        {
+            var ping = Output("心跳检测", 18, IOPortEventType.Ping, 0);
+            Start(nameof(LocalVisualIOController), ping);
+            Assert.True(WaitUntil(() => OutputBit(18) == 1, 1000) && WaitUntil(() => OutputBit(18) == 0, 1000), "no heartbeat pulse");
+        }
+
+        [Fact]
         public void SoftwareIOReadsEachPortAtTheBitItsWriteSets()
         {
             var scan = Input(0, IOPortEventType.Scan3D, IOMonitorMode.Low);

@@ -199,6 +199,11 @@ namespace SeldeVan.IO
             _ioCommandQueue = new SemaphoreSlimQueueWorker<IoStateChangeNotificationData>();
             _ioCommandThread = new Thread(IoCommandProcess) { IsBackground = true, Priority = ThreadPriority.Highest };
             _ioCommandThread.Start();
+
+            // 心跳信号输出任务
+            _ioPingTokenSource = new CancellationTokenSource();
+            _ioPingOutSignalThread = new Thread(IoPingSignalProcess) { IsBackground = true };
+            _ioPingOutSignalThread.Start();
         }
 
         #region 输出信号任务
@@ -461,15 +466,18 @@ namespace SeldeVan.IO
                     i = 1;
                 }
                 LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(i == 0 ? "持续切换电平" : "问答模式")} Running on thread #{Thread.CurrentThread.ManagedThreadId}");
-                while (!_ioPingTokenSource.IsCancellationRequested) // 检查取消请求
+                // The token is this thread's own, so a Start during the pulse or pause after a Stop
+                // cannot keep this thread running beside the new one.
+                var token = _ioPingTokenSource.Token;
+                while (!token.IsCancellationRequested) // 检查取消请求
                 {
-                    if (_ioPingTokenSource.Token.IsCancellationRequested) return;
+                    if (token.IsCancellationRequested) return;
                     int startTime = Environment.TickCount;
                     // In mode 0 the output pulses continuously, with a gap of Duration after each
                     // pulse of Duration. In mode 1 a pulse is sent only after EnqueuePingIoSignal
                     // adds a request. The Take timeout is Duration so cancellation is still
                     // checked.
-                    if (i == 0 || _ioPingOutputSignalQueue.Take(out byte pingCmd, _ioPingTokenSource.Token, IoPingOutSetting.Duration)) // 从队列中获取数据并执行命令
+                    if (i == 0 || _ioPingOutputSignalQueue.Take(out byte pingCmd, token, IoPingOutSetting.Duration)) // 从队列中获取数据并执行命令
                     {
                         bool b = SignalOutput(IoPingOutSetting); // 持续输出心跳信号
                         if (i == 0) Thread.Sleep(IoPingOutSetting.Duration);
