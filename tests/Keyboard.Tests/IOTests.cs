@@ -122,6 +122,18 @@ namespace Keyboard.Tests
         }
 
         [Fact]
+        public void BlinkingYellowLightStopsWithTheMonitor()
+        {
+            var yellow = Output("黄灯", 21, IOPortEventType.ThreeColorLight, 0, duration: 100);
+            Start(nameof(LocalVisualIOController), yellow);
+            Assert.True(IOMonitorManager.TurnThreeColorLight(new IOMonitorManager.ThreeColorState(IOMonitorManager.ThreeColorEnum.Yellow, true, true)));
+            Assert.True(WaitUntil(() => OutputBit(21) == 0, 2000), "the light never blinked");
+            IOMonitorManager.Stop();
+            Assert.True(WaitUntil(() => OutputBit(21) == 1, 1000));
+            Assert.False(WaitUntil(() => OutputBit(21) == 0, 1500), "the light still blinks after stop");
+        }
+
+        [Fact]
         public void HeartbeatOutputPulsesWhileStarted()
         {
             var ping = Output("心跳检测", 18, IOPortEventType.Ping, 0);

@@ -152,6 +152,8 @@ namespace SeldeVan.IO
             // This gives the heartbeat-off write time to settle before the worker threads are
             // cancelled.
             Thread.Sleep(100); // 等待关闭心跳
+            // Blinking lights stop with the monitor; Start creates their timers again.
+            ClearThreeColorLightTimer();
             DisposeMonitorTask();
             IoTriggerCounter.Clear();
             IoBitArrays.Clear();
