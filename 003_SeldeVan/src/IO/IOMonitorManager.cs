@@ -254,7 +254,18 @@ namespace SeldeVan.IO
                         // the four bytes of a uint, so bit n maps to port n across the card. For
                         // example, two groups give a 64-bit array where port 35 is bit 3 of the
                         // second group.
-                        byte[] bytesOfLevel = ioCardGroup.OrderBy(o => o.GroupNumber).SelectMany(o => ReadBatch(o)).ToArray();
+                        byte[] bytesOfLevel;
+                        try
+                        {
+                            bytesOfLevel = ioCardGroup.OrderBy(o => o.GroupNumber).SelectMany(o => ReadBatch(o)).ToArray();
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed read skips this card for one poll; IoBitArrays keeps the last
+                            // levels seen, so the next good read reports the changes since then.
+                            LoggerHelper.Error($"IO监听线程读取IO出错:{ex.Message}", ex);
+                            continue;
+                        }
                         BitArray currentIoBitArray = new BitArray(bytesOfLevel);
                         BitArray ioBitArray = IoBitArrays.GetOrAdd(ioName, (key) => new BitArray(currentIoBitArray));
                         // Xor mutates the stored array in place and returns it, so the previous
@@ -419,16 +430,26 @@ namespace SeldeVan.IO
             try
             {
                 LoggerHelper.Info($"IO输出线程开始,Running on thread #{Thread.CurrentThread.ManagedThreadId}");
-                while (!_ioOutputTokenSource.IsCancellationRequested)
+                // The token is this thread's own, so a Start soon after Stop cannot keep it running.
+                var token = _ioOutputTokenSource.Token;
+                while (!token.IsCancellationRequested)
                 {
                     int startTime = Environment.TickCount;
                     bool successed = false;
                     int? ioPort = null;
 
-                    if (_ioOutputSignalQueue.Take(out int port, _ioOutputTokenSource.Token, 100)) // 从队列中获取数据处理,当队列为空时等待
+                    if (_ioOutputSignalQueue.Take(out int port, token, 100)) // 从队列中获取数据处理,当队列为空时等待
                     {
                         ioPort = port;
-                        successed = SignalOutput(port); // 输出信号
+                        try
+                        {
+                            successed = SignalOutput(port); // 输出信号
+                        }
+                        catch (Exception ex)
+                        {
+                            // One failed write is logged and the thread goes on with the next.
+                            LoggerHelper.Error($"输出IO:{port}出错:{ex.Message}", ex);
+                        }
                     }
                     if (ioPort.HasValue) LoggerHelper.Debug($"输出IO:{ioPort}, Finished:{successed}, {Environment.TickCount - startTime}ms");
                 }
@@ -949,10 +970,13 @@ namespace SeldeVan.IO
             if (_isStarted) return true;
 
             _cardListeningCst = new CancellationTokenSource();
+            // The loop keeps its own token, so a StartListening right after StopListening does not
+            // hand the old loop the new, uncancelled source.
+            var token = _cardListeningCst.Token;
 
             Task.Run(() =>
             {
-                while (!_cardListeningCst.IsCancellationRequested)
+                while (!token.IsCancellationRequested)
                 {
                     // The start signal fires on every poll while input 1 reads 0, roughly every 10
                     // ms, not once per edge. Handlers must tolerate repeats.
