@@ -146,6 +146,7 @@ namespace SeldeVan.UserControls
             // With no groups or ports configured, the panels keep their current labels.
             if (_ioSetting?.IOGroups == null || _ioSetting?.Ports == null) return;
             IOInputPanel.Controls.Clear();
+            foreach (var label in _inputIoControls.Values) label.Dispose();
             _inputIoControls.Clear();
 
             foreach (var ioItem in _ioSetting.Ports.Where(x => x.Mode == 0))
@@ -175,6 +176,7 @@ namespace SeldeVan.UserControls
             }
 
             IOOutputPanel.Controls.Clear();
+            foreach (var label in _outputIoControls.Values) label.Dispose();
             _outputIoControls.Clear();
             foreach (var ioItem in _ioSetting.Ports.Where(x => x.Mode == 1))
             {
