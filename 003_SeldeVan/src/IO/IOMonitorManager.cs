@@ -216,6 +216,9 @@ namespace SeldeVan.IO
         {
             try
             {
+                // The token is this thread's own, so a Start soon after Stop cannot keep it polling
+                // beside the new monitor thread.
+                var token = _ioMonitorTokenSource.Token;
                 #region 首次统计IOCard设置 
                 Thread.CurrentThread.Priority = ThreadPriority.Highest;
                 // 1、统计所有需要监控的对象属性
@@ -240,7 +243,7 @@ namespace SeldeVan.IO
                 #endregion
 
                 LoggerHelper.Info($"IO监听线程开始,监听IO类型:{string.Join("|", monitorIoTypes.ToArray())},监听IO:{string.Join("|", monitorIos.Values.SelectMany(x => x))} ");
-                while (!_ioMonitorTokenSource.IsCancellationRequested)
+                while (!token.IsCancellationRequested)
                 {
                     int startTime = Environment.TickCount;
                     List<IoStateChangeNotificationData> ioStateChanges = new List<IoStateChangeNotificationData>();
@@ -321,7 +324,7 @@ namespace SeldeVan.IO
 
                     // This waits about 5 ms between polls but returns early on cancel. A loop
                     // taking over 30 ms is logged as slow.
-                    SpinWait.SpinUntil(() => _ioMonitorTokenSource.IsCancellationRequested, 5);
+                    SpinWait.SpinUntil(() => token.IsCancellationRequested, 5);
 
                     int elapsed = Environment.TickCount - startTime;
                     if (elapsed > 30) LoggerHelper.Warn($"IO端口循环监听一次,耗时:{elapsed}ms");
@@ -346,13 +349,15 @@ namespace SeldeVan.IO
             try
             {
                 LoggerHelper.Info($"IO触发命令执行线程开始,Running on thread #{Thread.CurrentThread.ManagedThreadId}");
-                while (!_ioCommandTokenSource.IsCancellationRequested)
+                // The token is this thread's own, as in the monitor thread.
+                var token = _ioCommandTokenSource.Token;
+                while (!token.IsCancellationRequested)
                 {
                     try
                     {
                         // Take waits at most 100 ms so the loop re-checks cancellation even when
                         // no changes arrive.
-                        if (_ioCommandQueue.Take(out IoStateChangeNotificationData ioCommand, _ioCommandTokenSource.Token, 100))
+                        if (_ioCommandQueue.Take(out IoStateChangeNotificationData ioCommand, token, 100))
                         {
                             if (ioCommand == null || !ioCommand.HaveChanged) continue;
                             int start = Environment.TickCount;
