@@ -122,6 +122,38 @@ namespace Keyboard.Tests
         }
 
         [Fact]
+        public void BlinkingYellowLightStopsWithTheMonitor()
+        {
+            var yellow = Output("黄灯", 21, IOPortEventType.ThreeColorLight, 0, duration: 100);
+            Start(nameof(LocalVisualIOController), yellow);
+            Assert.True(IOMonitorManager.TurnThreeColorLight(new IOMonitorManager.ThreeColorState(IOMonitorManager.ThreeColorEnum.Yellow, true, true)));
+            Assert.True(WaitUntil(() => OutputBit(21) == 0, 2000), "the light never blinked");
+            IOMonitorManager.Stop();
+            Assert.True(WaitUntil(() => OutputBit(21) == 1, 1000));
+            Assert.False(WaitUntil(() => OutputBit(21) == 0, 1500), "the light still blinks after stop");
+        }
+
+        [Fact]
+        public void HeartbeatOutputPulsesWhileStarted()
+        {
+            var ping = Output("心跳检测", 18, IOPortEventType.Ping, 0);
+            Start(nameof(LocalVisualIOController), ping);
+            Assert.True(WaitUntil(() => OutputBit(18) == 1, 1000) && WaitUntil(() => OutputBit(18) == 0, 1000), "no heartbeat pulse");
+        }
+
+        [Fact]
+        public void SoftwareIOReadsEachPortAtTheBitItsWriteSets()
+        {
+            var scan = Input(0, IOPortEventType.Scan3D, IOMonitorMode.Low);
+            var ok = Output("正向检测OK", 31, IOPortEventType.Other, 0);
+            Start(nameof(LocalVisualIOController), scan, ok);
+            var card = IOMonitorManager.IoController;
+            Assert.Equal((1, 1, true), (IOMonitorManager.Read(scan), IOMonitorManager.Read(ok), card.IsHighVolt(0)));
+            Assert.True(IOMonitorManager.WriteInput(scan, true) && IOMonitorManager.Write(ok, true));
+            Assert.Equal((0, 0, false, false), (IOMonitorManager.Read(scan), IOMonitorManager.Read(ok), card.IsHighVolt(0), card.IsHighVolt(32)));
+        }
+
+        [Fact]
         public void LeadShineCardInitialisesReadsAndWritesThroughTheCardLibrary()
         {
             var ng = Output("正向检测NG", 24, IOPortEventType.Other, 0);

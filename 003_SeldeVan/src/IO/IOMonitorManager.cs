@@ -152,6 +152,8 @@ namespace SeldeVan.IO
             // This gives the heartbeat-off write time to settle before the worker threads are
             // cancelled.
             Thread.Sleep(100); // 等待关闭心跳
+            // Blinking lights stop with the monitor; Start creates their timers again.
+            ClearThreeColorLightTimer();
             DisposeMonitorTask();
             IoTriggerCounter.Clear();
             IoBitArrays.Clear();
@@ -199,6 +201,11 @@ namespace SeldeVan.IO
             _ioCommandQueue = new SemaphoreSlimQueueWorker<IoStateChangeNotificationData>();
             _ioCommandThread = new Thread(IoCommandProcess) { IsBackground = true, Priority = ThreadPriority.Highest };
             _ioCommandThread.Start();
+
+            // 心跳信号输出任务
+            _ioPingTokenSource = new CancellationTokenSource();
+            _ioPingOutSignalThread = new Thread(IoPingSignalProcess) { IsBackground = true };
+            _ioPingOutSignalThread.Start();
         }
 
         #region 输出信号任务
@@ -209,6 +216,9 @@ namespace SeldeVan.IO
         {
             try
             {
+                // The token is this thread's own, so a Start soon after Stop cannot keep it polling
+                // beside the new monitor thread.
+                var token = _ioMonitorTokenSource.Token;
                 #region 首次统计IOCard设置 
                 Thread.CurrentThread.Priority = ThreadPriority.Highest;
                 // 1、统计所有需要监控的对象属性
@@ -233,7 +243,7 @@ namespace SeldeVan.IO
                 #endregion
 
                 LoggerHelper.Info($"IO监听线程开始,监听IO类型:{string.Join("|", monitorIoTypes.ToArray())},监听IO:{string.Join("|", monitorIos.Values.SelectMany(x => x))} ");
-                while (!_ioMonitorTokenSource.IsCancellationRequested)
+                while (!token.IsCancellationRequested)
                 {
                     int startTime = Environment.TickCount;
                     List<IoStateChangeNotificationData> ioStateChanges = new List<IoStateChangeNotificationData>();
@@ -247,7 +257,18 @@ namespace SeldeVan.IO
                         // the four bytes of a uint, so bit n maps to port n across the card. For
                         // example, two groups give a 64-bit array where port 35 is bit 3 of the
                         // second group.
-                        byte[] bytesOfLevel = ioCardGroup.OrderBy(o => o.GroupNumber).SelectMany(o => ReadBatch(o)).ToArray();
+                        byte[] bytesOfLevel;
+                        try
+                        {
+                            bytesOfLevel = ioCardGroup.OrderBy(o => o.GroupNumber).SelectMany(o => ReadBatch(o)).ToArray();
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed read skips this card for one poll; IoBitArrays keeps the last
+                            // levels seen, so the next good read reports the changes since then.
+                            LoggerHelper.Error($"IO监听线程读取IO出错:{ex.Message}", ex);
+                            continue;
+                        }
                         BitArray currentIoBitArray = new BitArray(bytesOfLevel);
                         BitArray ioBitArray = IoBitArrays.GetOrAdd(ioName, (key) => new BitArray(currentIoBitArray));
                         // Xor mutates the stored array in place and returns it, so the previous
@@ -303,7 +324,7 @@ namespace SeldeVan.IO
 
                     // This waits about 5 ms between polls but returns early on cancel. A loop
                     // taking over 30 ms is logged as slow.
-                    SpinWait.SpinUntil(() => _ioMonitorTokenSource.IsCancellationRequested, 5);
+                    SpinWait.SpinUntil(() => token.IsCancellationRequested, 5);
 
                     int elapsed = Environment.TickCount - startTime;
                     if (elapsed > 30) LoggerHelper.Warn($"IO端口循环监听一次,耗时:{elapsed}ms");
@@ -328,13 +349,15 @@ namespace SeldeVan.IO
             try
             {
                 LoggerHelper.Info($"IO触发命令执行线程开始,Running on thread #{Thread.CurrentThread.ManagedThreadId}");
-                while (!_ioCommandTokenSource.IsCancellationRequested)
+                // The token is this thread's own, as in the monitor thread.
+                var token = _ioCommandTokenSource.Token;
+                while (!token.IsCancellationRequested)
                 {
                     try
                     {
                         // Take waits at most 100 ms so the loop re-checks cancellation even when
                         // no changes arrive.
-                        if (_ioCommandQueue.Take(out IoStateChangeNotificationData ioCommand, _ioCommandTokenSource.Token, 100))
+                        if (_ioCommandQueue.Take(out IoStateChangeNotificationData ioCommand, token, 100))
                         {
                             if (ioCommand == null || !ioCommand.HaveChanged) continue;
                             int start = Environment.TickCount;
@@ -412,16 +435,26 @@ namespace SeldeVan.IO
             try
             {
                 LoggerHelper.Info($"IO输出线程开始,Running on thread #{Thread.CurrentThread.ManagedThreadId}");
-                while (!_ioOutputTokenSource.IsCancellationRequested)
+                // The token is this thread's own, so a Start soon after Stop cannot keep it running.
+                var token = _ioOutputTokenSource.Token;
+                while (!token.IsCancellationRequested)
                 {
                     int startTime = Environment.TickCount;
                     bool successed = false;
                     int? ioPort = null;
 
-                    if (_ioOutputSignalQueue.Take(out int port, _ioOutputTokenSource.Token, 100)) // 从队列中获取数据处理,当队列为空时等待
+                    if (_ioOutputSignalQueue.Take(out int port, token, 100)) // 从队列中获取数据处理,当队列为空时等待
                     {
                         ioPort = port;
-                        successed = SignalOutput(port); // 输出信号
+                        try
+                        {
+                            successed = SignalOutput(port); // 输出信号
+                        }
+                        catch (Exception ex)
+                        {
+                            // One failed write is logged and the thread goes on with the next.
+                            LoggerHelper.Error($"输出IO:{port}出错:{ex.Message}", ex);
+                        }
                     }
                     if (ioPort.HasValue) LoggerHelper.Debug($"输出IO:{ioPort}, Finished:{successed}, {Environment.TickCount - startTime}ms");
                 }
@@ -461,15 +494,18 @@ namespace SeldeVan.IO
                     i = 1;
                 }
                 LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(i == 0 ? "持续切换电平" : "问答模式")} Running on thread #{Thread.CurrentThread.ManagedThreadId}");
-                while (!_ioPingTokenSource.IsCancellationRequested) // 检查取消请求
+                // The token is this thread's own, so a Start during the pulse or pause after a Stop
+                // cannot keep this thread running beside the new one.
+                var token = _ioPingTokenSource.Token;
+                while (!token.IsCancellationRequested) // 检查取消请求
                 {
-                    if (_ioPingTokenSource.Token.IsCancellationRequested) return;
+                    if (token.IsCancellationRequested) return;
                     int startTime = Environment.TickCount;
                     // In mode 0 the output pulses continuously, with a gap of Duration after each
                     // pulse of Duration. In mode 1 a pulse is sent only after EnqueuePingIoSignal
                     // adds a request. The Take timeout is Duration so cancellation is still
                     // checked.
-                    if (i == 0 || _ioPingOutputSignalQueue.Take(out byte pingCmd, _ioPingTokenSource.Token, IoPingOutSetting.Duration)) // 从队列中获取数据并执行命令
+                    if (i == 0 || _ioPingOutputSignalQueue.Take(out byte pingCmd, token, IoPingOutSetting.Duration)) // 从队列中获取数据并执行命令
                     {
                         bool b = SignalOutput(IoPingOutSetting); // 持续输出心跳信号
                         if (i == 0) Thread.Sleep(IoPingOutSetting.Duration);
@@ -939,10 +975,13 @@ namespace SeldeVan.IO
             if (_isStarted) return true;
 
             _cardListeningCst = new CancellationTokenSource();
+            // The loop keeps its own token, so a StartListening right after StopListening does not
+            // hand the old loop the new, uncancelled source.
+            var token = _cardListeningCst.Token;
 
             Task.Run(() =>
             {
-                while (!_cardListeningCst.IsCancellationRequested)
+                while (!token.IsCancellationRequested)
                 {
                     // The start signal fires on every poll while input 1 reads 0, roughly every 10
                     // ms, not once per edge. Handlers must tolerate repeats.
