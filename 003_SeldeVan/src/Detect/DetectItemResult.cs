@@ -904,7 +904,9 @@ namespace SeldeVan.Detect
             {
                 var folder = Path.Combine(FileDirectory.SavedDetectResultFolder, materialName,$"{serialTime:yyyy-MM-dd}", 
                     serialNumber); 
-                var path = Path.Combine(folder, ResultFileName);
+                // SaveAsync names the file "{SerialNumber}_data.json"; the folder name adds
+                // "#HH-mm-ss" to the serial number.
+                var path = Path.Combine(folder, $"{serialNumber.Split('#')[0]}_{ResultFileName}");
                 // A missing JSON file gives null, which LoadList skips. Parse or IO errors are
                 // written to the console and rethrown.
                 if (!File.Exists(path)) return null;
@@ -935,7 +937,7 @@ namespace SeldeVan.Detect
         {
             foreach (var itemResult in Results.Values)
             {
-                itemResult.LoadData(saveFolder);
+                itemResult.LoadData(saveFolder, true);
             }
         }
 

@@ -304,9 +304,8 @@ namespace SeldeVan.Detect
 
 
         /// <summary>
-        /// The task's bool result is discarded. Exceptions are caught and only stored in LastError,
-        /// so an exception thrown during processing raises no DetectFinished and sets no OK/NG
-        /// output.
+        /// The task's bool result is discarded. An exception thrown during processing marks the
+        /// step NG, raises DetectFinished as failed and writes the NG output.
         /// </summary>
         private void RunDetectAsync()
         {
@@ -339,6 +338,19 @@ namespace SeldeVan.Detect
                 catch (Exception e)
                 {
                     LastError = $"物料:{SerialNumber},步骤:{StepItem.Index}-{StepItem.Name},3D数据检测出错：{e.Message}";
+                    Result.IsNG = true;
+                    Result.LastError = LastError;
+                    LoggerHelper.Error(LastError, e);
+                    MessageCenter.Instance.Error(LastError);
+                    IsFinished = true;
+                    Result.FinishedTime = DateTime.Now;
+                    OnDetectFinished(new ProjectDetectFinishedNotificationData
+                    {
+                        Success = false,
+                        Message = LastError,
+                        Result = Result,
+                    });
+                    IOMonitorManager.EnqueueOutputIoSignal(StepItem.NGPort);
                     return false;
                 }
             });
@@ -364,8 +376,9 @@ namespace SeldeVan.Detect
 
             var basePlaneArr = data?.GetGetBasePlaneHeight(_materialItem.KeyBasePlaneItems);
             var keyPlaneFactor = data?.GetBasePlaneFactors(basePlaneArr) ?? default;
-            // This only logs a C of 0. Processing continues with that factor, and the base-plane
-            // loop below indexes basePlaneArr, which is null when Data3D is null.
+            // A C of 0 (fewer than three base planes with a height) is logged here and makes the
+            // step NG below. Processing continues with that factor, and the base-plane loop below
+            // indexes basePlaneArr, which is null when Data3D is null.
             if (keyPlaneFactor.C == 0)//如果获取的因子为0，那么可能出现除0异常
             {
                 var error = $"物料:{SerialNumber},步骤:{StepItem.Index}-{StepItem.Name},3D数据基准面预算因子获取异常:{keyPlaneFactor}";
@@ -395,8 +408,9 @@ namespace SeldeVan.Detect
                 var keyPointResult = new KeyPointResult(keyPoint);
                 var data3dStruct = GetKeyPointHeight(keyPlaneFactor, keyPoint, scanError);
                 // -999 is kept as a sentinel and bypasses the compensation and tolerance offset.
-                // Every other raw height h becomes GetOffsetValue(h + baseCompensation).
-                keyPointResult.ZValue = data3dStruct[0] == -999 ? data3dStruct[0] : keyPoint.Tolerance.GetOffsetValue(data3dStruct[0] + baseCompensation);
+                // Every other raw height h becomes GetOffsetValue(h + baseCompensation), or
+                // h + baseCompensation for a point without a tolerance.
+                keyPointResult.ZValue = data3dStruct[0] == -999 ? data3dStruct[0] : keyPoint.Tolerance?.GetOffsetValue(data3dStruct[0] + baseCompensation) ?? data3dStruct[0] + baseCompensation;
                 keyPointResult.LmiZValue = data3dStruct[1];
                 // With no tolerance the point is treated as NG. Element [1] keeps the raw LMI
                 // height for display alongside the adjusted value.
@@ -417,10 +431,10 @@ namespace SeldeVan.Detect
                     {
                         var result = new KeyAdjacentPointResult(startResult.Location, endResult.Location);
                         result.KeyId = adjacentItem.KeyId;
-                        result.Type = adjacentItem.Tolerance.Type;
+                        result.Type = adjacentItem.Tolerance?.Type ?? default;
                         // The absolute difference is taken before the offset, so a pair of 0.30
                         // and 0.45 gives GetOffsetValue(0.15) whichever point is the start.
-                        result.Value = adjacentItem.Tolerance.GetOffsetValue(Math.Abs(startResult.ZValue - endResult.ZValue)); //高度差只用于判断差，没有方向
+                        result.Value = adjacentItem.Tolerance?.GetOffsetValue(Math.Abs(startResult.ZValue - endResult.ZValue)) ?? Math.Abs(startResult.ZValue - endResult.ZValue); //高度差只用于判断差，没有方向
                         var targetKey = keys.FirstOrDefault(x => x.Id == startResult.KeyId);
                         var endKey = keys.FirstOrDefault(x => x.Id == endResult.KeyId);
                         result.Name = $"{targetKey?.Name}#{startResult.Name} - {endKey?.Name}#{endResult.Name}";
@@ -435,10 +449,11 @@ namespace SeldeVan.Detect
                 GenerateKeySlants(key);
             }
 
-            // Overall NG comes only from per-key results. Each key already includes its own
-            // points' NG and tilt NG. Adjacent-pair NG and base-plane values do not affect this
-            // flag.
-            Result.IsNG = Result.Keys.Any(x => x.IsNG);
+            // Overall NG comes from a scan error (whose substitute heights are not measured), a
+            // missing base plane (heights divided by C = 0) and the per-key results. Each key
+            // already includes its own points' NG and tilt NG. Adjacent-pair NG and base-plane
+            // values do not affect this flag.
+            Result.IsNG = scanError || keyPlaneFactor.C == 0 || Result.Keys.Any(x => x.IsNG);
             Result.DetectElapsed = Environment.TickCount - tickStart;
             LastError = $"物料:{SerialNumber},步骤:{StepItem.Index}-{StepItem.Name},3D数据检测完成,NG:{Result.IsNG},耗时:{Result.DetectElapsed} ms";
             Result.LastError = LastError;
@@ -564,7 +579,7 @@ namespace SeldeVan.Detect
                 }
 
                 string name = $"{keyItem.Name}#{toleranceType.GetDescription()}";
-                // A missing point leaves a null slot in Tilts and does not make the key NG. In
+                // A missing point leaves that tilt out of Tilts and does not make the key NG. In
                 // thimble mode it is not even logged.
                 if (start == null || end == null)
                 {
@@ -605,9 +620,8 @@ namespace SeldeVan.Detect
                 }
             }
 
-            keyResult.Tilts = temps;
+            keyResult.Tilts = temps.Where(x => x != null).ToArray();
             keyResult.ZAverage = keyPoints.Length == 0 ? 0 : keyPoints.Average(x => x.ZValue);
-            // Null slots from missing points are ignored here.
             keyResult.IsTiltNG = keyResult.Tilts.Any(x => x != null && x.IsNG);
             keyResult.IsNG = keyPoints.Any(x => x.IsNG) || keyResult.IsTiltNG;
 

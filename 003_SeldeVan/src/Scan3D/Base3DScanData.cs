@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Drawing;
 using SeldeVan.Material;
 using Newtonsoft.Json;
@@ -320,6 +321,7 @@ namespace SeldeVan.Scan3D
             var imgFileName = Path.Combine(saveFolder, Scan3dImageFileName);
             if (loadImage && File.Exists(imgFileName))
             {
+                ZImage?.Dispose();
                 ZImage = Keyboard.Material.Helper.BitmapHelper.LoadBitmap(imgFileName);
             }
 
@@ -376,6 +378,8 @@ namespace SeldeVan.Scan3D
         /// </summary>
         public Data3dPlaneFactorStruct GetBasePlaneFactors(Data3dStruct[] basePlaneItems)
         {
+            // Regions whose height lookup failed (ZErrorValue) are left out of the fit.
+            basePlaneItems = basePlaneItems?.Where(x => x.Z != ZErrorValue).ToArray();
             // A plane needs at least three points. Otherwise the all-zero default is returned and
             // callers must detect it.
             if (basePlaneItems == null || basePlaneItems.Length < 3) return default;
@@ -407,7 +411,7 @@ namespace SeldeVan.Scan3D
                     Y = planeItem.Y,
                 };
                 // The smaller side of the region is used as the sampling radius. Points whose
-                // lookup fails keep Z = ZErrorValue and still enter the fit.
+                // lookup fails keep Z = ZErrorValue, which the fit leaves out.
                 var radius = Math.Min(planeItem.Width, planeItem.Height);
                 position.Z = GetZHeight(planeItem.Location, radius);
                 baseAllCoordinates[i] = position;

@@ -252,7 +252,7 @@ namespace SeldeVan.Detect
                         {
                             // Adjacent values are matched by tolerance type. If two items of one
                             // key share a type, both get the first matching value.
-                            var firstOrDefault = keyResult == null ? null : result.KeyAdjacent.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Type == alignment.Tolerance.Type);
+                            var firstOrDefault = keyResult == null ? null : result.KeyAdjacent.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Type == alignment.Tolerance?.Type);
                             if (firstOrDefault != null)
                             {
                                 contentRow[row, col].Value = firstOrDefault.Value;
@@ -357,7 +357,7 @@ namespace SeldeVan.Detect
         {
             // Four blank cells sit above the time, serial, mode and result columns, so the key
             // names line up with their data columns.
-            var nameTitle = $" , , ,";
+            var nameTitle = $" , , , ,";
             var colTitle = "测试时间,K/B,模式,结果,";
             var mode = MaterialManager.Current.SummarySettingMode;
             var keyItems = MaterialManager.Current.KeyItems[mode];
@@ -450,7 +450,7 @@ namespace SeldeVan.Detect
                 var kalps = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
                 foreach (var alignment in kalps)
                 {
-                    var firstOrDefault = keyResult == null ? null : result.KeyAdjacent.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Type == alignment.Tolerance.Type);
+                    var firstOrDefault = keyResult == null ? null : result.KeyAdjacent.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Type == alignment.Tolerance?.Type);
                     contentText += firstOrDefault == null ? $" ," : $"{firstOrDefault.Value:f4},";
                 }
             }
