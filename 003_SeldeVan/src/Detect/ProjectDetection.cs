@@ -18,7 +18,7 @@ namespace SeldeVan.Detect
     public class ProjectDetection : IDisposable
     {
         private readonly SeldeVanMaterial _materialItem;
-        private long _startTicks;
+        private int _startTicks;
 
         /// <summary>物料序列号</summary>
         public string SerialNumber { get; private set; }
@@ -33,7 +33,7 @@ namespace SeldeVan.Detect
 
         public DateTime DateTime4End { get; private set; }
 
-        public bool IsStarted => _startTicks > 0;
+        public bool IsStarted => _startTicks != 0;
 
         public long TimeElapsed { get; private set; }
 

@@ -58,7 +58,7 @@ namespace SeldeVan.Detect
         /// <summary>
         /// 直通率
         /// </summary>
-        public double Yield => OkCount * 1.0 / Total;
+        public double Yield => Total == 0 ? 0 : OkCount * 1.0 / Total;
 
 
         /// <summary>
@@ -133,30 +133,33 @@ namespace SeldeVan.Detect
         {
             get
             {
-                if (PcsForHourQueue.Count == 0) return 0;
-                // With a single sample there is no interval to measure, so 1 is returned as a
-                // placeholder.
-                if (PcsForHourQueue.Count == 1) return 1; //可能存在异常
-
-                // Items are sorted by Sequence as strings, so sequence values must sort in
-                // production order. The gaps use wrapping int ticks.
-                var list = PcsForHourQueue.OrderBy(o => o.Sequence).Select(x => x.TickCount).ToList();
-                var listMill = new List<int>();
-
-                for (int i = 0; i < list.Count - 1; i++)
+                lock (Locker)
                 {
-                    //当前与前一个的差值
-                    var item = list[i + 1] - list[i];
-                    listMill.Add(item);
+                    if (PcsForHourQueue.Count == 0) return 0;
+                    // With a single sample there is no interval to measure, so 1 is returned as a
+                    // placeholder.
+                    if (PcsForHourQueue.Count == 1) return 1; //可能存在异常
+
+                    // Items are sorted by Sequence as strings, so sequence values must sort in
+                    // production order. The gaps use wrapping int ticks.
+                    var list = PcsForHourQueue.OrderBy(o => o.Sequence).Select(x => x.TickCount).ToList();
+                    var listMill = new List<int>();
+
+                    for (int i = 0; i < list.Count - 1; i++)
+                    {
+                        //当前与前一个的差值
+                        var item = list[i + 1] - list[i];
+                        listMill.Add(item);
+                    }
+
+                    //平均毫秒数
+                    var average = listMill.Average();
+
+                    //求出1小时能产出的Pcs数量
+                    var result = Math.Round(_hourTotalMilliseconds / average);
+
+                    return result;
                 }
-
-                //平均毫秒数
-                var average = listMill.Average();
-
-                //求出1小时能产出的Pcs数量
-                var result = Math.Round(_hourTotalMilliseconds / average);
-
-                return result;
             }
         }
     }
