@@ -73,7 +73,7 @@ namespace SeldeVan.Scan3D
                 i += 4;
             }
 
-            if (!Directory.Exists(Path.GetDirectoryName(savePath)))
+            if (!string.IsNullOrEmpty(Path.GetDirectoryName(savePath)) && !Directory.Exists(Path.GetDirectoryName(savePath)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(savePath));
             }
@@ -213,9 +213,10 @@ namespace SeldeVan.Scan3D
             var bmpData = bmp.LockBits(new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height),
                 System.Drawing.Imaging.ImageLockMode.ReadWrite, bmp.PixelFormat);
             var ptr = bmpData.Scan0;
-            // A single block copy assumes the bitmap stride equals width, which holds only when
-            // width is a multiple of 4.
-            Marshal.Copy(grayValue, 0, ptr, width * height);
+            // Rows are copied one by one, because the bitmap stride is width rounded up to a
+            // multiple of 4.
+            for (var y = 0; y < height; y++)
+                Marshal.Copy(grayValue, y * width, ptr + y * bmpData.Stride, width);
             bmp.UnlockBits(bmpData);
             SetGray8Palette(bmp);
             return bmp;

@@ -64,8 +64,8 @@ public class KeyPointItemDto:INotifyPropertyChanged
             if (Equals(value, _tolerance)) 
                 return;
             // ToleranceValue is refreshed before the field, only when the range differs by Equals;
-            // a null range throws here before anything changes.
-            ToleranceValue = value.ToString();
+            // a null range clears it.
+            ToleranceValue = value?.ToString();
             _tolerance = value;
             OnPropertyChanged();
         }
@@ -84,8 +84,7 @@ public class KeyPointItemDto:INotifyPropertyChanged
         
     }
     /// <summary>
-    /// Tolerance is set through its setter so ToleranceValue is filled; a null item or null
-    /// Tolerance throws.
+    /// Tolerance is set through its setter so ToleranceValue is filled; a null item throws.
     /// </summary>
     public KeyPointItemDto(KeyPointItem item)
     {
