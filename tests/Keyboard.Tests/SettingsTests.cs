@@ -153,5 +153,21 @@ namespace Keyboard.Tests
             Assert.Equal("pw111", op1.GetPassword());
             Assert.Equal(new[] { UserPermissionConst.GlobalSetting }, op1.PermissionStrings);
         }
+
+        [Fact]
+        public void AUsersFileThatCannotBeReadIsReportedNotLoadedAsNoUsers()
+        {
+            var storage = new JsonFileStorage { FolderPath = Path.Combine(Path.GetTempPath(), "SettingsTests-" + Guid.NewGuid().ToString("N")) };
+            Directory.CreateDirectory(storage.FolderPath);
+            File.WriteAllText(Path.Combine(storage.FolderPath, "UserConfig.json"), "{\"Permissions\":{\"op1\":{\"UserName\":");
+            try
+            {
+                Assert.ThrowsAny<JsonException>(() => storage.Fetch<UserConfig>("UserConfig"));
+            }
+            finally
+            {
+                Directory.Delete(storage.FolderPath, true);
+            }
+        }
     }
 }

@@ -43,9 +43,9 @@ namespace SeldeVan.Storage
             catch (Exception ex)
             {
                 Debug.WriteLine("读取配置文件(" + key + ")出错,Error:" + ex.Message);
-                // Read and parse errors are swallowed, and the caller gets default(T) just as for
-                // a missing file.
-                return default(T);
+                // Read and parse errors go on to the caller, so a config that exists but cannot be
+                // read is never replaced by defaults and then saved over.
+                throw;
             }
         }
 
