@@ -342,6 +342,36 @@ namespace Keyboard.Tests
         }
 
         [Fact]
+        public void AFailedScanStartFreesTheSensorAndARefusedOneLeavesTheRunningScanStarted()
+        {
+            var lmi = SeldeVan._3D.LMI3DManager.Instance;
+            Assert.True(lmi.Init(_config.LmiListenIP), lmi.LastError);
+            Environment.SetEnvironmentVariable("LMI3D_HEIGHTMAP", Path.Combine(_dir, "missing.txt"));
+            Assert.False(lmi.Start());
+            Environment.SetEnvironmentVariable("LMI3D_HEIGHTMAP", null);
+            Assert.True(lmi.Start(), lmi.LastError);
+            Assert.False(lmi.Start());
+            Assert.False(lmi.UnInit());
+            Assert.True(lmi.Stop());
+        }
+
+        [Fact]
+        public void AnAcceleratorThatEndsAtOnceDoesNotHoldTheSensorStart()
+        {
+            var saved = (_config.LmiGoAcceleratorEnable, _config.LmiGoAccelerator, _config.LmiInitSleepMilliseconds);
+            (_config.LmiGoAcceleratorEnable, _config.LmiGoAccelerator, _config.LmiInitSleepMilliseconds) = (true, "/bin/true", 100);
+            try
+            {
+                var start = System.Threading.Tasks.Task.Run(() => SeldeVan._3D.LMI3DManager.Instance.StartGoAccelerator());
+                Assert.True(start.Wait(5000), "the accelerator start still waits for a program that has ended");
+            }
+            finally
+            {
+                (_config.LmiGoAcceleratorEnable, _config.LmiGoAccelerator, _config.LmiInitSleepMilliseconds) = saved;
+            }
+        }
+
+        [Fact]
         public void DiskCleanupRemovesResultFoldersOlderThanTheKeptDays()
         {
             var root = MaterialManager.Current.ResultRootFolder;

@@ -48,7 +48,7 @@ namespace SeldeVan._3D
         {
             if (_zValues == null)
                 return;
-            Array.Clear(_zValues, 0, 0);
+            Array.Clear(_zValues, 0, _zValues.Length);
         }
 
         /// <summary>
@@ -61,7 +61,6 @@ namespace SeldeVan._3D
             if (!_scanSemaphoreSlim.Wait(10))
             {
                 LastError = Name + "控制器(" + IPAddress + ")正在扫描数据，无法重复启动";
-                IsStarted = false;
                 return false;
             }
 

@@ -138,7 +138,9 @@ namespace SeldeVan._3D
                     int tickCount = Environment.TickCount;
                     int sleepTime = AppConfig.Instance.LmiInitSleepMilliseconds;
                     //启动进程
-                    while (!IsGoAcceleratorsStarted(goAcceleratorName) || Environment.TickCount - tickCount < sleepTime)
+                    // Waits at least sleepTime, and longer only while the started process still
+                    // runs without showing up under its name.
+                    while (!IsGoAcceleratorsStarted(goAcceleratorName) && !_lmiGoAcceleratorProcess.HasExited || Environment.TickCount - tickCount < sleepTime)
                     {
                         Thread.Sleep(100);
                     }
@@ -237,8 +239,9 @@ namespace SeldeVan._3D
                 LastError = Name + "控制器(" + IPAddress + ")启动扫描出错:" + ex.Message;
                 ErrorLog(LastError, ex);
                 // Start sets IsStarted only after everything succeeds, so on failure Stop returns
-                // early without releasing the slot taken above.
+                // early, and the slot taken above is released here.
                 Stop();
+                ReleaseScanSemaphore();
                 return false;
             }
         }
