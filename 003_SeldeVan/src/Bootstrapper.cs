@@ -226,6 +226,9 @@ namespace SeldeVan
             else
             {
                 _currentSequence = 0;
+                // The main window's Init runs before a material is loaded; Start reads the file.
+                if (MaterialManager.Current == null)
+                    return;
                 // The counter file lives per material under the saved-results folder, so each
                 // material keeps its own sequence.
                 var exchangeFilePath = Path.Combine(FileDirectory.SavedDetectResultFolder, MaterialManager.Current.Name, "Sequence.txt");
@@ -282,6 +285,7 @@ namespace SeldeVan
                 else
                 {
                     _currentSequence++;
+                    SaveSequence();
                     // Locally saved counters are padded to eight digits: 42 becomes "00000042".
                     // Clock-seeded counters are already fifteen digits and are used as they are.
                     var number = AppConfig.Instance.SaveSequenceLocal ? _currentSequence.ToString().PadLeft(8, '0') : _currentSequence.ToString();
@@ -363,9 +367,9 @@ namespace SeldeVan
         {
             OperationResult result = new OperationResult { Success = false };
             string scan3dDataFileName = Path.GetFileNameWithoutExtension(lmi3dFileName);
-            // A match needs the file name to start with "lmi" plus the step index. "lmi1" is also
-            // a prefix of "lmi12", so the first matching step in list order wins.
-            var stepItem = MaterialManager.Current.DetectItems.FirstOrDefault(x => scan3dDataFileName.StartsWith($"{"lmi"}{x.Index}"));
+            // A match needs the file name's part before the first "_" to be "lmi" plus the step
+            // index, so "lmi12_200_150" matches step 12 and not step 1.
+            var stepItem = MaterialManager.Current.DetectItems.FirstOrDefault(x => scan3dDataFileName.Split('_')[0] == $"{"lmi"}{x.Index}");
             if (stepItem == null)
             {
                 result.Success = false;
@@ -737,10 +741,11 @@ namespace SeldeVan
                 // cleared twice.
                 if (IsEmergencyStop && isTrigger)
                     return;
+                var wasEmergencyStop = IsEmergencyStop;
                 IsEmergencyStop = isTrigger;
-                // Clearing the emergency stop re-enables detecting directly, without a Start
-                // signal.
-                IsDetecting = !IsEmergencyStop;
+                // Clearing an emergency stop re-enables detecting directly, without a Start
+                // signal; an inactive level with no emergency stop leaves detecting as it is.
+                IsDetecting = !IsEmergencyStop && (IsDetecting || wasEmergencyStop);
                 if (!IsEmergencyStop)
                     return;
                 ClearDetectionInProcess();
@@ -773,9 +778,9 @@ namespace SeldeVan
                     _ioAlarmStates.Add(triggerPort.Port, isTrigger);
                 }
                 _ioAlarmStates[triggerPort.Port] = isTrigger;
-                // The lights change only when this edge is active and exactly one alarm port has
-                // been recorded.
-                var hasAnyTrigger = isTrigger && _ioAlarmStates.Count == 1;
+                // The lights change only when this edge is active and no other alarm port is
+                // active.
+                var hasAnyTrigger = isTrigger && _ioAlarmStates.Count(x => x.Value) == 1;
                 if (hasAnyTrigger)
                 {
                     IOMonitorManager.TurnThreeColorLight(new IOMonitorManager.ThreeColorState(IOMonitorManager.ThreeColorEnum.Red, false));

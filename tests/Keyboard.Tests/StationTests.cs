@@ -342,6 +342,30 @@ namespace Keyboard.Tests
         }
 
         [Fact]
+        public void LocalSequenceStartsWithNoMaterialLoadedAndGoesOnAfterARestart()
+        {
+            _config.SaveSequenceLocal = true;
+            try
+            {
+                MaterialManager.Instance.NewProject("StationNone").Save();
+                MaterialManager.Instance.LoadProject("StationNone");
+                MaterialManager.Instance.DeleteProject("StationNone");
+                Bootstrapper.UnInit();
+                Bootstrapper.Init(true);
+                MaterialManager.Instance.LoadProject("StationA");
+                StartStation();
+                Assert.Equal(new[] { "K-00000001", "K-00000002" }, new[] { Feed().SerialNumber, Feed().SerialNumber });
+                Bootstrapper.Stop();
+                StartStation();
+                Assert.Equal("K-00000003", Feed().SerialNumber);
+            }
+            finally
+            {
+                _config.SaveSequenceLocal = false;
+            }
+        }
+
+        [Fact]
         public void AFailedScanStartFreesTheSensorAndARefusedOneLeavesTheRunningScanStarted()
         {
             var lmi = SeldeVan._3D.LMI3DManager.Instance;
@@ -369,6 +393,46 @@ namespace Keyboard.Tests
             {
                 (_config.LmiGoAcceleratorEnable, _config.LmiGoAccelerator, _config.LmiInitSleepMilliseconds) = saved;
             }
+        }
+
+        [Fact]
+        public void ASecondAlarmPortSetsTheLightsAndAnEmergencyReleaseWithNoEmergencyStopStartsNothing()
+        {
+            var second = new IOPortSetting { Name = "报警2", Port = 9, EventType = IOPortEventType.Alarm, MonitorMode = IOMonitorMode.Both };
+            _config.IoSetting.Ports.Add(second);
+            try
+            {
+                Assert.True(Bootstrapper.Start(), Bootstrapper.LastError);
+                // What the IO monitor reports when an emergency button held at the station's start is let go.
+                Bootstrapper.OnIoTriggerEmergency(new IOPortTriggerEventArgs { Port = 7, EventType = IOPortEventType.Emergency, Level = 0, TriggerLevel = 1 });
+                Click(IOPortEventType.Feed);
+                Assert.Empty(Bootstrapper.DetectionInProcess);
+
+                Click(IOPortEventType.Start);
+                IOMonitorManager.WriteInput(Port(IOPortEventType.Alarm), true);
+                Assert.True(WaitUntil(() => Bootstrapper.IsAlarm));
+                IOMonitorManager.WriteInput(Port(IOPortEventType.Alarm), false);
+                Assert.True(WaitUntil(() => !Bootstrapper.IsAlarm));
+                Feed();
+                Assert.Equal(0, Output(14));
+                IOMonitorManager.WriteInput(second, true);
+                Assert.True(WaitUntil(() => Output(14) == 1), "the alarm on the second port left the green light on");
+                IOMonitorManager.WriteInput(second, false);
+            }
+            finally
+            {
+                _config.IoSetting.Ports.Remove(second);
+            }
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task RecheckOfAStep12ScanRunsStep12()
+        {
+            MaterialManager.Current.DetectItems.Add(new SeldeVanStepItem { Index = 12, Name = "复检", PreparePort = 12, StartPort = 30, OKPort = 25, NGPort = 24 });
+            var file = Path.Combine(_dir, $"lmi12_{W}_{H}.data");
+            Assert.True(Data3DHelper.SaveData(file, new SeldeVan._3D.Scan3DDataSimple { Name = "lmi12", Width = W, Height = H, Data = new float[W * H], Rotate90 = -1 }));
+            await Bootstrapper.RunRecheck(file);
+            Assert.Equal(12, Bootstrapper.RecheckFinishedProcess.Last().StepItem.Index);
         }
 
         [Fact]
