@@ -151,6 +151,40 @@ namespace Keyboard.Tests
         }
 
         [Fact]
+        public void StartButtonClickedWhileAStartOrStopHoldsTheMainWindowDoesNothing()
+        {
+            var busy = (SemaphoreSlim)typeof(FrmMain).GetField("MainUiSemaphoreSlim", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            RunMain(frm =>
+            {
+                busy.Wait();
+                Find<Button>(frm, "btnStart").PerformClick();
+                Assert.False(Bootstrapper.IsStarted);
+                Assert.Equal(0, busy.CurrentCount);
+                busy.Release();
+            });
+        }
+
+        [Fact]
+        public void EditorShowsNoResultWhenThe3dFileOrKeyNameFileDialogIsCancelled()
+        {
+            var editor = new FrmMaterialManager();
+            editor.Show();
+            try
+            {
+                typeof(ToolStripItem).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Find<ToolStripLabel>(editor, "labKeyboardLogo"), new object[] { EventArgs.Empty });
+                Find<ToolStripMenuItem>(editor, "buttonRoiKeyName").PerformClick();
+                Assert.Single(Boxes("自动匹配按键名称"));
+                Assert.Empty(Boxes("3D扫描"));
+                Assert.Empty(Boxes("按键名称配置"));
+            }
+            finally
+            {
+                editor.Close();
+            }
+        }
+
+        [Fact]
         public void IoPanelClickOnAnInputLabelTogglesTheInputAndItsStateImage()
         {
             // Under mono with no window manager, a port's tooltip shown under the pointer makes its label leave and
@@ -307,6 +341,12 @@ namespace Keyboard.Tests
             Mouse(panel, "OnMouseUp", MouseButtons.Left, keyA);
             var grid = Find<PropertyGrid>(stats, "propertyGridRoi");
             Assert.True(Pump(() => (grid.SelectedObject as dynamic)?.Name == "A"));
+            // Key B's row is not selected yet: the property grid keeps the clicked marker's result, not the row's.
+            var keyB = Point.Round(view.ToViewPoint(new PointF(135, 65)));
+            Mouse(panel, "OnMouseDown", MouseButtons.Left, keyB);
+            Mouse(panel, "OnMouseUp", MouseButtons.Left, keyB);
+            Assert.True(Pump(() => (grid.SelectedObject as KeyResult)?.Name == "B"), grid.SelectedObject?.GetType().Name);
+            Assert.True(Find<DataGridView>(stats, "gridViewRecord").Rows[1].Selected);
             canvas.FindForm().Close();
         }
 

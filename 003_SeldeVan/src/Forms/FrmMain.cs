@@ -494,18 +494,16 @@ namespace SeldeVan.Forms
 				MessageBox.Show("当前物料尚未配置，无法执行检测!", @"提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
-			// The wait sits inside the try, so the finally releases on every exit, including the
-			// early return when the wait fails. Keep that in mind before changing the count or
-			// moving the wait.
+			// The semaphore has one slot and is waited on for only 1 ms, so a second click
+			// while a start or stop is still running returns at once instead of queuing
+			// another Start or Stop. The wait sits before the try, so the finally releases
+			// only a slot this click holds.
+			if (!MainUiSemaphoreSlim.Wait(1))
+			{
+				return;
+			}
 			try
 			{
-				// The semaphore has one slot and is waited on for only 1 ms, so a second click
-				// while a start or stop is still running returns at once instead of queuing
-				// another Start or Stop.
-				if (!MainUiSemaphoreSlim.Wait(1))
-				{
-					return;
-				}
 				this.btnStart.Enabled = false;
 				if (Bootstrapper.IsStarted)
 				{

@@ -382,7 +382,7 @@ namespace SeldeVan.Forms
         private void labKeyboardLogo_DoubleClick(object sender, EventArgs e)
         {
             // 原始3D数据加载 .
-            bool success = true;
+            bool success = false;
             var message = string.Empty;
             try
             {
@@ -428,15 +428,15 @@ namespace SeldeVan.Forms
             finally
             {
                 // The finally block runs on every exit, including the early returns inside the
-                // dialog block.
+                // dialog block; a cancelled dialog or a missing file shows nothing more here.
                 buttonScan3D.Enabled = true;
-                if (!success)
+                if (!success && !string.IsNullOrEmpty(message))
                 {
                     // The error is recorded on the 3D data object before the message box is shown.
                     _current3dData.Error(message);
                     MessageBox.Show($"3D扫描出错:{message}", "提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
-                else
+                else if (success)
                 {
                     AutoFitImage();
                     MessageBox.Show($"3D扫描完成，数据大小:{_current3dData.Width}*{_current3dData.Height},耗时:{_current3dData.ScanElapsed} ms", 
@@ -726,7 +726,7 @@ namespace SeldeVan.Forms
         /// <param name="e"></param>
         private void buttonRoiKeyName_Click(object sender, EventArgs e)
         {
-            var success = true;
+            var success = false;
             var message = string.Empty;
             int count = 0, elapsed = 0;
             try
@@ -780,6 +780,7 @@ namespace SeldeVan.Forms
                         count++;
                     }
                     elapsed = Environment.TickCount - ticks;
+                    success = true;
                 }
             }
             catch (Exception ex)
@@ -789,12 +790,14 @@ namespace SeldeVan.Forms
             }
             finally
             {
+                // An early return (no keys, confirmation or dialog cancelled, missing file) shows
+                // nothing more here.
                 buttonScan3D.Enabled = true;
-                if (!success)
+                if (!success && !string.IsNullOrEmpty(message))
                 {
                     MessageBox.Show($"按键名称配置加载出错:{message}", "提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
-                else
+                else if (success)
                 {
                     // The canvas is redrawn so that the new key names appear.
                     _canvas.Invalidate();

@@ -264,13 +264,9 @@ namespace SeldeVan.UserControls
             if (!this.IsHandleCreated || eventData?.Data == null)
                 return;
             BaseRoiResult dto = eventData.Data;
-            // Returns early when the same object is already shown, so selecting the grid row
-            // below, which sets the same object again through RowStateChanged, does not repeat the
-            // refresh.
+            // Returns early when the same object is already shown.
             if (propertyGridRoi.SelectedObject == dto)
                 return;
-            propertyGridRoi.SelectedObject = dto;
-            propertyGridRoi.Refresh();
             // Only key results are matched to a grid row. Any other BaseRoiResult is shown in the
             // property grid without a row being selected.
             if (dto is KeyResult key)
@@ -285,6 +281,10 @@ namespace SeldeVan.UserControls
                     gridViewRecord.CurrentCell = viewRow.Cells[0];
                 }
             }
+            // Shown after the row is selected, so the row's grid DTO that RowStateChanged puts into
+            // the property grid is replaced by this result.
+            propertyGridRoi.SelectedObject = dto;
+            propertyGridRoi.Refresh();
         }
 
         private void OnDetectStatisticsHandler(DetectStatisticsEventNotificationData eventData)
