@@ -78,6 +78,9 @@ namespace Keyboard.Tests
                 b.PerformClick();
                 Assert.Equal("KeyCreator", canvas.SelectedTool?.Name);
                 Assert.True(a.Checked);
+                b.PerformClick();
+                Assert.Equal("KeyPointCreator", canvas.SelectedTool?.Name);
+                b.PerformClick();
                 a.PerformClick();
                 Assert.Null(canvas.SelectedTool);
                 b.PerformClick();
