@@ -452,8 +452,8 @@ namespace SeldeVan.Forms
         private void zoomImageBar_EditValueChanged(object sender, EventArgs e)
         {
             if(_canvas == null) return;
-            var value = 0;
-            // The bar value is fixed at 0 here, so the expected scale is always 0.
+            // The bar's value is the scale in hundredths of a percent, e.g. 5000 for 50%.
+            var value = ((TrackBar)sender).Value;
             var expectScale = value / 10000f;
             var currentScale = _canvas.Scale;
             _canvas.SetScale(expectScale, PositionType.ClientCenter);
