@@ -90,9 +90,9 @@ namespace SeldeVan.Common
                 LoggerHelper.Info($"Detect Source Image Save Task Begin");
                 while (!_cancellationToken.IsCancellationRequested)
                 {
+                    ImageSaveParam saveParam = null;
                     try
                     {
-                        ImageSaveParam saveParam;
                         //获取数据，超时重试
                         if (!_saveImageQueue.Take(out saveParam, _cancellationToken.Token,DequeueItemMaxTimeout))
                         {
@@ -128,9 +128,9 @@ namespace SeldeVan.Common
                     }
                     catch (Exception ex)
                     {
-                        // A failed save is logged and the loop continues. That item is not
-                        // disposed.
+                        // A failed save is logged, the item is disposed and the loop continues.
                         LoggerHelper.Error("Detect Source Image Save Error::" + ex.Message,ex);
+                        saveParam?.Dispose();
                     }
 
                 }

@@ -46,15 +46,15 @@ namespace SeldeVan.Common
 
         private MessageBoxIcon GetMessageBoxIcon(MessageType type)
         {
-            // Warning maps to Hand and Error to Exclamation. Unknown types get the Info icon.
+            // Warning maps to Exclamation and Error to Hand. Unknown types get the Info icon.
             switch (type)
             {
                 case MessageType.Info:
                     return MessageBoxIcon.Asterisk;
                 case MessageType.Warning:
-                    return MessageBoxIcon.Hand;
-                case MessageType.Error:
                     return MessageBoxIcon.Exclamation;
+                case MessageType.Error:
+                    return MessageBoxIcon.Hand;
                 default:
                     return MessageBoxIcon.Asterisk;
             }

@@ -27,7 +27,7 @@ namespace SeldeVan.Common
                 ReshowDelay = 0,
                 ToolTipIcon = ToolTipIcon.Info,
                 ToolTipTitle = "提示信息",
-                Active = false
+                Active = true
             };
         }
 

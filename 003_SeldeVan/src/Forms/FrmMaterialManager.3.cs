@@ -446,8 +446,8 @@ namespace SeldeVan.Forms
 
             foreach (var item in items)
             {
-                // This subscribes again every time the canvas is rebuilt, so the same item can end
-                // up holding the handler more than once.
+                // Unsubscribed first, so an item rebuilt on the canvas again holds the handler once.
+                item.PropertyChanged -= this.KeyItem_PropertyChanged;
                 item.PropertyChanged += this.KeyItem_PropertyChanged;
                 KeyObject roi = new KeyObject(item)
                 {
@@ -474,6 +474,7 @@ namespace SeldeVan.Forms
             {
                 // Points share the key's PropertyChanged handler. Since they are not KeyItem, only
                 // the grid refresh applies to them.
+                item.PropertyChanged -= this.KeyItem_PropertyChanged;
                 item.PropertyChanged += this.KeyItem_PropertyChanged;
                 KeyPointObject roi = new KeyPointObject(item)
                 {
@@ -499,6 +500,7 @@ namespace SeldeVan.Forms
 
             foreach (var item in items)
             {
+                item.PropertyChanged -= this.KeyItem_PropertyChanged;
                 item.PropertyChanged += this.KeyItem_PropertyChanged;
                 KeyObject roi = new KeyObject(item)
                 {

@@ -290,8 +290,9 @@ namespace SeldeVan.Forms
                 ObjectBindList<KeyLinePointItem> keyLineList = _bindKeyLineSourceDic[_currentSettingMode];
                 var toleranceRange =
                     _managerItem.ToleranceRanges[_currentSettingMode];
-                // List change events are paused while the links are rebuilt and resumed once at
-                // the end. If an exception is thrown, the resume call is skipped.
+                // List change events are paused while the links are rebuilt and resumed at the
+                // end; the finally below resumes them too, so an exception does not leave them
+                // paused.
                 keyLineList.PauseFireCurdEvent();
                 // Every existing link and its canvas objects are removed, so each run rebuilds all
                 // links from scratch.
@@ -387,6 +388,7 @@ namespace SeldeVan.Forms
             }
             finally
             {
+                _bindKeyLineSourceDic[_currentSettingMode].ResetFireCurdEvent();
                 buttonRoiLineProcess.Enabled = true;
             }
         }

@@ -366,8 +366,8 @@ namespace SeldeVan.Forms
                 // without notice.
                 if (obj is RectObject rect)
                 {
-                    // Width and height are not clamped, so repeated Shift presses can take them to
-                    // zero or below.
+                    // A Shift press that would take the width or height to zero or below is ignored.
+                    if (rect.Width + sizeW <= 0 || rect.Height + sizeH <= 0) continue;
                     rect.Location = new PointF(obj.Location.X + moveX, obj.Location.Y + moveY);
                     rect.Width = rect.Width + sizeW;
                     rect.Height = rect.Height + sizeH;

@@ -66,6 +66,7 @@ namespace SeldeVan.UserControls
 
 
             Bootstrapper.DetectStartedHandler += Bootstrapper_DetectStartedHandler;
+            this.Disposed += (sender, e) => Bootstrapper.DetectStartedHandler -= Bootstrapper_DetectStartedHandler;
 
             #endregion
 
@@ -250,8 +251,8 @@ namespace SeldeVan.UserControls
         private void Bootstrapper_DetectStartedHandler(object sender, EventArgs e)
         {
             // The started event comes from Bootstrapper, not from the notification center. It is
-            // never unsubscribed, so after the handle is gone this check is the only thing that
-            // keeps it from touching the controls.
+            // unsubscribed only when the control is disposed, so this check keeps it from touching
+            // the controls while the handle is gone.
             if (!this.IsHandleCreated)
                 return;
             this.ResetGridData();
