@@ -66,6 +66,7 @@ namespace SeldeVan.UserControls
 
 
             Bootstrapper.DetectStartedHandler += Bootstrapper_DetectStartedHandler;
+            this.Disposed += (sender, e) => Bootstrapper.DetectStartedHandler -= Bootstrapper_DetectStartedHandler;
 
             #endregion
 
@@ -250,8 +251,8 @@ namespace SeldeVan.UserControls
         private void Bootstrapper_DetectStartedHandler(object sender, EventArgs e)
         {
             // The started event comes from Bootstrapper, not from the notification center. It is
-            // never unsubscribed, so after the handle is gone this check is the only thing that
-            // keeps it from touching the controls.
+            // unsubscribed only when the control is disposed, so this check keeps it from touching
+            // the controls while the handle is gone.
             if (!this.IsHandleCreated)
                 return;
             this.ResetGridData();
@@ -264,13 +265,9 @@ namespace SeldeVan.UserControls
             if (!this.IsHandleCreated || eventData?.Data == null)
                 return;
             BaseRoiResult dto = eventData.Data;
-            // Returns early when the same object is already shown, so selecting the grid row
-            // below, which sets the same object again through RowStateChanged, does not repeat the
-            // refresh.
+            // Returns early when the same object is already shown.
             if (propertyGridRoi.SelectedObject == dto)
                 return;
-            propertyGridRoi.SelectedObject = dto;
-            propertyGridRoi.Refresh();
             // Only key results are matched to a grid row. Any other BaseRoiResult is shown in the
             // property grid without a row being selected.
             if (dto is KeyResult key)
@@ -285,6 +282,10 @@ namespace SeldeVan.UserControls
                     gridViewRecord.CurrentCell = viewRow.Cells[0];
                 }
             }
+            // Shown after the row is selected, so the row's grid DTO that RowStateChanged puts into
+            // the property grid is replaced by this result.
+            propertyGridRoi.SelectedObject = dto;
+            propertyGridRoi.Refresh();
         }
 
         private void OnDetectStatisticsHandler(DetectStatisticsEventNotificationData eventData)
