@@ -348,9 +348,9 @@ namespace SeldeVan.IO
         {
             try
             {
-                LoggerHelper.Info($"IO触发命令执行线程开始,Running on thread #{Thread.CurrentThread.ManagedThreadId}");
                 // The token is this thread's own, as in the monitor thread.
                 var token = _ioCommandTokenSource.Token;
+                LoggerHelper.Info($"IO触发命令执行线程开始,Running on thread #{Thread.CurrentThread.ManagedThreadId}");
                 while (!token.IsCancellationRequested)
                 {
                     try
@@ -481,6 +481,9 @@ namespace SeldeVan.IO
         {
             try
             {
+                // The token is this thread's own, so a Start during the pulse or pause after a Stop
+                // cannot keep this thread running beside the new one.
+                var token = _ioPingTokenSource.Token;
                 if (IoPingOutSetting == null) return;           
                 int i = 0; // 默认模式： 0，持续切换模式；模式1，问答模式
                 // 配置了问答IO，采用问答模式
@@ -494,9 +497,6 @@ namespace SeldeVan.IO
                     i = 1;
                 }
                 LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(i == 0 ? "持续切换电平" : "问答模式")} Running on thread #{Thread.CurrentThread.ManagedThreadId}");
-                // The token is this thread's own, so a Start during the pulse or pause after a Stop
-                // cannot keep this thread running beside the new one.
-                var token = _ioPingTokenSource.Token;
                 while (!token.IsCancellationRequested) // 检查取消请求
                 {
                     if (token.IsCancellationRequested) return;
