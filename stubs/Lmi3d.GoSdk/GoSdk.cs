@@ -75,8 +75,9 @@ namespace Lmi3d.GoSdk
         /// <summary>A point with no data, as the program marks it (raw value short.MinValue).</summary>
         public const double InvalidHeight = 100.0;
 
-        /// <summary>Time a scan takes before its data arrives.</summary>
-        private const int ScanMilliseconds = 100;
+        /// <summary>Time a scan takes before its data arrives: as with a sensor that scans once triggered, well
+        /// after the program's Start has returned (which clears its whole Z buffer first).</summary>
+        private const int ScanMilliseconds = 500;
 
         private DataFx _dataHandler;
         private bool _dataEnabled;
