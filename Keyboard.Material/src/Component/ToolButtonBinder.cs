@@ -55,9 +55,9 @@ namespace Keyboard.Material.Component
         {
             // ToArray copies the matches so removing them does not alter the sequence being
             // enumerated.
-            foreach (var binder in
+            foreach (var mapping in
                 _mappings.Where(d => d.Button.Equals(button)).ToArray())
-                _mappings.Remove(binder);
+                _mappings.Remove(mapping);
         }
 
         #endregion
