@@ -72,12 +72,12 @@ namespace Keyboard.Material.Component
         {
             var button = sender as ToolStripButton;
             if (button is null) return;
-            // A press on a checked button restores the tool remembered in _toolName and forgets it,
+            // A press on a checked button restores the tool remembered in _previousToolName and forgets it,
             // so that tool's own button then turns it off.
             if (button.Checked)
             {
-                _canvas.SelectTool(_toolName);
-                _toolName = null;
+                _canvas.SelectTool(_previousToolName);
+                _previousToolName = null;
             }
             else
             {
@@ -85,10 +85,10 @@ namespace Keyboard.Material.Component
                     _mappings.FirstOrDefault(d => d.Button.Equals(button));
                 // If the remembered tool is already active, the remembered name is kept and the
                 // bound tool is not selected.
-                if (_toolName != null &&
-                    _toolName.Equals(_canvas.SelectedTool?.Name)) return;
+                if (_previousToolName != null &&
+                    _previousToolName.Equals(_canvas.SelectedTool?.Name)) return;
                 // Remembers the current tool before switching so a second press can return to it.
-                _toolName = _canvas.SelectedTool?.Name;
+                _previousToolName = _canvas.SelectedTool?.Name;
                 _canvas.SelectTool(bindItem?.ToolName);
             }
         }
@@ -130,6 +130,6 @@ namespace Keyboard.Material.Component
         /// Tool active before the last switch; null until a bound button is first pressed and again
         /// once it has been restored.
         /// </summary>
-        private string _toolName;
+        private string _previousToolName;
     }
 }
