@@ -13,7 +13,7 @@ namespace Keyboard.Core.ConcurrentCollection
         /// <summary>
         /// This is int.MaxValue, the largest maximum count a Semaphore accepts.
         /// </summary>
-        public const int MaxSemaphoreCount = 2147483647;
+        public const int MaxSemaphoreCount = int.MaxValue;
 
         /// <summary>
         /// 并发队列

@@ -12,7 +12,7 @@ namespace Keyboard.Core.ConcurrentCollection
     }
     public class SemaphoreSlimQueueWorker<T> : IDisposable
     {
-        public const int MaxSemaphoreCount = 2147483647;
+        public const int MaxSemaphoreCount = int.MaxValue;
 
         /// <summary>
         /// 并发队列
