@@ -40,9 +40,9 @@ namespace Keyboard.Core.ConcurrentCollection
         /// <param name="item"></param>
         public virtual bool Add(T item)
         {
-            // Despite the name, the item is disposed only when needDispose is false, that is when
-            // the add failed or threw.
-            bool needDispose = true;
+            // The item is disposed only when keepItem is false, that is when the add failed or
+            // threw.
+            bool keepItem = true;
             try
             {
                 // Null items are rejected, so a taker never receives null from a successful add.
@@ -50,7 +50,7 @@ namespace Keyboard.Core.ConcurrentCollection
                     return false;
                 if (!this.WorkerQueue.TryAdd(item))
                 {
-                    needDispose = false;
+                    keepItem = false;
                     LoggerHelper.Error($"并发队列(添加对象 {typeof(T)})失败！");
                     return false;
                 }
@@ -60,12 +60,12 @@ namespace Keyboard.Core.ConcurrentCollection
             catch (Exception e)
             {
                 LoggerHelper.Error($"并发队列(添加对象 {typeof(T)})出错！", e);
-                needDispose = false;
+                keepItem = false;
                 return false;
             }
             finally
             {
-                if (!needDispose && item is IDisposable d)
+                if (!keepItem && item is IDisposable d)
                     d.Dispose();
             }
 
