@@ -22,11 +22,11 @@ namespace Keyboard.Core.DynamicProxy
                 return false;
             }
 
-            var isLogin = IsLoginExpired();
+            var loginExpired = IsLoginExpired();
             // As in BaseLoginExpiredInterceptor, Success here means the login has expired.
-            if (isLogin.Success)
+            if (loginExpired.Success)
             {
-                MessageCenter.Instance.Warn(isLogin.Message, MessageMode.LoginExpire);
+                MessageCenter.Instance.Warn(loginExpired.Message, MessageMode.LoginExpire);
                 return false;
             }
 
