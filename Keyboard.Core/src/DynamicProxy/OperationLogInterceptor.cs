@@ -46,19 +46,19 @@ namespace Keyboard.Core.DynamicProxy
             
             if (result != null)
             {
-                string strLong = string.IsNullOrEmpty(result.Message)
+                string logText = string.IsNullOrEmpty(result.Message)
                     ? $"{attr.Title}" +
                       $"DynamicProxy Interceptor AfterProceed {invocation.InvocationTarget.GetType().Name},Method:{invocation.Method?.Name},ReturnValue:{res} Times: {Environment.TickCount - StartTicks}ms"
                     : $"{result.Message} 耗时:{Environment.TickCount - StartTicks}ms";
                 if (result.Success)
                 {
-                    LoggerHelper.Info(strLong);
-                    if (attr.LogDb) DbLogger.Info(strLong);
+                    LoggerHelper.Info(logText);
+                    if (attr.LogDb) DbLogger.Info(logText);
                 }
                 else
                 {
-                    LoggerHelper.Error(strLong, result.Error);
-                    if (attr.LogDb) DbLogger.Error(strLong, result.Error);
+                    LoggerHelper.Error(logText, result.Error);
+                    if (attr.LogDb) DbLogger.Error(logText, result.Error);
                 }
             }
         }
