@@ -117,11 +117,11 @@ namespace Keyboard.Core.Json
                 // Passing true allows a non-public parameterless constructor. A type without any
                 // parameterless constructor throws here.
                 var instance = Activator.CreateInstance(deserializeType, true);
-                using (var grjo = jo.CreateReader())
+                using (var joReader = jo.CreateReader())
                 {
                     // Populate fills the new instance from the buffered JSON, so members are set
                     // through the serializer's normal property handling.
-                    serializer.Populate(grjo, instance);
+                    serializer.Populate(joReader, instance);
                 }
                 return instance;
             }
@@ -186,24 +186,24 @@ namespace Keyboard.Core.Json
                     case JTokenType.Object:
                         // IsDictionary is declared as a static method in JsonSerializeExtensions,
                         // and this call depends on a matching extension method being available.
-                        var vl = valueType.IsDictionary()
+                        var childValue = valueType.IsDictionary()
                             ? valueType.GetDictionaryValue(value, jKey)
                             : valueType.GetPropertyOrFieldValue(value, jKey);
-                        SetSerializeClassAttrbute((JObject)jValue, vl);
+                        SetSerializeClassAttrbute((JObject)jValue, childValue);
                         break;
                     case JTokenType.Array:
-                        var ob = valueType.IsDictionary()
+                        var childCollection = valueType.IsDictionary()
                             ? valueType.GetDictionaryValue(value, jKey)
                             : valueType.GetPropertyOrFieldValue(value, jKey);
                         // Cast boxes the items, so collections of structs are walked as well.
-                        var ds = (ob as System.Collections.IEnumerable)?.Cast<object>();
-                        var jendChildren = jValue.Children().ToArray();
-                        for (var i = 0; i < jendChildren.Length; i++)
+                        var childItems = (childCollection as System.Collections.IEnumerable)?.Cast<object>();
+                        var jChildren = jValue.Children().ToArray();
+                        for (var i = 0; i < jChildren.Length; i++)
                         {
                             // Every child is counted, so the positions of the object children
                             // line up with the source collection even past nulls and values.
-                            if (!(jendChildren[i] is JObject arrayObj)) continue;
-                            var arrayValue = ds.ElementAt(i);
+                            if (!(jChildren[i] is JObject arrayObj)) continue;
+                            var arrayValue = childItems.ElementAt(i);
                             SetSerializeClassAttrbute(arrayObj, arrayValue);
                         }
                         break;
