@@ -18,7 +18,7 @@ namespace Keyboard.Core.Json
             // It takes effect only once this class's static constructor has run.
             JsonConvert.DefaultSettings = () =>
             {
-                var jsetting = new JsonSerializerSettings
+                return new JsonSerializerSettings
                 {
                     DateFormatHandling = DateFormatHandling.MicrosoftDateFormat,
                     DateFormatString = "yyyy-MM-dd HH:mm:ss fff",
@@ -26,7 +26,6 @@ namespace Keyboard.Core.Json
                     MissingMemberHandling = MissingMemberHandling.Ignore,
                     Formatting = Formatting.Indented,
                 };
-                return jsetting;
             };
         }
         /// <summary>
@@ -115,8 +114,8 @@ namespace Keyboard.Core.Json
                 var value = data[key];
                 // Nested objects become Dictionary<string, object> and arrays become lists, so the
                 // result has no JToken values left at any depth.
-                if (value is JObject item1) data[key] = DeserializeData(item1);
-                if (value is JArray item2) data[key] = DeserializeData(item2);
+                if (value is JObject jObject) data[key] = DeserializeData(jObject);
+                if (value is JArray jArray) data[key] = DeserializeData(jArray);
             }
             return data;
         }
@@ -131,19 +130,17 @@ namespace Keyboard.Core.Json
             var values = new List<object>();
             foreach (var item in data)
             {
-                if (item is JObject item1)
+                if (item is JObject jObject)
                 {
-                    var values1 = DeserializeData(item1);
-                    values.Add(values1);
+                    values.Add(DeserializeData(jObject));
                 }
-                if (item is JArray item2)
+                if (item is JArray jArray)
                 {
-                    var values2 = DeserializeData(item2);
                     // Nested arrays stay lists inside the outer list, and scalar array items keep
                     // their values.
-                    values.Add(values2);
+                    values.Add(DeserializeData(jArray));
                 }
-                if (item is JValue item3) values.Add(item3.Value);
+                if (item is JValue jValue) values.Add(jValue.Value);
             }
             return values;
         }
@@ -216,10 +213,10 @@ namespace Keyboard.Core.Json
             }
             if (propertyType.IsClass)
             {
-                var enume1 = new Dictionary<string, object>();
+                var valueDic = new Dictionary<string, object>();
                 // A null reference value reaches TypeDescriptor.GetProperties(null), which throws.
-                AddToDictionary(propertyValue, enume1);
-                dictionary.Add(propertyName, enume1);
+                AddToDictionary(propertyValue, valueDic);
+                dictionary.Add(propertyName, valueDic);
             }
         }
 
