@@ -593,8 +593,7 @@ namespace System
                 dictionary.Add(key, value);
             }
 
-            TValue value2 = dictionary[key];
-            return value2;
+            return dictionary[key];
         }
 
         public static void Clear<T>(this ConcurrentQueue<T> collection)
