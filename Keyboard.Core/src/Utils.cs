@@ -106,10 +106,10 @@ namespace Keyboard.Core
         public static bool IsInEllipseGraphicsPath(PointF center, float xRadius, float yRadius, PointF location)
         {
             RectangleF rect = new RectangleF(center.X - xRadius, center.Y - yRadius, xRadius * 2, yRadius * 2);
-            GraphicsPath if_path = new GraphicsPath();
-            if_path.AddEllipse(rect);
-            var inside = if_path.IsVisible(location);
-            if_path.Dispose();
+            GraphicsPath path = new GraphicsPath();
+            path.AddEllipse(rect);
+            var inside = path.IsVisible(location);
+            path.Dispose();
             Debug.WriteLine("1-IsInEllipseGraphicsPath Point:{0} {1}", location, inside ? "Inside" : "Outside");
             return inside;
         }
@@ -158,11 +158,11 @@ namespace Keyboard.Core
 
         public static T Generic<T>()
         {
-            Type of = typeof(T);
+            Type type = typeof(T);
             // Class types need a public parameterless constructor. Value types return their
             // default.
-            if (of.IsClass)
-                return (T)Activator.CreateInstance(of);
+            if (type.IsClass)
+                return (T)Activator.CreateInstance(type);
             else
                 return default(T);
         }
