@@ -129,8 +129,7 @@ namespace Keyboard.Core
             if (xRadius <= 0 || yRadius <= 0)
                 return false;
             PointF lp = new PointF(location.X - center.X, location.Y - center.Y);
-            bool inside = lp.X * lp.X / (xRadius * xRadius) + lp.Y * lp.Y / (yRadius * yRadius) < 1;
-            return inside;
+            return lp.X * lp.X / (xRadius * xRadius) + lp.Y * lp.Y / (yRadius * yRadius) < 1;
         }
 
         /// <summary>
