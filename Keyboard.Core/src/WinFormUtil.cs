@@ -85,11 +85,11 @@ namespace Keyboard.Core
         {
             WindowsIdentity identity = WindowsIdentity.GetCurrent();
             WindowsPrincipal principal = new WindowsPrincipal(identity);
-            string text = Environment.GetEnvironmentVariable("SystemDrive");
+            string systemDrive = Environment.GetEnvironmentVariable("SystemDrive");
             string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
             // Administrators pass, as does any app whose base directory is on a drive other than
             // the system drive.
-            return principal.IsInRole(WindowsBuiltInRole.Administrator) || baseDirectory.Substring(0, 2) != text;
+            return principal.IsInRole(WindowsBuiltInRole.Administrator) || baseDirectory.Substring(0, 2) != systemDrive;
         }
 
         public static Action<IntPtr, MouseEventArgs> DragMoveEventHandler => DragWindowEvent;
@@ -121,9 +121,9 @@ namespace Keyboard.Core
 
         public static TClass CreateProxyUserControl<TClass>(Action<TClass> propertyAction, BaseProxyInterceptor[] interceptors, params object[] constructorArguments) where TClass : UserControl
         {
-            var infoForm = ProxyContainer.Instance.CreateClassProxy<TClass>(interceptors, constructorArguments);
-            propertyAction?.Invoke(infoForm);
-            return infoForm;
+            var userControl = ProxyContainer.Instance.CreateClassProxy<TClass>(interceptors, constructorArguments);
+            propertyAction?.Invoke(userControl);
+            return userControl;
         }
         public static void Dispose()
         {
