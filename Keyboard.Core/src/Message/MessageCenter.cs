@@ -274,7 +274,7 @@ namespace Keyboard.Core.Message
         /// <summary>
         /// 消息提供者
         /// </summary>
-        private ConcurrentDictionary<string, IMessageProvider> _toolTipProviders = new ConcurrentDictionary<string, IMessageProvider>();
+        private ConcurrentDictionary<string, IMessageProvider> _messageProviders = new ConcurrentDictionary<string, IMessageProvider>();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="MessageCenter"/> class.
@@ -299,13 +299,13 @@ namespace Keyboard.Core.Message
             var providerName = providerType.FullName;
             // The key is the provider type's full name, so each provider type is registered at
             // most once and a second call returns false.
-            if (_toolTipProviders.ContainsKey(providerName))
+            if (_messageProviders.ContainsKey(providerName))
             {
                 return false;
             }
             // T must have a public parameterless constructor, or CreateInstance throws here.
             var provider = (IMessageProvider)Activator.CreateInstance(providerType);
-            return _toolTipProviders.TryAdd(providerName, provider);
+            return _messageProviders.TryAdd(providerName, provider);
         }
 
         /// <summary>
@@ -317,10 +317,10 @@ namespace Keyboard.Core.Message
             // The default provider is added only if nothing is registered yet. Init runs in the
             // constructor, so on first construction the default is always present, and later
             // Register calls add providers alongside it.
-            if (_toolTipProviders.IsEmpty)
+            if (_messageProviders.IsEmpty)
             {
                 var defaultProvider = new DefaultMessageProvider();
-                _toolTipProviders.TryAdd(defaultProvider.GetType().FullName, defaultProvider);
+                _messageProviders.TryAdd(defaultProvider.GetType().FullName, defaultProvider);
             }
             _notifyMessageQueue = new SemaphoreSlimQueueWorker<MessageEventArgs>();
             _cancellationToken = new CancellationTokenSource();
@@ -361,7 +361,7 @@ namespace Keyboard.Core.Message
                 // remaining providers for this message. The thread itself keeps running.
                 try
                 {
-                    foreach (var provider in _toolTipProviders.Values)
+                    foreach (var provider in _messageProviders.Values)
                     {
                         // Show runs on this worker thread, not the UI thread. A provider that
                         // touches forms has to marshal the call itself.
