@@ -38,7 +38,7 @@ namespace SeldeVan.Forms
         {
             // Tooltips are not hidden while a mouse button is held, and nothing runs before the
             // tooltip has been created.
-            if(_isMouseDown || _fanToolTip == null) return;
+            if(_isMouseDown || _keyToolTip == null) return;
 
             // LastOrDefault picks the topmost object, the last one drawn. The tooltip is only
             // hidden here; it is shown on click.
@@ -550,7 +550,7 @@ namespace SeldeVan.Forms
         /// </summary>
         private void InitKeyToolTip()
         {
-            _fanToolTip = new ToolTip()
+            _keyToolTip = new ToolTip()
             {
                 IsBalloon = false,
                 ShowAlways = true,
@@ -571,7 +571,7 @@ namespace SeldeVan.Forms
         {
             // While the tooltip is already active a new one is not shown; HideKeyToolTip must run
             // first, so the hover check hides it once the cursor leaves all objects.
-            if(_fanToolTip.Active) return false;
+            if(_keyToolTip.Active) return false;
             // Only objects whose Tag carries key data get a tooltip; all other objects return
             // false.
             var keyMaterial = roiObject.Tag as KeyObjectData;
@@ -579,10 +579,10 @@ namespace SeldeVan.Forms
 
             var rectReal = roiObject.GetBounds();
             var rectView = _canvas.ViewPort.ToViewRect(rectReal);
-            _fanToolTip.Active = true;
+            _keyToolTip.Active = true;
             // The tooltip is anchored to the bottom-right corner of the object's bounds, converted
             // to view coordinates.
-            _fanToolTip.Show(keyMaterial.Name ?? "", _canvas.RenderControl, new Point((int)rectView.Right, (int)rectView.Bottom));
+            _keyToolTip.Show(keyMaterial.Name ?? "", _canvas.RenderControl, new Point((int)rectView.Right, (int)rectView.Bottom));
             return true;
         }
 
@@ -591,9 +591,9 @@ namespace SeldeVan.Forms
         /// </summary>
         private void HideKeyToolTip()
         {
-            if(!_fanToolTip.Active) return;
-            _fanToolTip.Active = false;
-            _fanToolTip.Hide(_canvas.RenderControl);
+            if(!_keyToolTip.Active) return;
+            _keyToolTip.Active = false;
+            _keyToolTip.Hide(_canvas.RenderControl);
         }
 
         /// <summary>

@@ -620,7 +620,7 @@ namespace SeldeVan.Forms
         private BindingList<SeldeVanStepItem> _stepItems;
         private LMI3DData _current3dData;
         private SeldeVanMaterial _managerItem;
-        private ToolTip _fanToolTip;
+        private ToolTip _keyToolTip;
         private ToolBase _lastSelectCanvasTool;
         private Data3dPlaneFactorStruct _currentPlaneFactor;
         private int _scanCount = 0;

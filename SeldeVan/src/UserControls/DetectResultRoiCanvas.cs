@@ -92,7 +92,7 @@ namespace SeldeVan.UserControls
         /// </summary>
         private Bitmap _sourceRoiBitmap;
 
-        private ToolTip _fanToolTip;
+        private ToolTip _keyToolTip;
 
         private bool _isCtrlDown = false;
         private bool _isMouseDown = false;
@@ -454,7 +454,7 @@ namespace SeldeVan.UserControls
         /// <param name="e"></param>
         private void SetIsMouseOverRoiObjectTooltip(Point e)
         {
-            if (_isMouseDown || this._fanToolTip == null)
+            if (_isMouseDown || this._keyToolTip == null)
             {
                 return;
             }
@@ -869,7 +869,7 @@ namespace SeldeVan.UserControls
         {
             // Starts inactive; ShowKeyToolTip turns it on and HideKeyToolTip turns it off, so
             // Active marks whether a tip is showing.
-            this._fanToolTip = new ToolTip
+            this._keyToolTip = new ToolTip
             {
                 IsBalloon = false,
                 ShowAlways = true,
@@ -961,9 +961,9 @@ namespace SeldeVan.UserControls
             // Placed 5 pixels right of and below the mouse-down point, not the current mouse
             // position.
             var location = new Point(_mouseDownPoint.X + 5, _mouseDownPoint.Y + 5);
-            this._fanToolTip.Active = true;
-            this._fanToolTip.ToolTipTitle = title;
-            this._fanToolTip.Show(content, _canvas.RenderControl, location);
+            this._keyToolTip.Active = true;
+            this._keyToolTip.ToolTipTitle = title;
+            this._keyToolTip.Show(content, _canvas.RenderControl, location);
 
             Debug.WriteLine($"{title} ShowTitle Finished,{Environment.TickCount - ticks}ms");
 
@@ -974,13 +974,13 @@ namespace SeldeVan.UserControls
         {
             // Skips Hide when nothing is active, so the frequent calls from wheel, leave and
             // right-up do no work.
-            if (!this._fanToolTip.Active)
+            if (!this._keyToolTip.Active)
             {
                 return;
             }
 
-            this._fanToolTip.Active = false;
-            this._fanToolTip.Hide(_canvas.RenderControl);
+            this._keyToolTip.Active = false;
+            this._keyToolTip.Hide(_canvas.RenderControl);
         }
 
         /// <summary>
