@@ -101,17 +101,17 @@ namespace SeldeVan.Forms
 
         private void AutoCopyKeyRoiObjects()
         {
-            // Despite the variable name, this takes the first other mode without checking whether
+            // This takes the first other mode without checking whether
             // it is empty. Returning on Count <= 0 only ends the copy when that first mode has no
             // keys. With only one mode, Value is null and Count throws.
-            var firstNonEmptySettings = _bindKeySourceDic.FirstOrDefault(x => x.Key != _currentSettingMode);
-            var resKey = firstNonEmptySettings.Key;
-            if (firstNonEmptySettings.Value.Count <= 0) return;
+            var firstOtherMode = _bindKeySourceDic.FirstOrDefault(x => x.Key != _currentSettingMode);
+            var fromMode = firstOtherMode.Key;
+            if (firstOtherMode.Value.Count <= 0) return;
             var keyItemLayer = _canvas.Layers["layer_keyItem"];
             var pointLayer = _canvas.Layers["layer_keyPoint"];
             var pointLineLayer = _canvas.Layers["layer_keyLinePoint"];
-            var fromKeySource = _bindKeySourceDic[resKey];
-            var fromPointSource = _bindKeyPointSourceDic[resKey];
+            var fromKeySource = _bindKeySourceDic[fromMode];
+            var fromPointSource = _bindKeyPointSourceDic[fromMode];
             var curKeySource = _bindKeySourceDic[_currentSettingMode];
             var curPointSource = _bindKeyPointSourceDic[_currentSettingMode];
             var curLineSource = _bindKeyLineSourceDic[_currentSettingMode];
@@ -296,11 +296,11 @@ namespace SeldeVan.Forms
             var nearest = findNearest(points);
             float nearestToOrigin = float.MaxValue;
             PointF orgPoint = new PointF();
-            var lisrPoints = new List<PointF>();
+            var listPoints = new List<PointF>();
             for (var i = 0; i < points.Length; i++)
             {
                 var p = points[i];
-                lisrPoints.Add(p);
+                listPoints.Add(p);
 
                 // Squared distance from the origin is enough to find the top-left-most start
                 // point, so no root is taken.
@@ -316,7 +316,7 @@ namespace SeldeVan.Forms
             // The row tolerance is half the smallest spacing between any two points. For example,
             // if the closest keys are 20 apart, points within 10 vertically of a row's start point
             // fall into that row.
-            rearrage(lisrPoints, resPointList, orgPoint, nearest / 2);
+            rearrangeRows(listPoints, resPointList, orgPoint, nearest / 2);
             return resPointList.ToArray();
         }
 
@@ -348,7 +348,7 @@ namespace SeldeVan.Forms
         /// the next row at the remaining point nearest the origin. Recursion depth equals the row
         /// count.
         /// </summary>
-        private void rearrage(List<PointF> srcPoints, List<PointF> dstPoints, PointF basePoint, float ydis)
+        private void rearrangeRows(List<PointF> srcPoints, List<PointF> dstPoints, PointF basePoint, float ydis)
         {
             if (srcPoints.Count < 1) return;
             //选出同一行的
@@ -377,21 +377,21 @@ namespace SeldeVan.Forms
                 dstPoints.Add(item);
             }
             //找出和原点最近的点
-            PointF orgPoint = new PointF(); float oMini = float.MaxValue;
+            PointF orgPoint = new PointF(); float nearestToOrigin = float.MaxValue;
             for (int i = 0; i < srcPoints.Count; i++)
             {
                 var p = srcPoints[i];
                 var d = p.X * p.X + p.Y * p.Y;
-                if (d < oMini)
+                if (d < nearestToOrigin)
                 {
-                    oMini = d;
+                    nearestToOrigin = d;
                     orgPoint = p;
                 }
             }
 
 
 
-            rearrage(srcPoints, dstPoints, orgPoint, ydis);
+            rearrangeRows(srcPoints, dstPoints, orgPoint, ydis);
         }
         private void KeyItem_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -437,8 +437,8 @@ namespace SeldeVan.Forms
         }
         private void KeyRoiObject_LocationChanged(object sender, EventArgs e)
         {
-            if (!(sender is KeyObject keyItem)) return;
-            Debug.WriteLine($"KeyObject {keyItem.ObjectData.Name} Location Changed:{keyItem.Location}");
+            if (!(sender is KeyObject keyObject)) return;
+            Debug.WriteLine($"KeyObject {keyObject.ObjectData.Name} Location Changed:{keyObject.Location}");
         }
         private void CreateKeyRoiObjects(params KeyItem[] items)
         {
