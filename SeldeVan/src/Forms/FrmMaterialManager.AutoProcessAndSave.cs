@@ -310,38 +310,38 @@ namespace SeldeVan.Forms
                     {
                         PointF center = keyPoint.Location;
                         //查找在指定半径范围内除自身之外的最近点，仅当检索点本身是基准点时和笔形点时有效
-                        KeyPointItem[] lis = keyPointList
+                        KeyPointItem[] neighbours = keyPointList
                             .Where(x => x.Id != keyPoint.Id && x.KeyId == keyItem.Id &&
                                         ((float)Math.Sqrt(Math.Pow(x.Location.X - center.X, 2) +
                                                           Math.Pow(x.Location.Y - center.Y, 2))) <=
                                         searchRadius).ToArray();
 
-                        if (lis.Length == 0) continue;
+                        if (neighbours.Length == 0) continue;
 
                         //计算和所有这样的近邻点的夹角
                         //小于指定角度的不要
-                        SortedDictionary<double, KeyPointItem> node = new SortedDictionary<double, KeyPointItem>();
-                        foreach (KeyPointItem li in lis)
+                        SortedDictionary<double, KeyPointItem> neighboursByAngle = new SortedDictionary<double, KeyPointItem>();
+                        foreach (KeyPointItem neighbour in neighbours)
                         {
 
                             // This is the absolute direction from the point to a neighbour in
                             // degrees, from 0 to 180, so up and down mirror each other. For
                             // example, a neighbour at (+1,+1) or (+1,-1) gives 45.
-                            double touridans =
-                                Math.Abs(Math.Atan2(li.Location.Y - center.Y, (double)(li.Location.X - center.X)) *
+                            double degrees =
+                                Math.Abs(Math.Atan2(neighbour.Location.Y - center.Y, neighbour.Location.X - center.X) *
                                          180 / Math.PI);
 
                             // Only the first neighbour at each exact angle is kept; later ones at
                             // the same angle are skipped.
-                            if (node.ContainsKey(touridans))
+                            if (neighboursByAngle.ContainsKey(degrees))
                             {
                                 continue;
                             }
-                            node.Add(touridans, li);
+                            neighboursByAngle.Add(degrees, neighbour);
                         }
 
                         //去除小于指定角度的
-                        var kv = node
+                        var kv = neighboursByAngle
                             .Where(x => x.Key >= angle).OrderBy(x => x.Key)
                             .FirstOrDefault();
                         // A default KeyValuePair has a null Value, which means no neighbour passed
