@@ -434,7 +434,7 @@ namespace SeldeVan.Forms
             _managerItem.SnCheck.SNLength = Convert.ToInt32(txtSNLenght.Value);
             // The serial-number check mode is stored as 1 when rdoSNMax is checked and 2
             // otherwise.
-            _managerItem.SnCheck.SNCheckMode = rdoSNMax.Checked ? 1 : 2;
+            _managerItem.SnCheck.SNCheckMode = rdoSNMax.Checked ? (int)SNCheckMode.Max_Inclusive : (int)SNCheckMode.Fixed_Inclusive;
 
             _managerItem.KeyBasePlaneItems = _bindKeyBasePlaneSource.ToList();
             foreach (var keySource in _bindKeySourceDic)

@@ -494,8 +494,7 @@ namespace SeldeVan.Forms
         /// <returns></returns>
         private float GetKeyPointRadius(float keyWidth = 0f)
         {
-            var range  = Decimal.ToSingle(txtPointRadius.Value);
-            return range;
+            return Decimal.ToSingle(txtPointRadius.Value);
         }
 
         /// <summary>

@@ -361,7 +361,7 @@ namespace SeldeVan.Forms
         {
             // Each item is a fixed 22 pixels high. WinForms raises MeasureItem only when the combo
             // box is in the variable owner-draw mode.
-            e.ItemHeight = Convert.ToInt32(22);
+            e.ItemHeight = 22;
         }
 
         /// <summary>
@@ -518,7 +518,7 @@ namespace SeldeVan.Forms
                 return;
             }
             // 查看当前要删除的按键，是否被测量连线。如被测量则先将依赖的线段删除后，再删除测量按键，如不被依赖则直接删除按键 .
-            _bindKeySourceDic[_currentSettingMode].Remove(deleteItem as KeyItem);
+            _bindKeySourceDic[_currentSettingMode].Remove(deleteItem);
         }
 
         /// <summary>
@@ -594,7 +594,7 @@ namespace SeldeVan.Forms
                 return;
             }
             // Base areas are kept in a single source that is not split by detect mode.
-            _bindKeyBasePlaneSource.Remove(deletePlaneItem as KeyBasePlaneItem);
+            _bindKeyBasePlaneSource.Remove(deletePlaneItem);
         }
 
         /// <summary>
