@@ -538,14 +538,14 @@ namespace SeldeVan.Forms
 		{
 		    foreach (var menuItem in ContextMenuModeItems.Items)
 		    {
-		        var @base = menuItem as ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem;
-		        if (@base == null)
+		        var modeItem = menuItem as ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem;
+		        if (modeItem == null)
 		        {
                     continue;
 		        }
                 // The check mark follows the mode stored in AppConfig, matched by the enum name
                 // kept in each item's Tag.
-                @base.Checked = @base.Tag?.ToString() == AppConfig.Instance.DetectMode.ToString();
+                modeItem.Checked = modeItem.Tag?.ToString() == AppConfig.Instance.DetectMode.ToString();
             }
                 
         }

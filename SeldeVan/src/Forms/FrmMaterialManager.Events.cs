@@ -309,10 +309,10 @@ namespace SeldeVan.Forms
             }
 
             // 从容差字典里查找对应的公差类型默认设置，如果设置了读取的初值到前端表格，如未设置则保存的设置初值设置为0 .
-            var layer = _managerItem.ToleranceRanges[_currentSettingMode];
+            var toleranceMap = _managerItem.ToleranceRanges[_currentSettingMode];
             // Tolerances are kept per detect mode. Every tolerance type is expected to already
             // have an entry, so a missing or null entry is reported rather than created.
-            if (!layer.TryGetValue(toleranceType, out var tolerance) || tolerance == null)
+            if (!toleranceMap.TryGetValue(toleranceType, out var tolerance) || tolerance == null)
             {
                 MessageBox.Show("当前物料默认公差初始化异常!", "提示", MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
@@ -454,8 +454,8 @@ namespace SeldeVan.Forms
         {
             // Tag holds the toggle state as 0 or 1. A null Tag converts to 0, so the first click
             // starts listening.
-            var canSelect = Convert.ToInt32(buttonRoiKeyListen.Tag);
-            if (canSelect == 1) // 取消监听键盘 .
+            var listenState = Convert.ToInt32(buttonRoiKeyListen.Tag);
+            if (listenState == 1) // 取消监听键盘 .
             {
                 buttonRoiKeyListen.Text = @"监听键盘按键";
                 buttonRoiKeyListen.Tag = 0;

@@ -1146,9 +1146,9 @@ namespace SeldeVan.UserControls
 
                         // The factor box is the bounding rectangle of all base points, e.g. points
                         // (10,20), (110,20), (60,80) give a 100 x 60 box centred at (60,50).
-                        PointF[] keyPoints = _currentResult.BasePlanes.Select(x => x.Location).ToArray();
-                        RectangleF planRect = RectangleF.FromLTRB(keyPoints.Min(x => x.X), keyPoints.Min(x => x.Y),
-                            keyPoints.Max(x => x.X), keyPoints.Max(x => x.Y));
+                        PointF[] basePoints = _currentResult.BasePlanes.Select(x => x.Location).ToArray();
+                        RectangleF planRect = RectangleF.FromLTRB(basePoints.Min(x => x.X), basePoints.Min(x => x.Y),
+                            basePoints.Max(x => x.X), basePoints.Max(x => x.Y));
                         var basePlantResult = new KeyBasePlaneFactorObject
                         {
                             Location = GdiDrawingHelper.GetCenterF(planRect),

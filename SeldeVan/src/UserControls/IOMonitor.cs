@@ -260,10 +260,10 @@ namespace SeldeVan.UserControls
                 // Ports are grouped by mode, so each group is looked up in the input map or the
                 // output map.
                 var ioResultGroups = eventData.PortItems.GroupBy(g => g.Mode).ToList();
-                foreach (var inputResultGroup in ioResultGroups)
+                foreach (var modeGroup in ioResultGroups)
                 {
-                    var mode = inputResultGroup.Key;
-                    foreach (var ioItem in inputResultGroup)
+                    var mode = modeGroup.Key;
+                    foreach (var ioItem in modeGroup)
                     {
                         var labelName = GetIoLabelName(ioItem.Mode, ioItem.Port, ioItem.ExtendCardNo);
                         Label labelItem;
