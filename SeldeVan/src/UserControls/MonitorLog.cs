@@ -217,7 +217,7 @@ namespace SeldeVan.UserControls
                     // The kind is matched by its enum name, so renaming an enum member changes the
                     // colour it gets.
                     var style = GetListViewItemStyle(message.Type.ToString());
-                    var lvItem = new ListViewItem(datas, -1, style.Item2, SystemColors.Window, null);
+                    var lvItem = new ListViewItem(datas, -1, style.backColor, SystemColors.Window, null);
                     lvItem.Tag = lvItem;
                     lvItem.UseItemStyleForSubItems = true;
                     // Inserting at index 0 keeps the newest message at the top. Trimming therefore
