@@ -573,15 +573,15 @@ namespace SeldeVan.Forms
             if(_keyToolTip.Active) return false;
             // Only objects whose Tag carries key data get a tooltip; all other objects return
             // false.
-            var keyMaterial = roiObject.Tag as KeyObjectData;
-            if(keyMaterial == null) return false;
+            var keyData = roiObject.Tag as KeyObjectData;
+            if(keyData == null) return false;
 
             var rectReal = roiObject.GetBounds();
             var rectView = _canvas.ViewPort.ToViewRect(rectReal);
             _keyToolTip.Active = true;
             // The tooltip is anchored to the bottom-right corner of the object's bounds, converted
             // to view coordinates.
-            _keyToolTip.Show(keyMaterial.Name ?? "", _canvas.RenderControl, new Point((int)rectView.Right, (int)rectView.Bottom));
+            _keyToolTip.Show(keyData.Name ?? "", _canvas.RenderControl, new Point((int)rectView.Right, (int)rectView.Bottom));
             return true;
         }
 
