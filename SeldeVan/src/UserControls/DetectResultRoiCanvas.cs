@@ -1211,7 +1211,7 @@ namespace SeldeVan.UserControls
                 if (picked != null)
                 {
                     // A size of 0 means the 15-point default used on screen.
-                    picked.FontSize = size == 0 ? 15F : size;
+                    picked.FontSize = size == 0 ? KeyPointResultObject.DefaultFontSize : size;
                 }
             }
             foreach (RoiObject roiObject in keyLinePointLayer.Objects)
@@ -1219,7 +1219,7 @@ namespace SeldeVan.UserControls
                 var picked = roiObject as KeyLineResultObject;
                 if (picked != null)
                 {
-                    picked.FontSize = size == 0 ? 15F : size;
+                    picked.FontSize = size == 0 ? KeyLineResultObject.DefaultFontSize : size;
                 }
             }
         }
