@@ -92,7 +92,7 @@ namespace SeldeVan.UserControls
         /// </summary>
         private Bitmap _sourceRoiBitmap;
 
-        private ToolTip _fanToolTip;
+        private ToolTip _keyToolTip;
 
         private bool _isCtrlDown = false;
         private bool _isMouseDown = false;
@@ -454,7 +454,7 @@ namespace SeldeVan.UserControls
         /// <param name="e"></param>
         private void SetIsMouseOverRoiObjectTooltip(Point e)
         {
-            if (_isMouseDown || this._fanToolTip == null)
+            if (_isMouseDown || this._keyToolTip == null)
             {
                 return;
             }
@@ -869,7 +869,7 @@ namespace SeldeVan.UserControls
         {
             // Starts inactive; ShowKeyToolTip turns it on and HideKeyToolTip turns it off, so
             // Active marks whether a tip is showing.
-            this._fanToolTip = new ToolTip
+            this._keyToolTip = new ToolTip
             {
                 IsBalloon = false,
                 ShowAlways = true,
@@ -961,9 +961,9 @@ namespace SeldeVan.UserControls
             // Placed 5 pixels right of and below the mouse-down point, not the current mouse
             // position.
             var location = new Point(_mouseDownPoint.X + 5, _mouseDownPoint.Y + 5);
-            this._fanToolTip.Active = true;
-            this._fanToolTip.ToolTipTitle = title;
-            this._fanToolTip.Show(content, _canvas.RenderControl, location);
+            this._keyToolTip.Active = true;
+            this._keyToolTip.ToolTipTitle = title;
+            this._keyToolTip.Show(content, _canvas.RenderControl, location);
 
             Debug.WriteLine($"{title} ShowTitle Finished,{Environment.TickCount - ticks}ms");
 
@@ -974,13 +974,13 @@ namespace SeldeVan.UserControls
         {
             // Skips Hide when nothing is active, so the frequent calls from wheel, leave and
             // right-up do no work.
-            if (!this._fanToolTip.Active)
+            if (!this._keyToolTip.Active)
             {
                 return;
             }
 
-            this._fanToolTip.Active = false;
-            this._fanToolTip.Hide(_canvas.RenderControl);
+            this._keyToolTip.Active = false;
+            this._keyToolTip.Hide(_canvas.RenderControl);
         }
 
         /// <summary>
@@ -1146,9 +1146,9 @@ namespace SeldeVan.UserControls
 
                         // The factor box is the bounding rectangle of all base points, e.g. points
                         // (10,20), (110,20), (60,80) give a 100 x 60 box centred at (60,50).
-                        PointF[] keyPoints = _currentResult.BasePlanes.Select(x => x.Location).ToArray();
-                        RectangleF planRect = RectangleF.FromLTRB(keyPoints.Min(x => x.X), keyPoints.Min(x => x.Y),
-                            keyPoints.Max(x => x.X), keyPoints.Max(x => x.Y));
+                        PointF[] basePoints = _currentResult.BasePlanes.Select(x => x.Location).ToArray();
+                        RectangleF planRect = RectangleF.FromLTRB(basePoints.Min(x => x.X), basePoints.Min(x => x.Y),
+                            basePoints.Max(x => x.X), basePoints.Max(x => x.Y));
                         var basePlantResult = new KeyBasePlaneFactorObject
                         {
                             Location = GdiDrawingHelper.GetCenterF(planRect),
@@ -1211,7 +1211,7 @@ namespace SeldeVan.UserControls
                 if (picked != null)
                 {
                     // A size of 0 means the 15-point default used on screen.
-                    picked.FontSize = size == 0 ? 15F : size;
+                    picked.FontSize = size == 0 ? KeyPointResultObject.DefaultFontSize : size;
                 }
             }
             foreach (RoiObject roiObject in keyLinePointLayer.Objects)
@@ -1219,7 +1219,7 @@ namespace SeldeVan.UserControls
                 var picked = roiObject as KeyLineResultObject;
                 if (picked != null)
                 {
-                    picked.FontSize = size == 0 ? 15F : size;
+                    picked.FontSize = size == 0 ? KeyLineResultObject.DefaultFontSize : size;
                 }
             }
         }

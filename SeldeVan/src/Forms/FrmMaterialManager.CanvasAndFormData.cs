@@ -38,7 +38,7 @@ namespace SeldeVan.Forms
         {
             // Tooltips are not hidden while a mouse button is held, and nothing runs before the
             // tooltip has been created.
-            if(_isMouseDown || _fanToolTip == null) return;
+            if(_isMouseDown || _keyToolTip == null) return;
 
             // LastOrDefault picks the topmost object, the last one drawn. The tooltip is only
             // hidden here; it is shown on click.
@@ -494,8 +494,7 @@ namespace SeldeVan.Forms
         /// <returns></returns>
         private float GetKeyPointRadius(float keyWidth = 0f)
         {
-            var range  = Decimal.ToSingle(txtPointRadius.Value);
-            return range;
+            return Decimal.ToSingle(txtPointRadius.Value);
         }
 
         /// <summary>
@@ -550,7 +549,7 @@ namespace SeldeVan.Forms
         /// </summary>
         private void InitKeyToolTip()
         {
-            _fanToolTip = new ToolTip()
+            _keyToolTip = new ToolTip()
             {
                 IsBalloon = false,
                 ShowAlways = true,
@@ -571,18 +570,18 @@ namespace SeldeVan.Forms
         {
             // While the tooltip is already active a new one is not shown; HideKeyToolTip must run
             // first, so the hover check hides it once the cursor leaves all objects.
-            if(_fanToolTip.Active) return false;
+            if(_keyToolTip.Active) return false;
             // Only objects whose Tag carries key data get a tooltip; all other objects return
             // false.
-            var keyMaterial = roiObject.Tag as KeyObjectData;
-            if(keyMaterial == null) return false;
+            var keyData = roiObject.Tag as KeyObjectData;
+            if(keyData == null) return false;
 
             var rectReal = roiObject.GetBounds();
             var rectView = _canvas.ViewPort.ToViewRect(rectReal);
-            _fanToolTip.Active = true;
+            _keyToolTip.Active = true;
             // The tooltip is anchored to the bottom-right corner of the object's bounds, converted
             // to view coordinates.
-            _fanToolTip.Show(keyMaterial.Name ?? "", _canvas.RenderControl, new Point((int)rectView.Right, (int)rectView.Bottom));
+            _keyToolTip.Show(keyData.Name ?? "", _canvas.RenderControl, new Point((int)rectView.Right, (int)rectView.Bottom));
             return true;
         }
 
@@ -591,9 +590,9 @@ namespace SeldeVan.Forms
         /// </summary>
         private void HideKeyToolTip()
         {
-            if(!_fanToolTip.Active) return;
-            _fanToolTip.Active = false;
-            _fanToolTip.Hide(_canvas.RenderControl);
+            if(!_keyToolTip.Active) return;
+            _keyToolTip.Active = false;
+            _keyToolTip.Hide(_canvas.RenderControl);
         }
 
         /// <summary>
