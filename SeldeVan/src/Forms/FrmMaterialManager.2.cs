@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using KSeldeVan.Detect.Object;
+using SeldeVan.Detect.Object;
 using Keyboard.Core;
 using Keyboard.Core.ConcurrentCollection;
 using Keyboard.Core.Domain;

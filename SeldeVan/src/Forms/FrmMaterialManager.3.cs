@@ -8,7 +8,7 @@ using Keyboard.Material.Object;
 using SeldeVan;
 using SeldeVan.Detect;
 using SeldeVan.Material;
-using KSeldeVan.Detect.Object;
+using SeldeVan.Detect.Object;
 using SysaLix.EasyCanvas;
 using SysaLix.EasyCanvas.Brushes;
 using SysaLix.EasyCanvas.Primitives;

@@ -1,6 +1,6 @@
 using ComponentFactory.Krypton.Toolkit;
 using ComponentFactory.Krypton.Workspace;
-using KSeldeVan.Detect.Object;
+using SeldeVan.Detect.Object;
 using Keyboard.Core;
 using Keyboard.Core.ConcurrentCollection;
 using Keyboard.Core.Json;

@@ -4,7 +4,7 @@ using SysaLix.EVSLib.Canvas;
 using System;
 using System.Drawing;
 
-namespace KSeldeVan.Detect.Object
+namespace SeldeVan.Detect.Object
 {
     public class KeyLinePointObject : LineObject
     {
