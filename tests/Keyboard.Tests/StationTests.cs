@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Keyboard.Core;
-using Keyboard.Core.IOController;
 using Keyboard.Core.Notification;
 using Keyboard.Material.Component;
 using Newtonsoft.Json.Linq;

@@ -1,6 +1,5 @@
 using Keyboard.Core;
 using Keyboard.Core.ConcurrentCollection;
-using Keyboard.Core.IOController;
 using Keyboard.Core.Message;
 using Keyboard.Core.Notification;
 using SeldeVan.Notification;

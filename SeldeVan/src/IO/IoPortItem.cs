@@ -1,4 +1,4 @@
-namespace Keyboard.Core.IOController
+namespace SeldeVan.IO
 {
     /// <summary>
     /// A port whose level changed in one poll of the IO monitor. Mode 0 input, 1 output.

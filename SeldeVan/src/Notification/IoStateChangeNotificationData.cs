@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Keyboard.Core.IOController;
+using SeldeVan.IO;
 using Keyboard.Core.Notification;
 
 namespace SeldeVan.Notification
