@@ -374,7 +374,7 @@ namespace SeldeVan.Detect
             var keyPoints = IsThimbleMode ? _materialItem.KeyPoints[DetectKeyMode.Thimble] : _materialItem.KeyPoints[DetectKeyMode.Normal];
             var adjacentItems = IsThimbleMode ? _materialItem.AdjacentPoints[DetectKeyMode.Thimble] : _materialItem.AdjacentPoints[DetectKeyMode.Normal];
 
-            var basePlaneArr = data?.GetGetBasePlaneHeight(_materialItem.KeyBasePlaneItems);
+            var basePlaneArr = data?.GetBasePlaneHeight(_materialItem.KeyBasePlaneItems);
             var keyPlaneFactor = data?.GetBasePlaneFactors(basePlaneArr) ?? default;
             // A C of 0 (fewer than three base planes with a height) is logged here and makes the
             // step NG below. Processing continues with that factor, and the base-plane loop below

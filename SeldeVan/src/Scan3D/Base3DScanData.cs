@@ -369,7 +369,7 @@ namespace SeldeVan.Scan3D
         /// </summary>
         public Data3dPlaneFactorStruct GetBasePlaneFactors(System.Collections.Generic.List<KeyBasePlaneItem> basePlaneItems)
         {
-            var data3DStructs = GetGetBasePlaneHeight(basePlaneItems);
+            var data3DStructs = GetBasePlaneHeight(basePlaneItems);
             return GetBasePlaneFactors(data3DStructs);
         }
 
@@ -391,14 +391,14 @@ namespace SeldeVan.Scan3D
                 allCoordinates[i * 3 + 2] = basePlaneItems[i].Z;
             }
 
-            var factor = Data3DHelper.Get3D(allCoordinates);
+            var factor = Data3DHelper.GetPlaneFactors(allCoordinates);
             return factor;
         }
 
         /// <summary>
         /// 获取基准面的高度
         /// </summary>
-        public Data3dStruct[] GetGetBasePlaneHeight(System.Collections.Generic.List<KeyBasePlaneItem> basePlaneItems)
+        public Data3dStruct[] GetBasePlaneHeight(System.Collections.Generic.List<KeyBasePlaneItem> basePlaneItems)
         {
             if (basePlaneItems == null || basePlaneItems.Count == 0) return new Data3dStruct[0];
             var baseAllCoordinates = new Data3dStruct[basePlaneItems.Count];

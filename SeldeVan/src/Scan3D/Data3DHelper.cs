@@ -241,7 +241,7 @@ namespace SeldeVan.Scan3D
         /// <param name="value">坐标集合</param> 
         /// <returns>平面方程四个系数：a, b, c, d</returns> 
         /// <remarks>方程：a * x + b * y + c * z + d = 0</remarks> 
-        public static Data3dPlaneFactorStruct Get3D(float[] value)
+        public static Data3dPlaneFactorStruct GetPlaneFactors(float[] value)
         {
             float sumZ = 0;
             float sumX2 = 0;
@@ -335,7 +335,7 @@ namespace SeldeVan.Scan3D
             float B = ABCD[1];
             float C = ABCD[2];
             float D = ABCD[3];
-            // Dividing by C requires C ≠ 0. Planes from Get3D always have C = -1.
+            // Dividing by C requires C ≠ 0. Planes from GetPlaneFactors always have C = -1.
             Z = -A / C * x - B / C * y - D / C;
             return Z;
         }
