@@ -21,7 +21,7 @@ namespace SeldeVan.Scan3D
             if (data == null) { return false; }
             // Layout: 4-byte width, 4-byte height, then one 4-byte value per cell. A 10×10 grid
             // takes 4 × 102 = 408 bytes.
-            int len = 4 * (int)(height * width + 2);
+            int len = 4 * (height * width + 2);
             byte[] bytes = new byte[len];
             byte[] v = new byte[4];
             v[0] = Convert.ToByte((width & 0xff000000) >> 24);
@@ -254,7 +254,7 @@ namespace SeldeVan.Scan3D
             float sumYZ = 0;
             float sumZX = 0;
             float sumZY = 0;
-            float num = 0;
+            float count = 0;
             float sumZ2 = 0;
             float A = 0;
             float B = 0;
@@ -279,7 +279,7 @@ namespace SeldeVan.Scan3D
                 sumYZ = sumYZ + (coordinateStructs[i].Y * coordinateStructs[i].Z);
                 sumZX = sumZX + (coordinateStructs[i].X);
                 sumZY = sumZY + (coordinateStructs[i].Y);
-                num = coordinateStructs.Length;
+                count = coordinateStructs.Length;
                 // sumZ2 adds plain Z and not Z², so it equals sumZ. sumZX and sumZY likewise equal
                 // sumX and sumY.
                 sumZ2 = sumZ2 + (coordinateStructs[i].Z);
@@ -289,20 +289,20 @@ namespace SeldeVan.Scan3D
             double temp4 = sumX2 * sumY2 - sumXY * sumYX;
 
             double temp6 = sumZ2 * sumX2 - sumXZ * sumZX;
-            double temp7 = sumX2 * num - sumX * sumZX;
+            double temp7 = sumX2 * count - sumX * sumZX;
             double temp8 = sumX2 * sumZY - sumXY * sumZX;
 
             // Sums are accumulated as float and combined as double. With collinear or very few
             // distinct points the denominators approach 0 and the result can be infinite or NaN.
-            var temp1 = Convert.ToSingle((temp4 * temp6 - temp2 * temp8) / (temp4 * temp7 - temp3 * temp8));
-            B = Convert.ToSingle((temp2 - temp3 * temp1) / temp4);
-            A = Convert.ToSingle((sumXZ - B * sumXY - temp1 * sumX) / sumX2);
+            var D = Convert.ToSingle((temp4 * temp6 - temp2 * temp8) / (temp4 * temp7 - temp3 * temp8));
+            B = Convert.ToSingle((temp2 - temp3 * D) / temp4);
+            A = Convert.ToSingle((sumXZ - B * sumXY - D * sumX) / sumX2);
             return new Data3dPlaneFactorStruct
             {
                 A = A,
                 B = B,
                 C = -1,
-                D = temp1,
+                D = D,
             };
         }
 
