@@ -221,9 +221,9 @@ namespace SeldeVan.Detect
             return Task.Factory.StartNew(() =>
             {
                 Result.Data3D.Start();
-                var o = Result.Data3D.LoadData(fileName);
+                var isLoaded = Result.Data3D.LoadData(fileName);
                 Result.Data3D.Stop();
-                if (!o)
+                if (!isLoaded)
                 {
                     LastError = $"物料:{SerialNumber},步骤:{StepItem.Index}-{StepItem.Name} 复检加载历史3d数据失败";
                     MessageCenter.Instance.Error(LastError);
@@ -284,8 +284,8 @@ namespace SeldeVan.Detect
 
                 }
                 //传动轴动
-                var o = IOMonitorManager.EnqueueOutputIoSignal(StepItem.StartPort);
-                msg = $"物料:{SerialNumber},步骤:{StepItem.Index}-{StepItem.Name},Lmi扫描头启动{(succ ? "成功" : "失败")}，发送轴动IO_{StepItem.StartPort}:{o}";
+                var isEnqueued = IOMonitorManager.EnqueueOutputIoSignal(StepItem.StartPort);
+                msg = $"物料:{SerialNumber},步骤:{StepItem.Index}-{StepItem.Name},Lmi扫描头启动{(succ ? "成功" : "失败")}，发送轴动IO_{StepItem.StartPort}:{isEnqueued}";
 
                 MessageCenter.Instance.Info(msg);
                 LoggerHelper.Info(msg);
@@ -325,10 +325,10 @@ namespace SeldeVan.Detect
                     });
                     //输出结果
                     var ioPort = Result.IsNG ? StepItem.NGPort : StepItem.OKPort;
-                    var o = IOMonitorManager.EnqueueOutputIoSignal(ioPort);
+                    var isEnqueued = IOMonitorManager.EnqueueOutputIoSignal(ioPort);
 
                     //显示检测结果通知
-                    LastError = $"物料:{SerialNumber},步骤:{StepItem.Index}-{StepItem.Name},3D数据检测完成,检测结果输出IO_{ioPort}:{o}";
+                    LastError = $"物料:{SerialNumber},步骤:{StepItem.Index}-{StepItem.Name},3D数据检测完成,检测结果输出IO_{ioPort}:{isEnqueued}";
                     Result.LastError = LastError;
                     LoggerHelper.Info(LastError);
                     MessageCenter.Instance.Info(LastError);
@@ -406,12 +406,12 @@ namespace SeldeVan.Detect
             foreach (var keyPoint in keyPoints)
             {
                 var keyPointResult = new KeyPointResult(keyPoint);
-                var data3dStruct = GetKeyPointHeight(keyPlaneFactor, keyPoint, scanError);
+                var heights = GetKeyPointHeight(keyPlaneFactor, keyPoint, scanError);
                 // -999 is kept as a sentinel and bypasses the compensation and tolerance offset.
                 // Every other raw height h becomes GetOffsetValue(h + baseCompensation), or
                 // h + baseCompensation for a point without a tolerance.
-                keyPointResult.ZValue = data3dStruct[0] == -999 ? data3dStruct[0] : keyPoint.Tolerance?.GetOffsetValue(data3dStruct[0] + baseCompensation) ?? data3dStruct[0] + baseCompensation;
-                keyPointResult.LmiZValue = data3dStruct[1];
+                keyPointResult.ZValue = heights[0] == Base3DScanData.ZErrorValue ? heights[0] : keyPoint.Tolerance?.GetOffsetValue(heights[0] + baseCompensation) ?? heights[0] + baseCompensation;
+                keyPointResult.LmiZValue = heights[1];
                 // With no tolerance the point is treated as NG. Element [1] keeps the raw LMI
                 // height for display alongside the adjusted value.
                 keyPointResult.IsNG = keyPoint.Tolerance?.IsNG(keyPointResult.ZValue) ?? true; //如果公差范围为null默认NG
@@ -509,7 +509,7 @@ namespace SeldeVan.Detect
             }
 
 
-            var temps = new KeyAdjacentPointResult[toleranceTypes.Count];
+            var tilts = new KeyAdjacentPointResult[toleranceTypes.Count];
             // Points are ordered by name, and FirstOrDefault picks the first point of each
             // location type, so with duplicate location types the lowest name wins.
             var keyPoints = Result.KeyPoints.Where(x => x.KeyId == keyItem.Id).OrderBy(o => o.Name).ToArray();
@@ -616,11 +616,11 @@ namespace SeldeVan.Detect
                     }
 
 
-                    temps[index] = data;
+                    tilts[index] = data;
                 }
             }
 
-            keyResult.Tilts = temps.Where(x => x != null).ToArray();
+            keyResult.Tilts = tilts.Where(x => x != null).ToArray();
             keyResult.ZAverage = keyPoints.Length == 0 ? 0 : keyPoints.Average(x => x.ZValue);
             keyResult.IsTiltNG = keyResult.Tilts.Any(x => x != null && x.IsNG);
             keyResult.IsNG = keyPoints.Any(x => x.IsNG) || keyResult.IsTiltNG;
