@@ -7,6 +7,7 @@ using SeldeVan.Detect;
 using SeldeVan.IO;
 using SeldeVan.Material;
 using SeldeVan.Notification;
+using SeldeVan.Scan3D;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -273,7 +274,7 @@ namespace SeldeVan
                 {
                     // In SN-check mode the serial is the last scanned code, not a generated one.
                     // The counter is not advanced.
-                    serialNumber = CurrentSerialNumber; ;
+                    serialNumber = CurrentSerialNumber;
                     if (!MaterialManager.Current.SnCheck.Validate(serialNumber))
                     {
                         LastError = MaterialManager.Current.SnCheck.LastError;
@@ -369,7 +370,7 @@ namespace SeldeVan
             string scan3dDataFileName = Path.GetFileNameWithoutExtension(lmi3dFileName);
             // A match needs the file name's part before the first "_" to be "lmi" plus the step
             // index, so "lmi12_200_150" matches step 12 and not step 1.
-            var stepItem = MaterialManager.Current.DetectItems.FirstOrDefault(x => scan3dDataFileName.Split('_')[0] == $"{"lmi"}{x.Index}");
+            var stepItem = MaterialManager.Current.DetectItems.FirstOrDefault(x => scan3dDataFileName.Split('_')[0] == $"{LMI3DData.LmiDataNamePrefix}{x.Index}");
             if (stepItem == null)
             {
                 result.Success = false;
@@ -436,8 +437,7 @@ namespace SeldeVan
                 {
                     return null;
                 }
-                var detectItem = new ProjectDetection(MaterialManager.Current, serialNumber);
-                return detectItem;
+                return new ProjectDetection(MaterialManager.Current, serialNumber);
             }
             catch (Exception ex)
             {
