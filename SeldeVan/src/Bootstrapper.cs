@@ -74,7 +74,7 @@ namespace SeldeVan
                 { IOPortEventType.Start, OnIoTriggerStart},
                 { IOPortEventType.Stop, OnIoTriggerStop},
                 { IOPortEventType.Alarm, OnIoTriggerAlarm},
-                { IOPortEventType.Reset, OnIoTriggerResume},
+                { IOPortEventType.Reset, OnIoTriggerReset},
                 { IOPortEventType.Emergency, OnIoTriggerEmergency},
                 {IOPortEventType.ChangeSetting,OnIoTriggerChangeProject },
                 { IOPortEventType.Camera, OnIoTriggerCamera},
@@ -599,7 +599,7 @@ namespace SeldeVan
         /// 触发复位信号
         /// </summary>
         /// <param name="portData"></param>
-        public static void OnIoTriggerResume(IOPortTriggerEventArgs portData)
+        public static void OnIoTriggerReset(IOPortTriggerEventArgs portData)
         {
             // Handlers re-check their own event type and ignore a mismatch.
             if (portData.EventType != IOPortEventType.Reset)
