@@ -484,7 +484,7 @@ namespace SeldeVan.IO
                 // cannot keep this thread running beside the new one.
                 var token = _ioPingTokenSource.Token;
                 if (IoPingOutSetting == null) return;           
-                int i = 0; // 默认模式： 0，持续切换模式；模式1，问答模式
+                int pingMode = 0; // 默认模式： 0，持续切换模式；模式1，问答模式
                 // 配置了问答IO，采用问答模式
                 var monitorPortSetting = _monitorPorts.FirstOrDefault(x => x.EventType == IOPortEventType.Ping && x.Mode == 0 && x.MonitorMode != IOMonitorMode.None);
                 if (monitorPortSetting != null)
@@ -493,9 +493,9 @@ namespace SeldeVan.IO
                     // does not keep a stale one.
                     _ioPingOutputSignalQueue?.Dispose();
                     _ioPingOutputSignalQueue = new SemaphoreSlimQueueWorker();
-                    i = 1;
+                    pingMode = 1;
                 }
-                LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(i == 0 ? "持续切换电平" : "问答模式")} Running on thread #{Thread.CurrentThread.ManagedThreadId}");
+                LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(pingMode == 0 ? "持续切换电平" : "问答模式")} Running on thread #{Thread.CurrentThread.ManagedThreadId}");
                 while (!token.IsCancellationRequested) // 检查取消请求
                 {
                     if (token.IsCancellationRequested) return;
@@ -504,11 +504,11 @@ namespace SeldeVan.IO
                     // pulse of Duration. In mode 1 a pulse is sent only after EnqueuePingIoSignal
                     // adds a request. The Take timeout is Duration so cancellation is still
                     // checked.
-                    if (i == 0 || _ioPingOutputSignalQueue.Take(out byte pingCmd, token, IoPingOutSetting.Duration)) // 从队列中获取数据并执行命令
+                    if (pingMode == 0 || _ioPingOutputSignalQueue.Take(out byte pingCmd, token, IoPingOutSetting.Duration)) // 从队列中获取数据并执行命令
                     {
-                        bool b = SignalOutput(IoPingOutSetting); // 持续输出心跳信号
-                        if (i == 0) Thread.Sleep(IoPingOutSetting.Duration);
-                        if (i == 1) LoggerHelper.Debug($"IO心跳信号输出:{IoPingOutSetting.Port},Finished:{b},{Environment.TickCount - startTime}ms");
+                        bool finished = SignalOutput(IoPingOutSetting); // 持续输出心跳信号
+                        if (pingMode == 0) Thread.Sleep(IoPingOutSetting.Duration);
+                        if (pingMode == 1) LoggerHelper.Debug($"IO心跳信号输出:{IoPingOutSetting.Port},Finished:{finished},{Environment.TickCount - startTime}ms");
                     }
                 }
                 LoggerHelper.Info("IO心跳信号输出线程结束");
@@ -891,7 +891,7 @@ namespace SeldeVan.IO
         private static void OnIoStateTrigger(IoStateChangeNotificationData notificationData) 
         {
             if (notificationData == null) return;
-            EventNotificationCenter.Publish((INotificationData)notificationData);
+            EventNotificationCenter.Publish(notificationData);
         }
         #endregion
 
