@@ -75,7 +75,7 @@ namespace SeldeVan.IO
         private static Dictionary<ThreeColorEnum, System.Timers.Timer> _threeColorControlTimers;
 
         private static CancellationTokenSource _cardListeningCst;
-        private static bool _isStarted = false;
+        private static bool _isListening = false;
         private static int _cardPortListeningDelay = 10; // 监听延时
         /// <summary>
         /// 轴位移完成重置信号量
@@ -971,7 +971,7 @@ namespace SeldeVan.IO
         {
             // This flag is separate from IsStarted. Listening can run without Start, but it needs
             // _ioController to be set already.
-            if (_isStarted) return true;
+            if (_isListening) return true;
 
             _cardListeningCst = new CancellationTokenSource();
             // The loop keeps its own token, so a StartListening right after StopListening does not
@@ -1004,7 +1004,7 @@ namespace SeldeVan.IO
                     Thread.Sleep(_cardPortListeningDelay);
                 }
             }, _cardListeningCst.Token);
-            _isStarted = true;
+            _isListening = true;
             return true;
         }
 
@@ -1013,10 +1013,10 @@ namespace SeldeVan.IO
         /// </summary>
         public static void StopListening()
         {
-            if (_isStarted)
+            if (_isListening)
             {
                 _cardListeningCst.Cancel();
-                _isStarted = false;
+                _isListening = false;
             }
         }
 
