@@ -43,13 +43,13 @@ namespace SeldeVan.IO
         public override uint ReadInputBatch(int portNo)
         {
             // Each int holds 32 bits, so 32 bits give one word and 33 would give two.
-            int bitCount = (int) Math.Ceiling(_inputBitArray.Count/32.0);
-            int[] intValue=new int[bitCount];
+            int wordCount = (int) Math.Ceiling(_inputBitArray.Count/32.0);
+            int[] intValue=new int[wordCount];
             
             _inputBitArray.CopyTo(intValue,0);
             // Any portNo past the last 32-bit word falls back to word 0; with 32 bits there is one
             // word, so every portNo of 0 or above returns the same value.
-            portNo = portNo >= bitCount ? 0 : portNo;
+            portNo = portNo >= wordCount ? 0 : portNo;
             return (uint) intValue[portNo];
         }
 
@@ -59,11 +59,11 @@ namespace SeldeVan.IO
         }
         public override uint ReadOutputBatch(int portNo)
         {
-            int bitCount = (int) Math.Ceiling(_outputBitArray.Count/32.0);
-            int[] intValue=new int[bitCount];
+            int wordCount = (int) Math.Ceiling(_outputBitArray.Count/32.0);
+            int[] intValue=new int[wordCount];
             
             _outputBitArray.CopyTo(intValue,0);
-            portNo = portNo >= bitCount ? 0 : portNo;
+            portNo = portNo >= wordCount ? 0 : portNo;
             return (uint) intValue[portNo];
         }
         public override int Write(int port, int val)
