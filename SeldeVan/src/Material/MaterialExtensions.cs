@@ -35,13 +35,13 @@ namespace SeldeVan.Material
         /// Id, Tolerance and Sequence are left as they are, so updating an existing point keeps its
         /// line links.
         /// </summary>
-        public static KeyPointItem ToKeyPointItem(this KeyPointItemDto item, KeyPointItem keyItem = null)
+        public static KeyPointItem ToKeyPointItem(this KeyPointItemDto item, KeyPointItem keyPointItem = null)
         {
-            keyItem = keyItem ?? new KeyPointItem();
-            keyItem.Name = item.Name;
-            keyItem.Location = item.Location;
-            keyItem.LocationType = item.LocationType;
-            return keyItem;
+            keyPointItem = keyPointItem ?? new KeyPointItem();
+            keyPointItem.Name = item.Name;
+            keyPointItem.Location = item.Location;
+            keyPointItem.LocationType = item.LocationType;
+            return keyPointItem;
         }
         /// <summary>
         /// Only name, location and location type are copied.

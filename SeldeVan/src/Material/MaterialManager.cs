@@ -116,22 +116,21 @@ namespace SeldeVan.Material
         }
         public override SeldeVanMaterial NewProject(string name = DefaultName)
         {
-            var proj = base.NewProject(name);
-            return proj;
+            return base.NewProject(name);
         }
         public override bool DeleteProject(string name)
         {
-            var flag = base.DeleteProject(name);
-            if (flag && Projects.Remove(name))
+            var deleted = base.DeleteProject(name);
+            if (deleted && Projects.Remove(name))
                 SaveIndex();
-            if (flag && name == Current?.Name)
+            if (deleted && name == Current?.Name)
             {
                 // Deleting the current recipe clears it.
                 Current = null;
                 AppConfig.Instance.LastProjectName = string.Empty;
                 AppConfig.Instance.Save();
             }
-            return flag;
+            return deleted;
         }
 
         private static void OnProjectChanged(SeldeVanMaterial e)

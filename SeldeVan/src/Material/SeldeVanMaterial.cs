@@ -39,7 +39,7 @@ namespace SeldeVan.Material
                 {
                     // This setter reads MaterialManager.Instance, so setting Name builds the
                     // manager singleton if it does not yet exist.
-                    ProjectFolder = ProjectFolder = new DirectoryInfo(Path.Combine(MaterialManager.Instance.Folder, value));
+                    ProjectFolder = new DirectoryInfo(Path.Combine(MaterialManager.Instance.Folder, value));
                 }
                 _name = value;
             }
@@ -201,10 +201,10 @@ namespace SeldeVan.Material
         {
             foreach (var item in AdjacentPoints)
             {
-                var pointType = item.Key;
+                var mode = item.Key;
                 var lines = item.Value;
                 // Throws KeyNotFoundException if a mode has lines but no point list.
-                var points = this.KeyPoints[pointType];
+                var points = this.KeyPoints[mode];
                 var removeItems = new List<KeyLinePointItem>();
                 foreach (var line in lines)
                 {
@@ -246,10 +246,10 @@ namespace SeldeVan.Material
         {
             // The serialising copy skips JsonIgnore members: the lines are linked to their points
             // again and the bitmap is copied by hand; Data3d is not copied and stays null in the clone.
-            var obj = this.SerializingClone();
-            obj.LinkAdjacentPoints();
-            obj.Template = Template?.CloneBitmap();
-            return obj;
+            var clone = this.SerializingClone();
+            clone.LinkAdjacentPoints();
+            clone.Template = Template?.CloneBitmap();
+            return clone;
         }
 
         private void SaveKeyNameConfig()
@@ -285,11 +285,11 @@ namespace SeldeVan.Material
         {
             // Each mode gets its own dictionary, and then every type within it gets a range
             // labelled with its type.
-            foreach (DetectKeyMode fm in Enum.GetValues(typeof(DetectKeyMode)))
+            foreach (DetectKeyMode mode in Enum.GetValues(typeof(DetectKeyMode)))
             {
-                if (!ToleranceRanges.ContainsKey(fm))
+                if (!ToleranceRanges.ContainsKey(mode))
                 {
-                    ToleranceRanges.Add(fm, new Dictionary<ToleranceType, ToleranceRange>());
+                    ToleranceRanges.Add(mode, new Dictionary<ToleranceType, ToleranceRange>());
                 }
             }
             foreach (var range in ToleranceRanges.Values)
