@@ -58,8 +58,8 @@ namespace SeldeVan.Detect
                 // Environment.TickCount is in milliseconds, so the difference logged later is the
                 // time the save took.
                 var time = Environment.TickCount;
-                var piecefilename = MaterialManager.Current.GetResultSummaryFileName(data.CreateTime);
-                var resultInfo = new System.IO.FileInfo(piecefilename);
+                var filename = MaterialManager.Current.GetResultSummaryFileName(data.CreateTime);
+                var resultInfo = new System.IO.FileInfo(filename);
                 using (var dataPackage = new ExcelPackage(resultInfo))
                 {
                     var sheetName = Path.GetFileNameWithoutExtension(resultInfo.Name);
@@ -157,11 +157,11 @@ namespace SeldeVan.Detect
                             col += 1;
                         }
 
-                        var kalps = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
-                        foreach (var alignment in kalps)
+                        var keyAdjacentItems = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
+                        foreach (var adjacentItem in keyAdjacentItems)
                         {
                             headerRow[1, col].Value = title;
-                            headerRow[2, col].Value = alignment.Name;
+                            headerRow[2, col].Value = adjacentItem.Name;
                             col += 1;
                         }
 
@@ -198,7 +198,7 @@ namespace SeldeVan.Detect
                     contentRow[row, 2].Style.Fill.BackgroundColor.SetColor(Color.Red);
                 }
                 var col = 5;
-                var mcol = 5;
+                var firstCol = 5;
                 var mode = MaterialManager.Current.SummarySettingMode;
                 var keyItems = MaterialManager.Current.KeyItems[mode];
                 var keyPointItems = MaterialManager.Current.KeyPoints[mode];
@@ -247,16 +247,16 @@ namespace SeldeVan.Detect
                             col++;
                         }
 
-                        var kalps = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
-                        foreach (var alignment in kalps)
+                        var keyAdjacentItems = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
+                        foreach (var adjacentItem in keyAdjacentItems)
                         {
                             // Adjacent values are matched by tolerance type. If two items of one
                             // key share a type, both get the first matching value.
-                            var firstOrDefault = keyResult == null ? null : result.KeyAdjacent.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Type == alignment.Tolerance?.Type);
-                            if (firstOrDefault != null)
+                            var adjacentResult = keyResult == null ? null : result.KeyAdjacent.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Type == adjacentItem.Tolerance?.Type);
+                            if (adjacentResult != null)
                             {
-                                contentRow[row, col].Value = firstOrDefault.Value;
-                                if (firstOrDefault.IsNG) contentRow[row, col].Style.Font.Color.SetColor(Color.Red);
+                                contentRow[row, col].Value = adjacentResult.Value;
+                                if (adjacentResult.IsNG) contentRow[row, col].Style.Font.Color.SetColor(Color.Red);
                             }
                             col++;
                         }
@@ -269,7 +269,7 @@ namespace SeldeVan.Detect
                 var max = col - 1;
                 // The number format runs from column 5 to the last data column. It shows at most
                 // four decimals and drops trailing zeros.
-                contentRow[row, mcol, row, max].Style.Numberformat.Format = "0.####";
+                contentRow[row, firstCol, row, max].Style.Numberformat.Format = "0.####";
             }
         }
 
@@ -289,14 +289,14 @@ namespace SeldeVan.Detect
 
         private bool IsRowEmpty(ExcelWorksheet ws, int rowIndex)
         {
-            var tes = new List<bool>();
+            var cellsEmpty = new List<bool>();
             for (int i = 1; i <= ws.Dimension.End.Column; i++)
             {
                 var val = ws.Cells[rowIndex, i].Value;
                 // A cell that is null or holds only white space counts as empty.
-                tes.Add(val == null || string.IsNullOrWhiteSpace(val.ToString()));
+                cellsEmpty.Add(val == null || string.IsNullOrWhiteSpace(val.ToString()));
             }
-            return tes.All(e => e);
+            return cellsEmpty.All(e => e);
         }
         /// <summary>
         /// 保存表格文件
@@ -391,18 +391,17 @@ namespace SeldeVan.Detect
                     colTitle += tiltType.GetDescription() + ",";
                 }
 
-                var kalps = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
-                foreach (var alignment in kalps)
+                var keyAdjacentItems = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
+                foreach (var adjacentItem in keyAdjacentItems)
                 {
                     nameTitle += " ,";
-                    colTitle += alignment.Name + ",";
+                    colTitle += adjacentItem.Name + ",";
                 }
             }
 
             // Two lines are produced: key names on the first, and item names under them on the
             // second.
-            var headerText = nameTitle + Environment.NewLine + colTitle + Environment.NewLine;
-            return headerText;
+            return nameTitle + Environment.NewLine + colTitle + Environment.NewLine;
         }
 
         /// <summary>
@@ -410,25 +409,25 @@ namespace SeldeVan.Detect
         /// </summary>
         private string GenerateCsvSummaryContent(DetectItemResult result)
         {
-            var mode = result.DetectMode.GetDescription();
+            var modeDescription = result.DetectMode.GetDescription();
             // Time, serial and mode are quoted. The OK or NG name is written as it is configured.
-            var contentText = $"\"{result.FinishedTime:HH:mm:ss}\",\"{result.SerialNumber}#{result.Index}\",\"{mode}\",{(result.IsNG ? AppConfig.Instance.ShopFloor.NGName : AppConfig.Instance.ShopFloor.OKName)},";
+            var contentText = $"\"{result.FinishedTime:HH:mm:ss}\",\"{result.SerialNumber}#{result.Index}\",\"{modeDescription}\",{(result.IsNG ? AppConfig.Instance.ShopFloor.NGName : AppConfig.Instance.ShopFloor.OKName)},";
 
-            var mode2 = MaterialManager.Current.SummarySettingMode;
-            var keyItems = MaterialManager.Current.KeyItems[mode2];
-            var keyPointItems = MaterialManager.Current.KeyPoints[mode2];
-            var adjacentPointItems = MaterialManager.Current.AdjacentPoints[mode2];
+            var mode = MaterialManager.Current.SummarySettingMode;
+            var keyItems = MaterialManager.Current.KeyItems[mode];
+            var keyPointItems = MaterialManager.Current.KeyPoints[mode];
+            var adjacentPointItems = MaterialManager.Current.AdjacentPoints[mode];
             foreach (var keyItem in keyItems)
             {
                 var keyResult = result.Keys.FirstOrDefault(x => x.Name == keyItem.Name);
                 var points = keyPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
                 foreach (var pointItem in points)
                 {
-                    var firstOrDefault = keyResult == null ? null : result.KeyPoints.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Name == pointItem.Name);
+                    var pointResult = keyResult == null ? null : result.KeyPoints.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Name == pointItem.Name);
                     // A blank cell is written for a missing value, so the columns still match the
                     // header. Values are fixed at four decimals, for example 0.12345 is written as
                     // 0.1235.
-                    contentText += firstOrDefault == null ? $" ," : $"{firstOrDefault.ZValue:f4},";
+                    contentText += pointResult == null ? $" ," : $"{pointResult.ZValue:f4},";
                 }
                 contentText += keyResult == null ? $" ," : $"{keyResult.TiltMax:f4},";
 
@@ -447,11 +446,11 @@ namespace SeldeVan.Detect
                     contentText += tilt == null ? $" ," : $"{tilt.Value:f4},";
                 }
 
-                var kalps = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
-                foreach (var alignment in kalps)
+                var keyAdjacentItems = adjacentPointItems.Where(x => x.KeyId == keyItem.Id).ToArray();
+                foreach (var adjacentItem in keyAdjacentItems)
                 {
-                    var firstOrDefault = keyResult == null ? null : result.KeyAdjacent.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Type == alignment.Tolerance?.Type);
-                    contentText += firstOrDefault == null ? $" ," : $"{firstOrDefault.Value:f4},";
+                    var adjacentResult = keyResult == null ? null : result.KeyAdjacent.FirstOrDefault(x => x.KeyId == keyResult.Id && x.Type == adjacentItem.Tolerance?.Type);
+                    contentText += adjacentResult == null ? $" ," : $"{adjacentResult.Value:f4},";
                 }
             }
             return contentText + Environment.NewLine;
