@@ -156,9 +156,7 @@ namespace SeldeVan.Detect
                     var average = listMill.Average();
 
                     //求出1小时能产出的Pcs数量
-                    var result = Math.Round(_hourTotalMilliseconds / average);
-
-                    return result;
+                    return Math.Round(_hourTotalMilliseconds / average);
                 }
             }
         }

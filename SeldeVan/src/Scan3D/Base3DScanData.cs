@@ -391,8 +391,7 @@ namespace SeldeVan.Scan3D
                 allCoordinates[i * 3 + 2] = basePlaneItems[i].Z;
             }
 
-            var factor = Data3DHelper.GetPlaneFactors(allCoordinates);
-            return factor;
+            return Data3DHelper.GetPlaneFactors(allCoordinates);
         }
 
         /// <summary>

@@ -313,15 +313,13 @@ namespace SeldeVan.Scan3D
         /// <param name="ABCD">最小二乘方拟合平面方程系数</param>
         public static float GetDistance(float[] ABCD, float x, float y, float z)
         {
-            float Distance = 0;
             float A = ABCD[0];
             float B = ABCD[1];
             float C = ABCD[2];
             float D = ABCD[3];
             float temp1 = Math.Abs(A * x + B * y + C * z + D);
             float temp2 = Convert.ToSingle(Math.Sqrt(A * A + B * B + C * C));
-            Distance = temp1 / temp2;
-            return Distance;
+            return temp1 / temp2;
         }
 
         /// <summary>
@@ -330,14 +328,12 @@ namespace SeldeVan.Scan3D
         /// </summary>
         public static float GetHeight(float[] ABCD, float x, float y)
         {
-            float Z = 0;
             float A = ABCD[0];
             float B = ABCD[1];
             float C = ABCD[2];
             float D = ABCD[3];
             // Dividing by C requires C ≠ 0. Planes from GetPlaneFactors always have C = -1.
-            Z = -A / C * x - B / C * y - D / C;
-            return Z;
+            return -A / C * x - B / C * y - D / C;
         }
         #endregion
     }
