@@ -199,18 +199,18 @@ namespace SeldeVan._3D
         {
             // Default buffer length of 28,000,000 values, used when no scan setting is loaded.
             // With a setting, Width*Height replaces it, e.g. 4000*7000 = 28,000,000.
-            int defaultValue = 28000000;
+            int arraySize = 28000000;
             if (MaterialManager.Current?.ScanSetting != null)
             {
                 MaxMillisecondsTimeout = MaterialManager.Current.ScanSetting.MaxScanMilliseconds;
                 int newSize = MaterialManager.Current.ScanSetting.Width * MaterialManager.Current.ScanSetting.Height;
-                if (newSize != defaultValue)
+                if (newSize != arraySize)
                 {
-                    defaultValue = newSize;
+                    arraySize = newSize;
                 }
             }
 
-            ResetArraySize(defaultValue);
+            ResetArraySize(arraySize);
         }
         public virtual bool Start(T scanData = null)
         {
