@@ -130,7 +130,7 @@ namespace Keyboard.Tests
                 Assert.True(manager.Init(AppConfig.Instance.LmiListenIP, 0), manager.LastError);
                 var data = new LMI3DData();
                 Assert.True(manager.Start(data), manager.LastError);
-                var result = manager.TryGetScanDataSync(5000).Result;
+                var result = manager.TryGetScanDataAsync(5000).Result;
 
                 Assert.True(result.Success, manager.LastError);
                 Assert.Same(data, result.Data);

@@ -662,7 +662,7 @@ namespace SeldeVan.Forms
                 _scanCount++;
                 // Awaiting the scan data keeps the UI responsive, and execution resumes on the UI
                 // thread so the controls can be updated.
-                var scanResult = await LMI3DManager.Instance.TryGetScanDataSync(timeout);
+                var scanResult = await LMI3DManager.Instance.TryGetScanDataAsync(timeout);
                 result = scanResult.Success;
                 if (!result)
                 {

@@ -227,7 +227,7 @@ namespace SeldeVan._3D
         /// or less means MaxMillisecondsTimeout. On timeout the result holds the unfinished data
         /// with Success false.
         /// </summary>
-        public virtual Task<OperationResult<T>> TryGetScanDataSync(int millisecondsTimeout = 0)
+        public virtual Task<OperationResult<T>> TryGetScanDataAsync(int millisecondsTimeout = 0)
         {
             if (!Initialized)
                 return Task.FromResult(new OperationResult<T>
