@@ -175,7 +175,7 @@ namespace SeldeVan
         /// </summary>
         public int LoginTimeoutMinutes { get; set; } = 10;
 
-        public string AdminPassword { get; set; } = "123456";
+        public string AdminPassword { get; set; } = DefaultPwd;
 
         public void EncryptPwd()
         {
