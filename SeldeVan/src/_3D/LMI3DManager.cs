@@ -310,7 +310,7 @@ namespace SeldeVan._3D
 
                                 int width = (int)result.Width;
                                 int length = (int)result.Length;
-                                // Row-major layout: point (z, x) sits at z*width + x, e.g. width
+                                // Row-major layout: point (y, x) sits at y*width + x, e.g. width
                                 // 1000, row 2, column 5 gives index 2005.
                                 int size = width * length;
                                 //Z轴的坐标系数
@@ -320,13 +320,13 @@ namespace SeldeVan._3D
                                 // the next scan overwrites it.
                                 ResetArraySize(size);
                                 //z轴信息：使用了zResolution进行分辨的数据是分辨后的有符号整数值，需要转换成实际值
-                                for (int z = 0; z < length; z++)
+                                for (int y = 0; y < length; y++)
                                 {
                                     for (int x = 0; x < width; x++)
                                     {
-                                        short value = result.Get(z, x);
+                                        short value = result.Get(y, x);
                                         float zValue = value == short.MinValue ? InvalidZValue : zOffset + value * zResolution;//Z轴偏移
-                                        _zValues[z * width + x] = zValue;
+                                        _zValues[y * width + x] = zValue;
                                     }
                                 }
                                 CurrentScanData.Set3DData(_zValues, size, width, length, zResolution);
