@@ -1,6 +1,5 @@
 using Keyboard.Core;
 using Keyboard.Core.ConcurrentCollection;
-using Keyboard.Core.IOController;
 using Keyboard.Core.Message;
 using Keyboard.Core.Notification;
 using SeldeVan.Notification;
@@ -76,7 +75,7 @@ namespace SeldeVan.IO
         private static Dictionary<ThreeColorEnum, System.Timers.Timer> _threeColorControlTimers;
 
         private static CancellationTokenSource _cardListeningCst;
-        private static bool _isStarted = false;
+        private static bool _isListening = false;
         private static int _cardPortListeningDelay = 10; // 监听延时
         /// <summary>
         /// 轴位移完成重置信号量
@@ -485,7 +484,7 @@ namespace SeldeVan.IO
                 // cannot keep this thread running beside the new one.
                 var token = _ioPingTokenSource.Token;
                 if (IoPingOutSetting == null) return;           
-                int i = 0; // 默认模式： 0，持续切换模式；模式1，问答模式
+                int pingMode = 0; // 默认模式： 0，持续切换模式；模式1，问答模式
                 // 配置了问答IO，采用问答模式
                 var monitorPortSetting = _monitorPorts.FirstOrDefault(x => x.EventType == IOPortEventType.Ping && x.Mode == 0 && x.MonitorMode != IOMonitorMode.None);
                 if (monitorPortSetting != null)
@@ -494,9 +493,9 @@ namespace SeldeVan.IO
                     // does not keep a stale one.
                     _ioPingOutputSignalQueue?.Dispose();
                     _ioPingOutputSignalQueue = new SemaphoreSlimQueueWorker();
-                    i = 1;
+                    pingMode = 1;
                 }
-                LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(i == 0 ? "持续切换电平" : "问答模式")} Running on thread #{Thread.CurrentThread.ManagedThreadId}");
+                LoggerHelper.Info($"IO心跳信号输出线程开始, IO：{IoPingOutSetting.Port},模式:{(pingMode == 0 ? "持续切换电平" : "问答模式")} Running on thread #{Thread.CurrentThread.ManagedThreadId}");
                 while (!token.IsCancellationRequested) // 检查取消请求
                 {
                     if (token.IsCancellationRequested) return;
@@ -505,11 +504,11 @@ namespace SeldeVan.IO
                     // pulse of Duration. In mode 1 a pulse is sent only after EnqueuePingIoSignal
                     // adds a request. The Take timeout is Duration so cancellation is still
                     // checked.
-                    if (i == 0 || _ioPingOutputSignalQueue.Take(out byte pingCmd, token, IoPingOutSetting.Duration)) // 从队列中获取数据并执行命令
+                    if (pingMode == 0 || _ioPingOutputSignalQueue.Take(out byte pingCmd, token, IoPingOutSetting.Duration)) // 从队列中获取数据并执行命令
                     {
-                        bool b = SignalOutput(IoPingOutSetting); // 持续输出心跳信号
-                        if (i == 0) Thread.Sleep(IoPingOutSetting.Duration);
-                        if (i == 1) LoggerHelper.Debug($"IO心跳信号输出:{IoPingOutSetting.Port},Finished:{b},{Environment.TickCount - startTime}ms");
+                        bool finished = SignalOutput(IoPingOutSetting); // 持续输出心跳信号
+                        if (pingMode == 0) Thread.Sleep(IoPingOutSetting.Duration);
+                        if (pingMode == 1) LoggerHelper.Debug($"IO心跳信号输出:{IoPingOutSetting.Port},Finished:{finished},{Environment.TickCount - startTime}ms");
                     }
                 }
                 LoggerHelper.Info("IO心跳信号输出线程结束");
@@ -892,7 +891,7 @@ namespace SeldeVan.IO
         private static void OnIoStateTrigger(IoStateChangeNotificationData notificationData) 
         {
             if (notificationData == null) return;
-            EventNotificationCenter.Publish((INotificationData)notificationData);
+            EventNotificationCenter.Publish(notificationData);
         }
         #endregion
 
@@ -972,7 +971,7 @@ namespace SeldeVan.IO
         {
             // This flag is separate from IsStarted. Listening can run without Start, but it needs
             // _ioController to be set already.
-            if (_isStarted) return true;
+            if (_isListening) return true;
 
             _cardListeningCst = new CancellationTokenSource();
             // The loop keeps its own token, so a StartListening right after StopListening does not
@@ -1005,7 +1004,7 @@ namespace SeldeVan.IO
                     Thread.Sleep(_cardPortListeningDelay);
                 }
             }, _cardListeningCst.Token);
-            _isStarted = true;
+            _isListening = true;
             return true;
         }
 
@@ -1014,10 +1013,10 @@ namespace SeldeVan.IO
         /// </summary>
         public static void StopListening()
         {
-            if (_isStarted)
+            if (_isListening)
             {
                 _cardListeningCst.Cancel();
-                _isStarted = false;
+                _isListening = false;
             }
         }
 
